@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class BackgroundTreeShape : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+
+    void Update()
+    {
+    }
+}

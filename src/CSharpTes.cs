@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CSharpTes : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+[System.Serializable]
+public class LanguageItem
+{
+    public string chinese;
+    public string english;
+}

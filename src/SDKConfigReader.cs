@@ -1,0 +1,18 @@
+using UnityEngine;
+using LitJson;
+
+public class SDKConfigReader
+{
+	public static SDKConfigData ReadConfigData()
+	{
+        var resPath = "Configs/" + "SDKConfig.json".Replace(".json", string.Empty); 
+        var textAsset = Resources.Load<TextAsset>(resPath);
+        if (textAsset == null)
+		{
+            Debug.Log("SDK配置文件为空");
+            return null;
+        }
+        var resultData = JsonMapper.ToObject<SDKConfigData>(textAsset.text);
+        return resultData;
+	}
+}

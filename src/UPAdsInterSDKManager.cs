@@ -1,0 +1,102 @@
+/*
+ * Drives interstitial ads for the placement "ChaPing" through Polymer. Initial starts the SDK and
+ * registers the load, show and close handlers. PlayInter stores a single close callback and shows
+ * the ad only if it is ready. On close, that callback receives true before the general
+ * onInterEvent listeners are told.
+ */
+using DG;
+using System;
+using UnityEngine;
+
+
+public class UPAdsInterSDKManager : MonoBehaviour, IInterAdsManager
+{
+    public SDKUnitInfo sdkInfo { get; set; }
+
+    public void Initial(SDKUnitInfo info)
+    {
+        sdkInfo = info;
+
+        Polymer.PolyBaseApi.initPolyAdSDK(1);
+        Polymer.PolyBaseApi.setIntersitialLoadCallback("ChaPing", UPInterstitialLoadSuccess, UPInterstitialLoadFail);
+        Polymer.UPSDK.UPInterstitialDidCloseCallback = UPInterstitialDidCloseCallback;
+        Polymer.UPSDK.UPInterstitialDidShowCallback = UPInterstitialDidShowCallback;
+
+    }
+
+    public void PlayInter(System.Action<bool> callback)
+    {
+        // The callback is stored even when no ad is ready, so it then runs only on some later
+        // close. The next PlayInter call replaces it.
+        onInterCloseEvent = callback;
+        if (InterIsAvaliable())
+        {
+            Polymer.PolyBaseApi.showInterstitialAd("ChaPing");
+        }
+    }
+
+    public bool InterIsAvaliable()
+    {
+        return Polymer.PolyBaseApi.isInterstitialReady("ChaPing");
+    }
+
+    // 添加插屏监听方法(包括加载完成事件,播放,和关闭事件)
+    public void AddListener(System.Action<InterEventType, bool> callback)
+    {
+        onInterEvent += callback;
+    }
+    // 移除监听.
+    public void RemoveListener(System.Action<InterEventType, bool> callback)
+    {
+        onInterEvent -= callback;
+    }
+
+    /// <summary>
+    /// onInterCloseEvent holds one callback set by assignment in PlayInter, while onInterEvent
+    /// collects listeners added through AddListener.
+    /// </summary>
+    public event System.Action<bool> onInterCloseEvent;
+    public event System.Action<InterEventType, bool> onInterEvent;
+
+    private void UPInterstitialLoadSuccess(string s1, string s2)
+    {
+        if (onInterEvent != null)
+        {
+            onInterEvent(InterEventType.OnInterLoaded, true);
+        }
+    }
+
+    private void UPInterstitialLoadFail(string s1, string s2)
+    {
+        if (onInterEvent != null)
+        {
+            onInterEvent(InterEventType.OnInterLoaded, false);
+        }
+    }
+
+    private void UPInterstitialDidShowCallback(string s1, string s2)
+    {
+        if (onInterEvent != null)
+        {
+            // The show event passes false as its bool, unlike load and close.
+            onInterEvent(InterEventType.OnInterPlay, false);
+        }
+    }
+
+
+    /// <summary>
+    /// The caller's callback runs before the broadcast, and both always report success.
+    /// </summary>
+    private void UPInterstitialDidCloseCallback(string s1, string s2)
+    {
+        if (onInterCloseEvent != null)
+        {
+            onInterCloseEvent(true);
+        }
+        if (onInterEvent != null)
+        {
+            onInterEvent(InterEventType.OnInterClose, true);
+        }
+    }
+
+}
