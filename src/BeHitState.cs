@@ -9,7 +9,7 @@ public class BeHitState : AIPlayerState
     }
     public override void OnEnter()
     {
-        if (stateMachine.control.level == AILevel.Easy)
+        if (stateMachine.control.level == AILevel.Simple)
         {
             timer = UnityEngine.Random.Range(1f, 1.5f);
         }

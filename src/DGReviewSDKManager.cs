@@ -9,7 +9,7 @@ public class DGReviewSDKManager : MonoBehaviour, IReviewManager
 {
     public event System.Action<bool> onRateEvent;
 
-    public DG.SDKUnitInfo sdkInfo { get; set; }
+    public SDKUnitInfo sdkInfo { get; set; }
 
     public void Initial(SDKUnitInfo info)
     {

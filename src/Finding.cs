@@ -11,7 +11,7 @@ public class Finding : MonoBehaviour
 
     private void Awake()
     {
-        if (Localization.instance.language == Language.ch)
+        if (Localization.instance.language == Language.Chinese)
         {
             findingText.text = "匹配中";
         }
@@ -43,7 +43,7 @@ public class Finding : MonoBehaviour
     private IEnumerator TextAnimation()
     {
         string text = null;
-        if (Localization.instance.language == Language.ch)
+        if (Localization.instance.language == Language.Chinese)
         {
             text = "匹配中";
         }

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-// 连接的元素类型
-public enum LinkableElementType {
-    Movable,
-    Building
-}
-
 // 可连接的掉落元素：建筑、地面元素、空中元素、飞行动物
 public abstract class LinkableElement : MonoBehaviour {
     // 元素类型

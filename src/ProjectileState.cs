@@ -36,7 +36,7 @@ public class ProjectileState : AIPlayerState
             return;
         }
         float distance = 0;
-        if (stateMachine.control.level == AILevel.Easy)
+        if (stateMachine.control.level == AILevel.Simple)
         {
             distance = 5;
         }

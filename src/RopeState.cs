@@ -40,7 +40,7 @@ public class RopeState : AIPlayerState
     /// </summary>
     private void GetNextValue()
     {
-        if (stateMachine.control.level == AILevel.Easy)
+        if (stateMachine.control.level == AILevel.Simple)
         {
             nextAngle = UnityEngine.Random.Range(0.75f, 1.4f);
             nextCycle = UnityEngine.Random.Range(0, 2);

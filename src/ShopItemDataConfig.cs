@@ -1,16 +1,21 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-public class ShopItemDataConfig<T> : ScriptableObject, IEnumerable where T : ShopItemData
+public class ShopItemDataConfig<T> : ScriptableObject, IEnumerable<T> where T : ShopItemData
 {
     public List<T> data;
 
-    public IEnumerator GetEnumerator()
+    public IEnumerator<T> GetEnumerator()
     {
         foreach (var item in data)
         {
             yield return item;
         }
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+        return GetEnumerator();
     }
 
     public T GetItemByName(string name)

@@ -109,7 +109,7 @@ public class ShopUI : UIBase
         diamondText.text = GameSave.instance.diamond.ToString();
 
         backgroundButton.onClick.AddListener(BackgroundButtonOnClick);
-        GameManager.instance.cameraControl.CameraToShopPos();
+        GameManager.instance.cameraControl.CameraToShopPos(true);
 
         roleAndRopeToggle.onValueChanged.AddListener(OnRoleAndRopeToggleChange);
         coinToggle.onValueChanged.AddListener(OnCoinToggleChange);

@@ -10,9 +10,9 @@ using Umeng;
 public class UmengSDKManager : MonoBehaviour, IAnalysticManager
 {
 
-    public DG.SDKUnitInfo sdkInfo { get; set; }
+    public SDKUnitInfo sdkInfo { get; set; }
 
-    public void Initial(DG.SDKUnitInfo info)
+    public void Initial(SDKUnitInfo info)
     {
         sdkInfo = info;
         UmengSDKInit();
