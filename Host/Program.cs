@@ -26,7 +26,7 @@ static class Program
         }
         string here = AppContext.BaseDirectory;
         Engine.Init(here, Path.GetFullPath(save), seed);
-        Assets.LoadScene(Path.Combine(here, "scene.json"));
+        Assets.LoadScene(Directory.GetFiles(Path.Combine(here, "scene"), "*.json").OrderBy(f => f, StringComparer.Ordinal));
         Engine.Run(0.5f);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

@@ -122,7 +122,7 @@ namespace UnityEngine
                 if (m_Enabled == value) return;
                 bool was = isActiveAndEnabled;
                 m_Enabled = value;
-                if (this is MonoBehaviour mb && gameObject != null && !gameObject.isTemplate && gameObject.awoken) Engine.EnabledChanged(mb, was);
+                if (this is MonoBehaviour mb && gameObject != null && !gameObject.isTemplate) Engine.EnabledChanged(mb, was);
             }
         }
         public bool isActiveAndEnabled => m_Enabled && gameObject != null && gameObject.activeInHierarchy;
