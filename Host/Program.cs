@@ -83,6 +83,7 @@ static class Program
     {
         var found = Object.FindObjectsOfType<T>().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
         if (found == null) Console.WriteLine("not on screen: " + path);
+        else if (found.GetComponentInParent<GraphicRaycaster>() is GraphicRaycaster r && !r.enabled) { Console.WriteLine("covered by another window: " + path); return null; }
         return found;
     }
 
@@ -115,6 +116,8 @@ static class Program
             sb.AppendLine("[window " + canvas.name.Replace("(Clone)", "") + "]");
             Describe(canvas.transform, sb, "  ");
         }
+        foreach (var source in Object.FindObjectsOfType<AudioSource>())
+            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "]");
         var cam = Camera.main;
         if (cam != null)
         {
@@ -124,6 +127,7 @@ static class Program
                 if (!go.activeInHierarchy || go.GetComponent<Canvas>() != null || go.GetComponentInParent<Canvas>() != null) continue;
                 if (go.GetComponent<Collider2D>() == null && go.GetComponent<SpriteRenderer>() == null) continue;
                 var p = go.transform.position;
+                if (go.GetComponent<Collider2D>() is Collider2D c && Mathf.Abs(p.y - cam.transform.position.y) > cam.orthographicSize) p.y = Mathf.Clamp(cam.transform.position.y, c.bounds.min.y, c.bounds.max.y);
                 var s = cam.WorldToScreenPoint(p);
                 if (s.x < 0 || s.y < 0 || s.x > UnityEngine.Screen.width || s.y > UnityEngine.Screen.height) continue;
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} layer={1} world=({2:F1},{3:F1}) screen=({4:F0},{5:F0})",
@@ -151,7 +155,7 @@ static class Program
                 case Slider sl: sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}slider {1}{2}: {3:0.##}", indent, go.name, state, sl.value)); continue;
             }
             var text = go.GetComponent<Text>();
-            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine($"{indent}text {go.name}: {text.text.Replace("\n", " ")}");
+            if (text != null && text.enabled && text.color.a > 0 && !string.IsNullOrEmpty(text.text)) sb.AppendLine($"{indent}text {go.name}: {text.text.Replace("\n", " ")}");
             Describe(child, sb, indent);
         }
     }

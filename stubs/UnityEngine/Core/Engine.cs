@@ -129,7 +129,7 @@ namespace UnityEngine.StandIn
             Step(co);
             return co;
         }
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, bool invokesOnly = false)
+        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
         {
             lock (coroutines)
                 foreach (var c in coroutines)
@@ -236,7 +236,7 @@ namespace UnityEngine.StandIn
         public static void Run(float seconds)
         {
             int n = Math.Max(1, (int)Math.Round(seconds / Time.fixedStep));
-            for (int i = 0; i < n && !QuitRequested; i++) Frame();
+            for (int i = 0, t0 = Environment.TickCount; i < n && !QuitRequested; i++) { Frame(); while (Environment.TickCount - t0 < (i + 1) * Time.fixedStep * 1000) System.Threading.Thread.Sleep(1); }
         }
         /// <summary>Live root objects, in the order they were made.</summary>
         public static IEnumerable<GameObject> Roots() => objects.ToArray().Where(g => !g.destroyed && g.transform.parent == null);

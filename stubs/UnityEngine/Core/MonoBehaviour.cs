@@ -23,7 +23,6 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             Messages.Call(this, methodName, null);
         }
-        public void CancelInvoke() => Engine.StopCoroutines(this, null, true);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -32,7 +31,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal bool done, isInvoke;
+        internal bool done;
         internal Func<bool> ready;
         internal bool endOfFrame;
         internal int lastFrame;
