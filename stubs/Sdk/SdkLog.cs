@@ -1,4 +1,4 @@
-// Shared by the SDK stand-ins: prints one call as a line "[Sdk] Method(arg, arg)".
+// Shared by the SDK stand-ins: prints one call as a line "[<sdk>] Method(arg, arg)", e.g. "[Umeng] FinishLevel(普通模式)".
 using UnityEngine;
 
 internal static class SdkLog

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -10,7 +11,7 @@ using Xunit;
 /// <summary>Issue 4 through the start: the Host run as a user would, with the server stand-in as its proxy.</summary>
 public class SdkStartTests
 {
-    static readonly string[] Managers =
+    internal static readonly string[] Managers =
         { "DGIAPSDKManager", "DGReviewSDKManager", "UPAdsBannerSDKManager", "UPAdsInterSDKManager", "UPAdsVideoSDKManager", "UmengSDKManager" };
 
     [Fact]
@@ -42,8 +43,8 @@ public class SdkStartTests
         using var server = new ServerRun();
         string save = HostRun.NewSave();
 
-        // No scores yet: the panel opens with no rows; pressing again hides it.
-        string first = HostRun.Run(save, server.Proxy, "wait 1", "click RankingListButton", "wait 2", "screen", "click RankingListButton", "screen");
+        // First launch (the start prompt closed first): no scores yet, the panel opens with no rows; pressing again hides it.
+        string first = HostRun.Run(save, server.Proxy, "wait 1", "click BackgroundButton", "click RankingListButton", "wait 2", "screen", "click RankingListButton", "screen");
         var screens = first.Split("> screen");
         Assert.Equal(3, screens.Length);
         Assert.Contains("[panel RankingListUI]", screens[1]);
@@ -71,7 +72,7 @@ public class SdkStartTests
     }
 
     /// <summary>Requests to the server stand-in as another device would send them, through the same proxy.</summary>
-    static class Server
+    internal static class Server
     {
         static string Post(string proxy, string url, Dictionary<string, string> form)
         {
@@ -116,6 +117,7 @@ public sealed class SdkGame : IDisposable
     }
 
     public SDKBinding Sdk => Singleton<SDKBinding>.Instance;
+    public ServerRun Server => server;
 
     /// <summary>The console lines printed since the mark.</summary>
     public string Since(int mark) => output.ToString().Substring(mark);
@@ -139,6 +141,18 @@ public class SdkInProcessTests : IClassFixture<SdkGame>
 {
     readonly SdkGame game;
     public SdkInProcessTests(SdkGame game) { this.game = game; }
+
+    [Fact]
+    public void TheLaunchMadeTheHelpersAndManagersAsObjectsNamedAfterTheirTypes()
+    {
+        var roots = new List<GameObject>(Engine.Roots());
+        foreach (var name in new[] { "UFThreadLoom", "DGParamManager", "SDKService" }.Concat(SdkStartTests.Managers))
+        {
+            var go = roots.Find(r => r.name == name);
+            Assert.True(go != null, name);
+            Assert.NotNull(go.GetComponent(Assets.TypeByName(name)));
+        }
+    }
 
     [Fact]
     public void AdsPlayTheVideoWithARewardPlayTheInterstitialAndShowAndHideTheBanner()
@@ -196,5 +210,30 @@ public class SdkInProcessTests : IClassFixture<SdkGame>
         Assert.True(game.Sdk.Review(ReviewSDKType.DGReview, ok => { }));
         game.RunUntil(() => game.Since(mark).Contains("app_launched"));
         Assert.Contains("[Android] CallStatic com.zalvinia.rateus.JavaRateus.app_launched(", game.Since(mark));
+    }
+
+    [Fact]
+    public void RankingAfterUploadScoreMarksTheOwnRow()
+    {
+        if (GameSave.instance == null) new GameObject("GameSave").AddComponent<GameSave>(); // the panel shows the saved best
+        int mark = game.Mark;
+        game.Sdk.uploadScore("玩家", 1, 120.5f);
+        game.RunUntil(() => game.Since(mark).Contains("上传排行信息成功"));
+        SdkStartTests.Server.Upload(game.Server.Proxy, SdkStartTests.Server.Login(game.Server.Proxy), "邻居", "300");
+
+        // As GameOverUI.ShowRankingList opens it.
+        var ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Windows/RankingListUI"), new GameObject("Parent").transform);
+        var rows = ui.transform.Find("Container");
+        game.RunUntil(() => rows.childCount == 2);
+        Engine.Run(0.5f);
+
+        Color own = new Color(1, 0.75f, 0);
+        Assert.Equal("2", ui.transform.Find("CurrentRank").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("邻居", rows.GetChild(0).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(Color.white, rows.GetChild(0).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().color);
+        Assert.Equal("玩家", rows.GetChild(1).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(own, rows.GetChild(1).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().color);
+        UnityEngine.Object.Destroy(ui.transform.parent.gameObject);
+        Engine.Frame();
     }
 }
