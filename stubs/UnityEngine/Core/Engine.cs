@@ -149,7 +149,6 @@ namespace UnityEngine.StandIn
                 case WaitForSecondsRealtime w: { float until = Time.realtimeSinceStartup + w.seconds; co.ready = () => Time.realtimeSinceStartup >= until - 1e-5f; break; }
                 case WaitForEndOfFrame: co.endOfFrame = true; break;
                 case WaitUntil w: co.ready = w.predicate; break;
-                case WaitWhile w: co.ready = () => !w.predicate(); break;
                 case Coroutine inner: co.ready = () => inner.done; break;
                 case IEnumerator nested: { var inner = StartCoroutine(co.owner, nested); co.ready = () => inner.done; break; }
             }

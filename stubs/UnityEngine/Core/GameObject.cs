@@ -35,7 +35,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfRaw;
         public bool activeInHierarchy => !destroyed && activeSelfRaw && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public GameObject[] scene => null;
 
         public void SetActive(bool value)
         {
@@ -87,8 +86,6 @@ namespace UnityEngine
             foreach (var c in components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed) Messages.Call(mb, methodName, value);
         }
-
-        public static GameObject Find(string name) => Engine.FindObjects(typeof(Transform)).Cast<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
     }
 
     public class Component : Object
