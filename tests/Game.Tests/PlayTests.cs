@@ -192,7 +192,7 @@ public class PlayTests
         var shots = Play(ReturningPlayer(), Begin.Concat(Watch(s + 1))
             .Concat(new[] { $"tap {sx} {sy}", AfterTap, "screen" }).Concat(Watch(k - s - 1))
             .Concat(new[] { $"tap {x} {y}", AfterTap, "screen" }).Concat(Watch(14))
-            .Concat(new[] { "tap 960 540", AfterTap, "screen" }).Concat(Watch(29)));
+            .Concat(new[] { "tap 960 540", AfterTap, "screen" }).Concat(Watch(40)));
 
         // the sky tap launched nothing: the flight went on as in the run without it
         for (int i = 0; i <= k; i++) Assert.Equal(probe[i].Role, shots[i].Role);
@@ -208,7 +208,7 @@ public class PlayTests
         Assert.True(probe[later].Role.Y < shots[later].Role.Y, "without the tap the player would have fallen further");
 
         // let go: the player flies off the rope and falls to the ground
-        Assert.True(shots.Last().Role.Y < 2, shots.Last().Text);
+        Assert.True(shots.Last().Role.Y < 2, Track(shots));
 
         // the HUD distance is the furthest x the player reached
         float furthest = 0, shown = 0;

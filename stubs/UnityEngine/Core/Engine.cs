@@ -215,12 +215,16 @@ namespace UnityEngine.StandIn
         {
             inFrame = true;
             Input.BeginFrame();
-            foreach (var mb in Live())
-                if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
-                {
-                    mb.started = true;
-                    if (Messages.Call(mb, "Start", null) is IEnumerator e) StartCoroutine(mb, e);
-                }
+            for (bool more = true; more;)
+            {
+                more = false;
+                foreach (var mb in Live())
+                    if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
+                    {
+                        mb.started = more = true;
+                        if (Messages.Call(mb, "Start", null) is IEnumerator e) StartCoroutine(mb, e);
+                    }
+            }
             foreach (var mb in Live()) if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Messages.Call(mb, "Update", null);
             RunCoroutines(false);
             Physics2D.TriggerPass();
