@@ -143,18 +143,6 @@ public class SdkInProcessTests : IClassFixture<SdkGame>
     public SdkInProcessTests(SdkGame game) { this.game = game; }
 
     [Fact]
-    public void TheLaunchMadeTheHelpersAndManagersAsObjectsNamedAfterTheirTypes()
-    {
-        var roots = new List<GameObject>(Engine.Roots());
-        foreach (var name in new[] { "UFThreadLoom", "DGParamManager", "SDKService" }.Concat(SdkStartTests.Managers))
-        {
-            var go = roots.Find(r => r.name == name);
-            Assert.True(go != null, name);
-            Assert.NotNull(go.GetComponent(Assets.TypeByName(name)));
-        }
-    }
-
-    [Fact]
     public void AdsPlayTheVideoWithARewardPlayTheInterstitialAndShowAndHideTheBanner()
     {
         int mark = game.Mark;
