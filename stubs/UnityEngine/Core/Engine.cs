@@ -43,11 +43,7 @@ namespace UnityEngine.StandIn
 
         // ---------- activation ----------
         /// <summary>Makes a built (template) tree live: registers it and wakes what is active.</summary>
-        public static void Activate(GameObject root)
-        {
-            foreach (var go in Tree(root)) { go.isTemplate = false; Register(go); }
-            Wake(root);
-        }
+        public static void Activate(GameObject root) => Activate(new[] { root });
         /// <summary>Makes several built trees live, waking them in the given order (the scene's script order).</summary>
         public static void Activate(IEnumerable<GameObject> roots)
         {

@@ -58,7 +58,6 @@ namespace UnityEngine.StandIn
                 return cache[(type, name, args)] = m;
             }
         }
-        public static bool Has(MonoBehaviour mb, string name) => Find(mb.GetType(), name, 0) != null;
         public static object Call(MonoBehaviour mb, string name, object arg)
         {
             var m = arg == null ? Find(mb.GetType(), name, 0) ?? Find(mb.GetType(), name, 1) : Find(mb.GetType(), name, 1) ?? Find(mb.GetType(), name, 0);
