@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -30,6 +31,25 @@ public static class HostRun
         if (!p.WaitForExit(240_000)) { p.Kill(true); throw new TimeoutException("the start did not end"); }
         return output.Result + errors.Result;
     }
+
+    /// <summary>Each `screen` print of a run's output, up to the next command.</summary>
+    public static string[] Screens(string output) => output.Replace("\r", "").Split("> screen\n").Skip(1)
+        .Select(b => b.IndexOf("\n> ", StringComparison.Ordinal) is int end && end >= 0 ? b.Substring(0, end) : b).ToArray();
+
+    /// <summary>A player back for another game: the guide is done and the start prompt was seen (the save template otherwise).</summary>
+    public static string ReturningPlayer()
+    {
+        string save = NewSave();
+        Directory.CreateDirectory(save);
+        string template = File.ReadAllText(Path.Combine(Here, "StreamingAssets", "save.xml"));
+        File.WriteAllText(Path.Combine(save, "save.xml"), template
+            .Replace("<finish_guide>false</finish_guide>", "<finish_guide>true</finish_guide>")
+            .Replace("<first_enter>true</first_enter>", "<first_enter>false</first_enter>"));
+        return save;
+    }
+
+    /// <summary>The save file as the game last wrote it.</summary>
+    public static string SaveXml(string save) => File.ReadAllText(Path.Combine(save, "save.xml"));
 }
 
 /// <summary>The game's server stand-in on a free local port, for the tests that need it.</summary>

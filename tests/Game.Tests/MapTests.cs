@@ -9,11 +9,9 @@ public class MapTests
     /// <summary>The nth `screen` print, up to the next command.</summary>
     static string Screen(string output, int nth)
     {
-        var blocks = output.Replace("\r", "").Split("> screen\n").Skip(1).ToArray();
+        var blocks = HostRun.Screens(output);
         Assert.True(blocks.Length >= nth, output);
-        string block = blocks[nth - 1];
-        int end = block.IndexOf("\n> ", System.StringComparison.Ordinal);
-        return end < 0 ? block : block.Substring(0, end);
+        return blocks[nth - 1];
     }
 
     static float Distance(string screen)

@@ -55,10 +55,9 @@ public class PlayTests
     static List<Shot> Shots(string output)
     {
         var shots = new List<Shot>();
-        foreach (var block in output.Replace("\r", "").Split("> screen\n").Skip(1))
+        foreach (var block in HostRun.Screens(output))
         {
-            int end = block.IndexOf("\n> ", StringComparison.Ordinal);
-            var shot = new Shot { Text = end < 0 ? block : block.Substring(0, end) };
+            var shot = new Shot { Text = block };
             foreach (Match m in Regex.Matches(shot.Text, @"^  (\S+) layer=(\S+) world=\(([-0-9.]+),([-0-9.]+)\) screen=\(([-0-9]+),([-0-9]+)\)", RegexOptions.Multiline))
                 shot.Things.Add(new Thing(m.Groups[1].Value, m.Groups[2].Value, F(m.Groups[3].Value), F(m.Groups[4].Value),
                     int.Parse(m.Groups[5].Value), int.Parse(m.Groups[6].Value)));
@@ -71,22 +70,10 @@ public class PlayTests
 
     static IEnumerable<string> Watch(int steps) => Enumerable.Range(0, steps).SelectMany(_ => new[] { "wait 0.1", "screen" });
 
-    /// <summary>A player back for another game: the guide is done and the start prompt was seen (the save template otherwise).</summary>
-    static string ReturningPlayer()
-    {
-        string save = HostRun.NewSave();
-        Directory.CreateDirectory(save);
-        string template = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "save.xml"));
-        File.WriteAllText(Path.Combine(save, "save.xml"), template
-            .Replace("<finish_guide>false</finish_guide>", "<finish_guide>true</finish_guide>")
-            .Replace("<first_enter>true</first_enter>", "<first_enter>false</first_enter>"));
-        return save;
-    }
-
     static List<Shot> Play(string save, IEnumerable<string> commands) => Shots(HostRun.Run(save, null, commands.ToArray()));
 
     /// <summary>The flight after letting go of the first vine, watched for 3 s without a tap.</summary>
-    static readonly Lazy<List<Shot>> flight = new(() => Play(ReturningPlayer(), Begin.Concat(Watch(30))));
+    static readonly Lazy<List<Shot>> flight = new(() => Play(HostRun.ReturningPlayer(), Begin.Concat(Watch(30))));
 
     /// <summary>
     /// The first moment the falling player has a tree ahead whose upper trunk is above and ahead, across the way it flies
@@ -136,7 +123,7 @@ public class PlayTests
     [Fact]
     public void StartBeginsTheRunAndAfterARestartOnlyATapOnTheWorldBeginsIt()
     {
-        var shots = Play(ReturningPlayer(), new[] { "screen", "click StartButton", "wait 1", "screen",
+        var shots = Play(HostRun.ReturningPlayer(), new[] { "screen", "click StartButton", "wait 1", "screen",
             "click RestartButton", "wait 1", "screen", "click SwitchCameraButton", "wait 1", "screen", "tap 960 540", "wait 2", "screen" });
         Shot menu = shots[0], started = shots[1], restarted = shots[2], afterButton = shots[3], afterTap = shots[4];
 
@@ -189,7 +176,7 @@ public class PlayTests
         var probe = flight.Value;
         var (k, x, y, ax, ay) = TreeToSwingOn(probe);
         var (s, sx, sy) = EmptySky(probe, k);
-        var shots = Play(ReturningPlayer(), Begin.Concat(Watch(s + 1))
+        var shots = Play(HostRun.ReturningPlayer(), Begin.Concat(Watch(s + 1))
             .Concat(new[] { $"tap {sx} {sy}", AfterTap, "screen" }).Concat(Watch(k - s - 1))
             .Concat(new[] { $"tap {x} {y}", AfterTap, "screen" }).Concat(Watch(14))
             .Concat(new[] { "tap 960 540", AfterTap, "screen" }).Concat(Watch(40)));
@@ -226,7 +213,7 @@ public class PlayTests
     public void AFastSwingThroughTheBottomRaisesTheComboAndHoldingOnResetsIt()
     {
         var (k, x, y, _, _) = TreeToSwingOn(flight.Value);
-        var shots = Play(ReturningPlayer(), Begin.Concat(Watch(k + 1))
+        var shots = Play(HostRun.ReturningPlayer(), Begin.Concat(Watch(k + 1))
             .Concat(new[] { $"tap {x} {y}", AfterTap, "screen" }).Concat(Watch(9))
             .Concat(Enumerable.Range(0, 16).SelectMany(_ => new[] { "wait 0.5", "screen" })));
 
