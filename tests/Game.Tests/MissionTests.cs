@@ -123,10 +123,17 @@ public class MissionTests
     public void RecommendClosesAndItsRechargeOpensTheShopsDiamondPage()
     {
         var screens = HostRun.Screens(HostRun.Run(HostRun.ReturningPlayer(), null,
-            "click RecommendButton", "screen", "click CloseButton", "screen"));
+            "click RecommendButton", "screen", "click CloseButton", "screen", "click RecommendButton", "click RechargeButton", "screen"));
 
         Assert.Contains("button RechargeButton", Window(screens[0], "RecommendUI"));
         Assert.Null(Window(screens[1], "RecommendUI"));
         Assert.NotNull(Window(screens[1], "MainMenuUI"));
+
+        Assert.Null(Window(screens[2], "RecommendUI"));
+        Assert.Null(Window(screens[2], "MainMenuUI"));
+        string shop = Window(screens[2], "ShopUI");
+        Assert.Contains("toggle DiamondToggle on", shop);
+        Assert.Contains("button DiamondBuyButton", shop);
+        Assert.DoesNotContain("toggle RoleAndRopeToggle on", shop);
     }
 }
