@@ -106,7 +106,7 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The open windows with their active texts and controls, then the world objects in the camera's view.</summary>
+    /// <summary>The open windows with their active texts and controls, what plays and how loud, then the world objects in the camera's view.</summary>
     static string Screen()
     {
         var sb = new StringBuilder();
@@ -117,7 +117,7 @@ static class Program
             Describe(canvas.transform, sb, "  ");
         }
         foreach (var source in Object.FindObjectsOfType<AudioSource>())
-            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "]");
+            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "] volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture));
         var cam = Camera.main;
         if (cam != null)
         {

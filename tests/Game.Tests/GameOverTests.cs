@@ -120,4 +120,159 @@ public class GameOverTests
         Assert.DoesNotContain("[window GameUI]", shots[1]);
         Assert.Contains("[playing bgm_main_menu]", shots[1]);
     }
+
+    /// <summary>From game over, the next game to its game over: restart, begin, let go after a second, fall.</summary>
+    static readonly string[] Again = { "click PlayAgainButton", "wait 2", "tap 960 540", "wait 1", "tap 960 540", "wait 3" };
+
+    [Fact]
+    public void ANewTotalBestIsUploadedAndTheRankingOpensWithIt()
+    {
+        using var server = new ServerRun();
+        string save = Save();
+        string screen = HostRun.Screens(HostRun.Run(save, server.Proxy, Die.Concat(new[] { "wait 2.5", "screen" }).ToArray()))[0];
+
+        float distance = F(Text(screen, "Distance"));
+        Assert.Equal("新记录", Text(screen, "Title"));
+        Assert.Equal("0.00", Text(screen, "BestDistance"));                 // the best before this run
+        string requests = server.Requests;
+        int upload = requests.IndexOf("POST /app/v1/rank/upload");
+        Assert.True(upload >= 0 && requests.IndexOf("GET /app/v1/rank/total", upload) > upload, requests);
+        Assert.Contains("[panel RankingListUI]", screen);
+        var row = Regex.Match(screen, @"text TopNumber: 1\s+text PlayerName: 玩家\s+text Distance: ([0-9.]+)");
+        Assert.True(row.Success, screen);
+        Assert.InRange(F(row.Groups[1].Value), distance - 0.005f, distance + 0.005f);
+        Assert.Contains("text CurrentRank: 1", screen);
+        Assert.Contains($"<best_distance>{row.Groups[1].Value}</best_distance>\n  </total_roport>", HostRun.SaveXml(save).Replace("\r", ""));
+    }
+
+    /// <summary>The output of each game of a run, cut where the next one is restarted.</summary>
+    static string[] Games(string output) => output.Split("> click PlayAgainButton");
+
+    [Fact]
+    public void EveryFourthGameOverPlaysAnInterstitial()
+    {
+        var games = Games(HostRun.Run(Save(), null, Die.Concat(Again).Concat(Again).Concat(Again).Concat(Again).Concat(new[] { "screen" }).ToArray()));
+        Assert.Equal(5, games.Length);
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.Contains("[Umeng] FinishLevel(普通模式)", games[i]);
+            Assert.Equal(i == 3, games[i].Contains("[Polymer] showInterstitialAd"));
+        }
+        Assert.Contains("[window GameOverUI]", games[4]);
+    }
+
+    [Fact]
+    public void WithNoAdsOwnedNoInterstitialPlaysAndTheVideoReviveIsFree()
+    {
+        string output = HostRun.Run(Save("<no_ads>false</no_ads>", "<no_ads>true</no_ads>"), null,
+            Die.Concat(Again).Concat(Again).Concat(Again).Concat(new[] { "click ReviveButton", "click VideoReviveButton", "wait 2", "screen" }).ToArray());
+        var games = Games(output);
+        Assert.Equal(4, games.Length);
+        Assert.All(games, g => Assert.Contains("[Umeng] FinishLevel(普通模式)", g));
+        Assert.DoesNotContain("[Polymer] showInterstitialAd", output);
+        Assert.DoesNotContain("[Polymer] showRewardAd", output);
+        string revived = HostRun.Screens(output).Last();
+        Assert.DoesNotContain("GameOverUI", revived);
+        Assert.DoesNotContain("ReviveUI", revived);
+    }
+
+    [Fact]
+    public void ReviveByCoinsCostsMoreEachTimeComesBackAtTheNextTreeAndStopsAfterTwo()
+    {
+        string save = Save("<coin>0</coin>", "<coin>300</coin>");
+        string[] revive = { "click ReviveButton", "wait 0.5", "screen", "click CoinReviveButton", "wait 2", "screen", "tap 960 540", "wait 1", "screen", "tap 960 540", "wait 3.5" };
+        var shots = HostRun.Screens(HostRun.Run(save, null, Die.Concat(new[] { "screen" }).Concat(revive).Concat(revive).Concat(new[] { "screen" }).ToArray()));
+        string over = shots[0];
+        var died = At(over, "Role");
+
+        Assert.Contains("button CoinReviveButton: 100G", shots[1]);
+        Assert.Contains("[window GameOverUI]", shots[1]);
+        Assert.DoesNotContain("GameOverUI", shots[2]);
+        Assert.DoesNotContain("ReviveUI", shots[2]);
+        Assert.Equal("200", Text(shots[2], "CoinText"));
+        // back on the first tree ahead of where the player fell, waiting for a tap; the distance goes on from there
+        var trees = Regex.Matches(over, @"^  Trunk layer=Linkable world=\(([-0-9.]+),", RegexOptions.Multiline).Select(m => F(m.Groups[1].Value));
+        float next = trees.Where(x => x > died.x).Min();
+        var back = At(shots[2], "Role");
+        Assert.InRange(back.x, next - 0.5f, next + 0.5f);
+        Assert.True(back.y > 5, shots[2]);
+        Assert.Equal(Text(over, "DistanceText"), Text(shots[2], "DistanceText"));
+        Assert.True(F(Text(shots[3], "DistanceText").TrimEnd('M')) > F(Text(over, "Distance")) + 1, shots[3]);
+
+        Assert.Contains("button CoinReviveButton: 200G", shots[4]);
+        Assert.Equal("0", Text(shots[5], "CoinText"));
+        Assert.Contains("<coin>0</coin>", HostRun.SaveXml(save));
+
+        Assert.Contains("[window GameOverUI]", shots[7]);
+        Assert.Contains("button ReviveButton (disabled)", shots[7]);
+    }
+
+    [Fact]
+    public void ShortOfCoinsTheCoinButtonDoesNothingTheBarRunsOutToGameOverAndAVideoRevives()
+    {
+        string save = Save("<coin>0</coin>", "<coin>99</coin>");
+        string output = HostRun.Run(save, null, Die.Concat(new[] { "click ReviveButton", "screen", "click CoinReviveButton", "screen",
+            "wait 5.5", "screen", "click ReviveButton", "click VideoReviveButton", "wait 2", "screen" }).ToArray());
+        var shots = HostRun.Screens(output);
+
+        Assert.Contains("button CoinReviveButton (disabled)", shots[0]);
+        Assert.Contains("金币不足", shots[0]);
+        Assert.Contains("not interactable: CoinReviveButton", output);
+        Assert.Contains("[window ReviveUI]", shots[1]);
+        Assert.Equal("99", Text(shots[1], "CoinText"));
+
+        Assert.DoesNotContain("ReviveUI", shots[2]);                      // the bar ran out: back to game over
+        Assert.Contains("[window GameOverUI]", shots[2]);
+
+        Assert.Contains("[Polymer] showRewardAd", output);
+        Assert.DoesNotContain("GameOverUI", shots[3]);
+        Assert.DoesNotContain("ReviveUI", shots[3]);
+        Assert.True(At(shots[3], "Role").y > 5, shots[3]);
+        Assert.Contains("<coin>99</coin>", HostRun.SaveXml(save));
+    }
+
+    [Fact]
+    public void PauseStopsTheWorldSlidersSetTheVolumesContinueSavesThemAndMainMenuReturns()
+    {
+        string save = Save();
+        var shots = HostRun.Screens(HostRun.Run(save, null, "click StartButton", "wait 0.5", "click PauseButton", "screen", "wait 1",
+            "slide MusicSlider 0.3", "slide SoundSlider 0.6", "screen", "click ContinueButton", "wait 0.5", "screen",
+            "click PauseButton", "click MainMenuButton", "wait 2", "screen"));
+        Assert.Contains("[window PauseUI]", shots[0]);
+        Assert.Contains("[playing bgm_forest] volume 1", shots[0]);
+        Assert.Equal(At(shots[0], "Role"), At(shots[1], "Role"));
+        Assert.Contains("[playing bgm_forest] volume 0.3", shots[1]);
+
+        Assert.DoesNotContain("PauseUI", shots[2]);
+        Assert.NotEqual(At(shots[1], "Role"), At(shots[2], "Role"));
+        string xml = HostRun.SaveXml(save);
+        Assert.Contains("<bgm_volume>0.3</bgm_volume>", xml);
+        Assert.Contains("<sound_volume>0.6</sound_volume>", xml);
+
+        Assert.Contains("[window MainMenuUI]", shots[3]);
+        Assert.DoesNotContain("PauseUI", shots[3]);
+        Assert.DoesNotContain("[window GameUI]", shots[3]);
+    }
+
+    [Fact]
+    public void SettingsOkSavesTheVolumesCloseRestoresThemAndTheAgreementOpensAndCloses()
+    {
+        string save = Save();
+        var shots = HostRun.Screens(HostRun.Run(save, null, "click SettingButton", "slide MusicSlider 0.3", "slide SoundSlider 0.6",
+            "click UserAgreementButton", "screen", "click CloseAgreementButton", "screen", "click CloseButton", "screen",
+            "click SettingButton", "screen", "slide MusicSlider 0.4", "slide SoundSlider 0.2", "click OkButton", "screen",
+            "click StartButton", "wait 0.2", "screen"));
+        Assert.Contains("button CloseAgreementButton", shots[0]);
+        Assert.DoesNotContain("button CloseAgreementButton", shots[1]);
+        Assert.Contains("[window SettingUI]", shots[1]);
+        Assert.DoesNotContain("SettingUI", shots[2]);
+
+        Assert.Contains("slider MusicSlider: 1", shots[3]);                // closed: the volumes it opened with
+        Assert.Contains("slider SoundSlider: 1", shots[3]);
+        Assert.DoesNotContain("SettingUI", shots[4]);
+        Assert.Contains("[playing bgm_forest] volume 0.4", shots[5]);
+        string xml = HostRun.SaveXml(save);
+        Assert.Contains("<bgm_volume>0.4</bgm_volume>", xml);
+        Assert.Contains("<sound_volume>0.2</sound_volume>", xml);
+    }
 }
