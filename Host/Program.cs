@@ -78,10 +78,13 @@ static class Program
         }
     }
 
-    /// <summary>The active control whose name, or the end of whose path, is PATH; the newest one wins.</summary>
+    /// <summary>The active control whose name, or the end of whose path, is PATH; the newest one wins, or with PATH#N the N-th from the top.</summary>
     static T Find<T>(string path) where T : Selectable
     {
-        var found = Object.FindObjectsOfType<T>().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
+        int hash = path.LastIndexOf('#'), n = hash > 0 ? int.Parse(path.Substring(hash + 1)) : 0;
+        if (n > 0) path = path.Substring(0, hash);
+        var all = Object.FindObjectsOfType<T>().Where(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
+        var found = n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
         if (found == null) Console.WriteLine("not on screen: " + path);
         else if (found.GetComponentInParent<GraphicRaycaster>() is GraphicRaycaster r && !r.enabled) { Console.WriteLine("covered by another window: " + path); return null; }
         return found;

@@ -192,12 +192,17 @@ public class SdkInProcessTests : IClassFixture<SdkGame>
     }
 
     [Fact]
-    public void ReviewReachesTheAndroidBridge()
+    public void ReviewOpensTheRatingPromptWhoseFinishReachesTheCallback()
     {
         int mark = game.Mark;
-        Assert.True(game.Sdk.Review(ReviewSDKType.DGReview, ok => { }));
-        game.RunUntil(() => game.Since(mark).Contains("app_launched"));
+        bool? rated = null;
+        Assert.False(game.Sdk.AlreadyReview());
+        Assert.True(game.Sdk.Review(ReviewSDKType.DGReview, ok => rated = ok));
+        game.RunUntil(() => rated != null);
         Assert.Contains("[Android] CallStatic com.zalvinia.rateus.JavaRateus.app_launched(", game.Since(mark));
+        Assert.Contains("[Android] UnitySendMessage(DGReviewSDKManager, OnRateFinished, )", game.Since(mark));
+        Assert.True(rated);
+        Assert.True(game.Sdk.AlreadyReview());
     }
 
     [Fact]
