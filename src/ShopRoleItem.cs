@@ -93,7 +93,7 @@ public class ShopRoleItem : ShopItemBase<ShopRoleData>
         currentSelected = this;
         frame.SetActive(true);
 
-        if (isPurchased || isTryouting)
+        if (isPurchased || isTryouting && ShopUI.tryoutRoleObtained)
         {
             GameSave.instance.currentRole = data.name;
         }

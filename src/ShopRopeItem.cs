@@ -101,7 +101,7 @@ public class ShopRopeItem : ShopItemBase<ShopRopeData>
         currentSelected = this;
         frame.SetActive(true);
 
-        if (isPurchased || isTryouting)
+        if (isPurchased || isTryouting && ShopUI.tryoutRopeObtained)
         {
             GameSave.instance.currentRope = data.name;
         }

@@ -1,0 +1,148 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Issue 10, the shop, through the start. The shop picks its try-out role and rope at random among the locked
+/// ones, and a try-out item cannot be bought, so the tests read which item is which from the screen.
+/// </summary>
+public class ShopTests
+{
+    static readonly string[] Roles = { "隔壁的泰山", "天宫养马官", "哪吒三太子", "印度舞蛇人", "巨人破坏者", "深海章鱼哥" };
+    static readonly string[] Ropes = { "爱情的藤蔓", "金箍棒", "混天绫", "小青龙", "蛇头杖", "飞绳", "章鱼触手" };
+
+    /// <summary>A returning player with these coins who also owns 天宫养马官.</summary>
+    static string Player(int coins)
+    {
+        string save = HostRun.ReturningPlayer();
+        string file = Path.Combine(save, "save.xml");
+        File.WriteAllText(file, File.ReadAllText(file).Replace("<coin>0</coin>", $"<coin>{coins}</coin>")
+            .Replace("<天宫养马官>false", "<天宫养马官>true"));
+        return save;
+    }
+
+    static string Saved(string save, string element) => Regex.Match(HostRun.SaveXml(save), $"<{element}>([^<]*)</{element}>").Groups[1].Value;
+
+    /// <summary>The screen x of the first trunk (world x 0, the menu's tree).</summary>
+    static int TrunkX(string screen) => int.Parse(Regex.Match(screen, @"Trunk layer=Linkable world=\(0\.0,7\.0\) screen=\((\d+),").Groups[1].Value);
+
+    /// <summary>The name and state lines of the kind's items (Role or Rope), one string an item.</summary>
+    static string[] Items(string screen, string kind) => Regex.Split(screen, $"\n\\s+button {kind}Button: ").Skip(1)
+        .Select(s => string.Join("|", s.Split('\n').TakeWhile(l => !l.Contains("Button: ") || l.Contains(kind)).Select(l => l.Trim()))).ToArray();
+
+    [Fact]
+    public void ShopOpensFromTheMenuWithTheCameraMovedAndListsEveryRoleAndRope()
+    {
+        var screens = HostRun.Screens(HostRun.Run(Player(0), null, "wait 0.5", "screen", "click ShopButton", "wait 1", "screen"));
+
+        Assert.InRange(TrunkX(screens[0]), 400, 440);
+        Assert.InRange(TrunkX(screens[1]), 330, 360); // shopPos x 1.7, size 1.5: world 0 is 1.7 m left of the middle
+        var roles = Items(screens[1], "Role");
+        Assert.Equal(Roles, roles.Select(r => r.Split('|')[0]));
+        Assert.Equal("隔壁的泰山|text Selected: 选中|text Purchased: 已拥有", roles[0]);
+        Assert.Equal("天宫养马官|text Purchased: 已拥有", roles[1]);
+        for (int i = 2; i < Roles.Length; i++)
+            Assert.Matches(@"^\S+\|button Role(BuyButton: \d+|TryoutButton: 免费试用)$", roles[i]);
+        var ropes = Items(screens[1], "Rope");
+        Assert.Equal(Ropes, ropes.Select(r => r.Split('|')[0]));
+        Assert.Equal("爱情的藤蔓|text Selected: 选中|text Purchased: 已拥有", ropes[0]);
+        Assert.Contains("toggle RoleAndRopeToggle on", screens[1]);
+        Assert.Contains("input PlayerNameInput: 玩家", screens[1]);
+    }
+
+    [Fact]
+    public void PressingARolePreviewsItAndAnOwnedOneBecomesCurrentALockedOneOrTheUnwatchedTryOutNot()
+    {
+        string save = Player(0);
+        var locked = Enumerable.Range(3, 4).Select(i => "click RoleButton#" + i).Concat(Enumerable.Range(2, 6).Select(i => "click RopeButton#" + i));
+        var screens = HostRun.Screens(HostRun.Run(save, null, new[] { "click ShopButton", "click RoleButton#2", "screen" }
+            .Concat(locked).Append("wait 0.2").Append("screen").ToArray()));
+
+        Assert.Equal("天宫养马官|text Selected: 选中|text Purchased: 已拥有", Items(screens[0], "Role")[1]);
+        Assert.DoesNotContain("Selected", Items(screens[0], "Role")[0]);
+        Assert.Contains("深海章鱼哥|text Selected: 选中", Items(screens[1], "Role")[5]);
+        Assert.Contains("章鱼触手|text Selected: 选中", Items(screens[1], "Rope")[6]);
+        Assert.DoesNotContain("Selected", Items(screens[1], "Role")[1]);
+        // The owned role became current; the locked ones, the try-out among them, were only shown.
+        Assert.Equal("天宫养马官", Saved(save, "current_role"));
+        Assert.Equal("爱情的藤蔓", Saved(save, "current_rope"));
+    }
+
+    [Fact]
+    public void BuyingWithEnoughCoinsOwnsTheItemAndWithTooFewIsRefused()
+    {
+        // 3000 coins buy the first locked role (1500 or 2000) and rope (800 or 1000) on sale, and then no other.
+        string save = Player(3000);
+        var screens = HostRun.Screens(HostRun.Run(save, null, "click ShopButton", "screen",
+            "click RoleBuyButton#1", "click OkButton", "screen", "click OkButton",
+            "click RopeBuyButton#1", "click OkButton", "click OkButton",
+            "click RoleBuyButton#1", "screen", "click CloseButton", "click RopeBuyButton#1", "screen", "click CloseButton", "wait 1", "screen"));
+
+        var role = Regex.Match(screens[0], @"RoleButton: (\S+)\n\s+button RoleBuyButton: (\d+)");
+        var rope = Regex.Match(screens[0], @"RopeButton: (\S+)\n\s+button RopeBuyButton: (\d+)");
+        Assert.Contains("text Title: 购买成功！", screens[1]);
+        Assert.Contains(role.Groups[1].Value + "|text Purchased: 已拥有", Items(screens[1], "Role"));
+        foreach (var refused in new[] { screens[2], screens[3] })
+        {
+            Assert.Contains("text Title: 无法购买", refused);
+            Assert.Contains("button OkButton (disabled): 金币不足", refused);
+        }
+        int left = 3000 - int.Parse(role.Groups[2].Value) - int.Parse(rope.Groups[2].Value);
+        Assert.Contains("text CoinText: " + left, screens[4]);
+        Assert.Contains(rope.Groups[1].Value + "|text Purchased: 已拥有", Items(screens[4], "Rope"));
+        Assert.Equal(left.ToString(), Saved(save, "coin"));
+        Assert.Equal("true", Saved(save, role.Groups[1].Value));
+        Assert.Equal("true", Saved(save, rope.Groups[1].Value));
+        Assert.Equal(role.Groups[1].Value, Saved(save, "current_role"));
+        Assert.Equal(rope.Groups[1].Value, Saved(save, "current_rope"));
+    }
+
+    [Fact]
+    public void CashItemsGoToTheStoreWhichLeavesThemUnpaidAndRestoreGrantsNothing()
+    {
+        string save = Player(0);
+        string output = HostRun.Run(save, null, "wait 0.5", "click ShopButton", "click DiamondToggle", "screen",
+            "click DiamondBuyButton#1", "click OkButton", "screen", "click CloseButton",
+            "click PackageToggle", "click AdsBuyButton", "click OkButton", "click CloseButton", "click RestoreButton", "wait 0.5", "screen");
+        var screens = HostRun.Screens(output);
+
+        Assert.Contains("button DiamondBuyButton: 6￥", screens[0]);
+        Assert.DoesNotContain("RoleButton", screens[0]);
+        Assert.Contains("text Title: 是否购买？", screens[1]);
+        Assert.Contains("text DiamondText: 0", screens[1]);
+        Assert.Equal(2, Regex.Matches(output, @"\[Store\] Purchase\(item1\): not paid").Count);
+        Assert.Contains("[Store] Restore(): nothing found", output);
+        Assert.Contains("text NoPurchase: 12￥", screens[2]);
+        Assert.DoesNotContain("PurchaseUI", screens[2]);
+        Assert.Equal("0", Saved(save, "diamond"));
+        Assert.Equal("false", Saved(save, "no_ads"));
+    }
+
+    [Fact]
+    public void ATypedNameIsSavedAndTheRandomNameComesFromTheNamePool()
+    {
+        string save = Player(0);
+        var screens = HostRun.Screens(HostRun.Run(save, null, "click ShopButton", "type PlayerNameInput 荡秋千的人",
+            "click BackgroundButton", "click ShopButton", "screen", "click RandomNameButton", "wait 0.2", "screen"));
+
+        Assert.Contains("input PlayerNameInput: 荡秋千的人", screens[0]);
+        string name = Regex.Match(screens[1], "input PlayerNameInput: (.+)").Groups[1].Value;
+        Assert.Contains(name, Username.chineseName);
+        Assert.Equal(name, Saved(save, "player_name"));
+    }
+
+    [Fact]
+    public void TheBackgroundReturnsToTheMenuWithTheCurrentRoleAndRope()
+    {
+        string save = Player(0);
+        var screens = HostRun.Screens(HostRun.Run(save, null, "click ShopButton", "click RoleButton#3", "click RopeButton#2",
+            "click BackgroundButton", "wait 1", "screen"));
+
+        Assert.Contains("[window MainMenuUI]", screens[0]);
+        Assert.DoesNotContain("ShopUI", screens[0]);
+        Assert.InRange(TrunkX(screens[0]), 400, 440);
+        Assert.Equal("隔壁的泰山", Saved(save, "current_role"));
+        Assert.Equal("爱情的藤蔓", Saved(save, "current_rope"));
+    }
+}
