@@ -99,6 +99,27 @@ public class ShopTests
     }
 
     [Fact]
+    public void ATryOutByVideoIsCurrentAtOnceAndTheReturnToTheMenuGivesBackTheFirstRoleAndRope()
+    {
+        string save = Player(0);
+        // Each opening draws the try-out again until one is drawn (a draw may be none).
+        var screens = HostRun.Screens(HostRun.Run(save, null, "wait 3", "click ShopButton", "click BackgroundButton", "click ShopButton", "click BackgroundButton",
+            "click ShopButton", "click RoleTryoutButton", "click RopeTryoutButton", "click BackgroundButton", "click ShopButton", "screen",
+            "click BackgroundButton", "click StartButton", "wait 0.5", "click PauseButton", "click MainMenuButton", "wait 1", "click ShopButton", "screen"));
+
+        string role = Items(screens[0], "Role").Single(i => i.Contains("Tryouting")), rope = Items(screens[0], "Rope").Single(i => i.Contains("Tryouting"));
+        Assert.EndsWith("|text Selected: 选中|text Tryouting: 试用中", role);
+        Assert.EndsWith("|text Selected: 选中|text Tryouting: 试用中", rope);
+        Assert.Equal("隔壁的泰山|text Selected: 选中|text Purchased: 已拥有", Items(screens[1], "Role")[0]);
+        Assert.Equal("爱情的藤蔓|text Selected: 选中|text Purchased: 已拥有", Items(screens[1], "Rope")[0]);
+        Assert.DoesNotContain("Tryouting", screens[1]);
+        Assert.Equal("隔壁的泰山", Saved(save, "current_role"));
+        Assert.Equal("爱情的藤蔓", Saved(save, "current_rope"));
+        Assert.Equal("false", Saved(save, role.Split('|')[0]));
+        Assert.Equal("false", Saved(save, rope.Split('|')[0]));
+    }
+
+    [Fact]
     public void CashItemsGoToTheStoreWhichLeavesThemUnpaidAndRestoreGrantsNothing()
     {
         string save = Player(0);
