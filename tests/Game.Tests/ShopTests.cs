@@ -9,8 +9,9 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-    static readonly string[] Roles = { "隔壁的泰山", "天宫养马官", "哪吒三太子", "印度舞蛇人", "巨人破坏者", "深海章鱼哥" };
-    static readonly string[] Ropes = { "爱情的藤蔓", "金箍棒", "混天绫", "小青龙", "蛇头杖", "飞绳", "章鱼触手" };
+    /// <summary>The names in the game's role or rope config, which the shop's items must match.</summary>
+    static string[] Names(string config) => Regex.Matches(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Config", config + ".json")),
+        "\"name\": \"([^\"]+)\"").Select(m => m.Groups[1].Value).ToArray();
 
     /// <summary>A returning player with these coins who also owns 天宫养马官.</summary>
     static string Player(int coins)
@@ -39,13 +40,13 @@ public class ShopTests
         Assert.InRange(TrunkX(screens[0]), 400, 440);
         Assert.InRange(TrunkX(screens[1]), 330, 360); // shopPos x 1.7, size 1.5: world 0 is 1.7 m left of the middle
         var roles = Items(screens[1], "Role");
-        Assert.Equal(Roles, roles.Select(r => r.Split('|')[0]));
+        Assert.Equal(Names("RoleConfig"), roles.Select(r => r.Split('|')[0]));
         Assert.Equal("隔壁的泰山|text Selected: 选中|text Purchased: 已拥有", roles[0]);
         Assert.Equal("天宫养马官|text Purchased: 已拥有", roles[1]);
-        for (int i = 2; i < Roles.Length; i++)
+        for (int i = 2; i < roles.Length; i++)
             Assert.Matches(@"^\S+\|button Role(BuyButton: \d+|TryoutButton: 免费试用)$", roles[i]);
         var ropes = Items(screens[1], "Rope");
-        Assert.Equal(Ropes, ropes.Select(r => r.Split('|')[0]));
+        Assert.Equal(Names("RopeConfig"), ropes.Select(r => r.Split('|')[0]));
         Assert.Equal("爱情的藤蔓|text Selected: 选中|text Purchased: 已拥有", ropes[0]);
         Assert.Contains("toggle RoleAndRopeToggle on", screens[1]);
         Assert.Contains("input PlayerNameInput: 玩家", screens[1]);
