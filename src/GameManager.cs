@@ -518,6 +518,7 @@ public class GameManager : MonoBehaviour
         isWaiting = !isAIMode;
         isTouchPursuer = false;
         mapType = MapType.Forest;
+        RefreshGameSave();
         combo = 0;
         maxCombo = 0;
         distance = 0;
@@ -526,7 +527,6 @@ public class GameManager : MonoBehaviour
         specialThing = 0;
         destroyObstacle = 0;
         ClearAI();
-        RefreshGameSave();
         CreateNewPlayer();
         CreateNewMap();
         CreatePursuer();

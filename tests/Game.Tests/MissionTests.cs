@@ -106,6 +106,41 @@ public class MissionTests
     }
 
     [Fact]
+    public void ARunToTheDistanceTargetFinishesItAtTheMenuAndTwoFinishedMissionsOpenAChestTakenOnce()
+    {
+        // a new day (login finished); letting go of the first vine flies past 20 m and the player dies;
+        // then plays again, pauses and goes to the menu
+        string save = HostRun.ReturningPlayer();
+        var run = HostRun.Screens(HostRun.Run(save, null, "click StartButton", "wait 0.5", "tap 960 540", "wait 4",
+            "click PlayAgainButton", "wait 1", "click PauseButton", "click MainMenuButton", "wait 1", "screen", "click MissionButton", "screen"));
+
+        Assert.Contains("text MissionCount: 2", Window(run[0], "MainMenuUI"));
+        string missions = Window(run[1], "EverydayMissionUI");
+        Assert.Contains("text Info: 单局距离达到20米", Slot(missions, 1));
+        Assert.Contains("button ReceiveButton: 领取", Slot(missions, 1));
+        Assert.Contains("button ReceiveButton (disabled): 未完成", Slot(missions, 2));
+        Assert.Contains("slider ProgressSlider (disabled): 2", missions);
+        Assert.Contains("button Chest0: 100", missions);
+        Assert.Contains("button Chest1 (disabled)", missions);
+
+        // the run counted once in today's distance, as in the total
+        var today = Regex.Match(HostRun.SaveXml(save), @"<today_roport>\s*<distance>([0-9.]+)</distance>");
+        float distance = float.Parse(today.Groups[1].Value, CultureInfo.InvariantCulture);
+        Assert.InRange(distance, 20, 30);
+        Assert.Matches($@"<total_roport>\s*<distance>{Regex.Escape(today.Groups[1].Value)}</distance>", HostRun.SaveXml(save));
+
+        int coins = int.Parse(Regex.Match(HostRun.SaveXml(save), "<coin>(\\d+)</coin>").Groups[1].Value);
+        var chest = HostRun.Screens(HostRun.Run(save, null, "click MissionButton", "click Chest0", "click Chest0", "click OkButton",
+            "click MissionButton", "screen"));
+
+        Assert.Contains("button Chest0 (disabled): 100", Window(chest[0], "EverydayMissionUI"));
+        string xml = HostRun.SaveXml(save);
+        Assert.Contains($"<coin>{coins + 100}</coin>", xml);
+        Assert.Contains("<progress_reward_0 alreadyReceive=\"true\" />", xml);
+        Assert.Contains("<progress_reward_1 alreadyReceive=\"false\" />", xml);
+    }
+
+    [Fact]
     public void TheReportShowsTodaysAndTotalStatsFromTheSaveAndOkClosesIt()
     {
         string save = Save(Today, Report(123.5f, 2, 3, 4, 60), Report(4567.25f, 17, 30, 41, 300));
