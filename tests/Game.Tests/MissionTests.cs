@@ -31,7 +31,7 @@ public class MissionTests
     {
         int at = screen.IndexOf($"[window {name}]", StringComparison.Ordinal);
         if (at < 0) return null;
-        var next = Regex.Match(screen.Substring(at + 1), @"^\[(window|world|playing)", RegexOptions.Multiline);
+        var next = Regex.Match(screen.Substring(at + 1), @"^\[", RegexOptions.Multiline);
         return next.Success ? screen.Substring(at, next.Index + 1) : screen.Substring(at);
     }
 
