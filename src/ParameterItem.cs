@@ -34,6 +34,10 @@ public class ParameterItem : MonoBehaviour {
         float inputValue = float.Parse(value);
         if(stepper.value != inputValue) { // 防止循环触发
             stepper.SetValue(float.Parse(value));
+            // 超出范围时步进器把限制后的值写回输入框，那一次回调已通知外界，这里不再通知超出范围的值
+            if(stepper.value != inputValue) {
+                return;
+            }
         }
 
         // 通知外界参数发生了改变
