@@ -64,4 +64,84 @@ public class EditorTests
         Assert.Single(HostRun.Screens(second));
         Assert.DoesNotContain("bulletSpeed", Prefs(save));
     }
+
+    /// <summary>A returning player's save of today, every mission and chest already claimed, with coins, diamonds, roles, ropes and stats.</summary>
+    static string PreparedSave()
+    {
+        string save = HostRun.ReturningPlayer();
+        string file = Path.Combine(save, "save.xml");
+        File.WriteAllText(file, Regex.Replace(File.ReadAllText(file)
+            .Replace("<date></date>", $"<date>{DateTime.Now.ToString("d", CultureInfo.InvariantCulture)}</date>")
+            .Replace("alreadyReceive=\"false\"", "alreadyReceive=\"true\"")
+            .Replace("<coin>0</coin>", "<coin>1000</coin>").Replace("<diamond>0</diamond>", "<diamond>50</diamond>")
+            .Replace("<play_number>0</play_number>", "<play_number>2</play_number>")
+            .Replace("<current_role>隔壁的泰山</current_role>", "<current_role>哪吒三太子</current_role>")
+            .Replace("<哪吒三太子>false</哪吒三太子>", "<哪吒三太子>true</哪吒三太子>"),
+            @"<(distance|death|destroy_obstacle|special_thing|best_distance)>0<", "<$1>7<"));
+        return save;
+    }
+
+    [Fact]
+    public void SaveEditorSetsCoinsDiamondsMissionsRolesRopesStatsAndDeletesTheSave()
+    {
+        string save = PreparedSave();
+        var screens = HostRun.Screens(HostRun.Run(save, null, "screen", "click SaveEditButton", "screen",
+            "type CoinInput 2500", "click Add100Coin", "click Sub1000Coin", "type DiamondInput 30", "click Add100Diamond", "click Sub10Diamond",
+            "click Mission3", "click DeleteAllRole", "click GetAllRope", "click ClearTodayReport", "click ClearTotalReport", "screen",
+            "click Chinese", "screen"));
+        Assert.DoesNotContain("MissionCount", screens[0]);
+        string opened = Window(screens[1], "SaveEditUI");
+        Assert.Contains("input CoinInput: 1000", opened);
+        Assert.Contains("input DiamondInput: 50", opened);
+        string edited = Window(screens[2], "SaveEditUI");
+        Assert.Contains("input CoinInput: 1600", edited);
+        Assert.Contains("input DiamondInput: 120", edited);
+        Assert.Contains("text MissionCount: 1", Window(screens[3], "MainMenuUI"));   // mission 3 finished, not yet claimed
+        string xml = HostRun.SaveXml(save);
+        Assert.Contains("<coin>1600</coin>", xml);
+        Assert.Contains("<diamond>120</diamond>", xml);
+        Assert.Contains("<mission_2 id=\"2\" alreadyReceive=\"false\" />", xml);
+        Assert.Contains("<current_role>隔壁的泰山</current_role>", xml);
+        Assert.Contains("<哪吒三太子>false</哪吒三太子>", xml);
+        Assert.Contains("<章鱼触手>true</章鱼触手>", xml);
+        Assert.Contains("<金箍棒>true</金箍棒>", xml);
+        Assert.DoesNotContain(">7<", xml);
+
+        var reset = HostRun.Screens(HostRun.Run(save, null, "screen", "click SaveEditButton", "click ResetMission", "click Chinese", "screen"));
+        Assert.DoesNotContain("MissionCount", reset[0]);
+        Assert.Contains("text MissionCount: 1", Window(reset[1], "MainMenuUI"));   // only today's login is finished again
+        xml = HostRun.SaveXml(save);
+        Assert.Contains("<play_number>0</play_number>", xml);
+        Assert.DoesNotContain("alreadyReceive=\"true\"", xml);
+
+        string deleted = HostRun.Run(save, null, "click SaveEditButton", "click ResetSave", "screen");
+        Assert.Contains("Application.Quit", deleted);
+        Assert.Empty(HostRun.Screens(deleted));
+        Assert.False(File.Exists(Path.Combine(save, "save.xml")));
+
+        string fresh = HostRun.Screens(HostRun.Run(save, null, "screen"))[0];
+        Assert.Contains("[window StartPromptUI]", fresh);
+        xml = HostRun.SaveXml(save);
+        Assert.Contains("<coin>0</coin>", xml);
+        Assert.Contains("<finish_guide>false</finish_guide>", xml);
+    }
+
+    [Fact]
+    public void EnglishFromTheSaveEditorRebuildsTheMenuAndShopInEnglishAndChineseRestoresThem()
+    {
+        var screens = HostRun.Screens(HostRun.Run(HostRun.ReturningPlayer(), null, "click SaveEditButton", "click English", "screen",
+            "click SaveEditButton", "screen", "click OkButton", "click ShopButton", "screen",
+            "click BackgroundButton", "click SaveEditButton", "click Chinese", "screen", "click ShopButton", "screen"));
+        string menu = Window(screens[0], "MainMenuUI");
+        Assert.Contains("button StartButton: Start", menu);
+        Assert.Contains("button ShopButton: Shop", menu);
+        Assert.Contains("button SaveEditButton: Save Editor", menu);
+        Assert.DoesNotContain("SaveEditUI", screens[0]);
+        Assert.Contains("button GetAllRole: Own all roles", Window(screens[1], "SaveEditUI"));
+        string shop = Window(screens[2], "ShopUI");
+        Assert.Contains("button RoleButton: Tarzan Next Door", shop);
+        Assert.Contains("button RopeButton: Vine of Love", shop);
+        Assert.Contains("button StartButton: 开始游戏", Window(screens[3], "MainMenuUI"));
+        Assert.Contains("button RoleButton: 隔壁的泰山", Window(screens[4], "ShopUI"));
+    }
 }
