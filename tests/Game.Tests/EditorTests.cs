@@ -35,7 +35,7 @@ public class EditorTests
         string save = HostRun.ReturningPlayer();
         var first = HostRun.Screens(HostRun.Run(save, null, "screen", "click ParameterEditButton", "screen",
             "type BulletSpeed/Input 50", "click PepperCycleChange/Sub", "click AICount/Add",
-            "type BuildingDistance/MinInput 1", "type BuildingDistance/MaxInput 1", "screen", "click OkButton", "screen"));
+            "type BuildingDistance/MinInput 1", "type BuildingDistance/MaxInput 1", "type TreeWidth/MinInput 5", "screen", "click OkButton", "screen"));
 
         string opened = Window(first[1], "ParameterEditUI");
         Assert.Equal("8", Item(opened, "子弹速度"));
@@ -47,6 +47,7 @@ public class EditorTests
         Assert.Equal("-2", Item(edited, "辣椒周期变化"));
         Assert.Equal("3", Item(edited, "AI数量"));          // already at its maximum
         Assert.Equal("1.00 1.00", Item(edited, "建筑间距"));
+        Assert.Equal("1.20 1.20", Item(edited, "树木宽度"));   // the lower bound cannot pass the upper one
         Assert.DoesNotContain("ParameterEditUI", first[3]);
         Assert.True(Trees(first[3]) >= 2 * Trees(first[0]) + 2, first[0] + first[3]);  // redrawn with a tree every metre
         string prefs = Prefs(save);
@@ -54,6 +55,7 @@ public class EditorTests
         Assert.Contains("\"pepperCycleChange\":-2,", prefs);
         Assert.Contains("\"buildingMinDistance\":1,", prefs);
         Assert.Contains("\"buildingMaxDistance\":1,", prefs);
+        Assert.Contains("\"treeMinWidth\":1.2", prefs);
 
         string second = HostRun.Run(save, null, "click ParameterEditButton", "screen", "click ResetButton", "screen");
         string loaded = Window(HostRun.Screens(second)[0], "ParameterEditUI");
