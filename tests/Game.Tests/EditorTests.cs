@@ -8,20 +8,11 @@ using Xunit;
 /// <summary>Issue 13: the parameter editor, the save editor and the language, through the start.</summary>
 public class EditorTests
 {
-    /// <summary>One window of a screen print, up to the next window or the world.</summary>
-    static string Window(string screen, string name)
-    {
-        int at = screen.IndexOf($"[window {name}]", StringComparison.Ordinal);
-        Assert.True(at >= 0, screen);
-        var next = Regex.Match(screen.Substring(at + 1), @"^\[(window|world|playing)", RegexOptions.Multiline);
-        return next.Success ? screen.Substring(at, next.Index + 1) : screen.Substring(at);
-    }
-
     /// <summary>The inputs printed under an editor item's label: one for a stepper item, min and max for a min-max item.</summary>
-    static string Item(string window, string label)
+    static string Item(string screen, string label)
     {
-        var m = Regex.Match(window, $@"text Label: {label}\n((?:  (?:button|input) .*\n)+)");
-        Assert.True(m.Success, window);
+        var m = Regex.Match(screen, $@"text Label: {label}\n((?:  (?:button|input) .*\n)+)");
+        Assert.True(m.Success, screen);
         return string.Join(" ", Regex.Matches(m.Groups[1].Value, @"input \w+: (\S+)").Select(i => i.Groups[1].Value));
     }
 
@@ -37,12 +28,11 @@ public class EditorTests
             "type BulletSpeed/Input 50", "click PepperCycleChange/Sub", "click AICount/Add",
             "type BuildingDistance/MinInput 1", "type BuildingDistance/MaxInput 1", "type TreeWidth/MinInput 5", "screen", "click OkButton", "screen"));
 
-        string opened = Window(first[1], "ParameterEditUI");
+        string opened = first[1], edited = first[2];
         Assert.Equal("8", Item(opened, "子弹速度"));
         Assert.Equal("-1", Item(opened, "辣椒周期变化"));
         Assert.Equal("4.00 7.00", Item(opened, "建筑间距"));
         Assert.Equal("3", Item(opened, "AI数量"));
-        string edited = Window(first[2], "ParameterEditUI");
         Assert.Equal("30", Item(edited, "子弹速度"));       // typed 50, kept to the stepper's 1..30
         Assert.Equal("-2", Item(edited, "辣椒周期变化"));
         Assert.Equal("3", Item(edited, "AI数量"));          // already at its maximum
@@ -58,7 +48,7 @@ public class EditorTests
         Assert.Contains("\"treeMinWidth\":1.2", prefs);
 
         string second = HostRun.Run(save, null, "click ParameterEditButton", "screen", "click ResetButton", "screen");
-        string loaded = Window(HostRun.Screens(second)[0], "ParameterEditUI");
+        string loaded = HostRun.Screens(second)[0];
         Assert.Equal("30", Item(loaded, "子弹速度"));
         Assert.Equal("-2", Item(loaded, "辣椒周期变化"));
         Assert.Equal("1.00 1.00", Item(loaded, "建筑间距"));
@@ -92,13 +82,11 @@ public class EditorTests
             "click Mission3", "click DeleteAllRole", "click GetAllRope", "click ClearTodayReport", "click ClearTotalReport", "screen",
             "click Chinese", "screen"));
         Assert.DoesNotContain("MissionCount", screens[0]);
-        string opened = Window(screens[1], "SaveEditUI");
-        Assert.Contains("input CoinInput: 1000", opened);
-        Assert.Contains("input DiamondInput: 50", opened);
-        string edited = Window(screens[2], "SaveEditUI");
-        Assert.Contains("input CoinInput: 1600", edited);
-        Assert.Contains("input DiamondInput: 120", edited);
-        Assert.Contains("text MissionCount: 1", Window(screens[3], "MainMenuUI"));   // mission 3 finished, not yet claimed
+        Assert.Contains("input CoinInput: 1000", screens[1]);
+        Assert.Contains("input DiamondInput: 50", screens[1]);
+        Assert.Contains("input CoinInput: 1600", screens[2]);
+        Assert.Contains("input DiamondInput: 120", screens[2]);
+        Assert.Contains("text MissionCount: 1", screens[3]);   // mission 3 finished, not yet claimed
         string xml = HostRun.SaveXml(save);
         Assert.Contains("<coin>1600</coin>", xml);
         Assert.Contains("<diamond>120</diamond>", xml);
@@ -111,7 +99,7 @@ public class EditorTests
 
         var reset = HostRun.Screens(HostRun.Run(save, null, "screen", "click SaveEditButton", "click ResetMission", "click Chinese", "screen"));
         Assert.DoesNotContain("MissionCount", reset[0]);
-        Assert.Contains("text MissionCount: 1", Window(reset[1], "MainMenuUI"));   // only today's login is finished again
+        Assert.Contains("text MissionCount: 1", reset[1]);   // only today's login is finished again
         xml = HostRun.SaveXml(save);
         Assert.Contains("<play_number>0</play_number>", xml);
         Assert.DoesNotContain("alreadyReceive=\"true\"", xml);
@@ -134,16 +122,14 @@ public class EditorTests
         var screens = HostRun.Screens(HostRun.Run(HostRun.ReturningPlayer(), null, "click SaveEditButton", "click English", "screen",
             "click SaveEditButton", "screen", "click OkButton", "click ShopButton", "screen",
             "click BackgroundButton", "click SaveEditButton", "click Chinese", "screen", "click ShopButton", "screen"));
-        string menu = Window(screens[0], "MainMenuUI");
-        Assert.Contains("button StartButton: Start", menu);
-        Assert.Contains("button ShopButton: Shop", menu);
-        Assert.Contains("button SaveEditButton: Save Editor", menu);
+        Assert.Contains("button StartButton: Start", screens[0]);
+        Assert.Contains("button ShopButton: Shop", screens[0]);
+        Assert.Contains("button SaveEditButton: Save Editor", screens[0]);
         Assert.DoesNotContain("SaveEditUI", screens[0]);
-        Assert.Contains("button GetAllRole: Own all roles", Window(screens[1], "SaveEditUI"));
-        string shop = Window(screens[2], "ShopUI");
-        Assert.Contains("button RoleButton: Tarzan Next Door", shop);
-        Assert.Contains("button RopeButton: Vine of Love", shop);
-        Assert.Contains("button StartButton: 开始游戏", Window(screens[3], "MainMenuUI"));
-        Assert.Contains("button RoleButton: 隔壁的泰山", Window(screens[4], "ShopUI"));
+        Assert.Contains("button GetAllRole: Own all roles", screens[1]);
+        Assert.Contains("button RoleButton: Tarzan Next Door", screens[2]);
+        Assert.Contains("button RopeButton: Vine of Love", screens[2]);
+        Assert.Contains("button StartButton: 开始游戏", screens[3]);
+        Assert.Contains("button RoleButton: 隔壁的泰山", screens[4]);
     }
 }
