@@ -106,7 +106,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void ARunToTheDistanceTargetFinishesItAtTheMenuAndTwoFinishedMissionsOpenAChestTakenOnce()
+    public void ARunPastTheDistanceTargetFinishesItAndTwoFinishedMissionsOpenAChestTakenOnce()
     {
         // a new day (login finished); letting go of the first vine flies past 20 m and the player dies;
         // then plays again, pauses and goes to the menu
