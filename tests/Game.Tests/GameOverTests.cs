@@ -109,16 +109,27 @@ public class GameOverTests
     }
 
     [Fact]
-    public void MainMenuFromGameOverPaysHalfTheDistanceAndOpensTheMenu()
+    public void MainMenuFromGameOverPaysHalfTheDistanceAndTheShopPaysNothingAndOpensOnRolesAndRopes()
     {
         string save = Save();
-        var shots = HostRun.Screens(HostRun.Run(save, null, Die.Concat(new[] { "screen", "click MainMenuButton", "wait 2", "screen" }).ToArray()));
-        float distance = F(Text(shots[0], "Distance"));
-        Assert.Equal((int)MathF.Ceiling(distance / 2), Coins(save));
+        var shots = HostRun.Screens(HostRun.Run(save, null, Die.Concat(new[] { "screen", "click MainMenuButton", "wait 2", "screen" })
+            .Concat(Die).Concat(new[] { "screen", "click ToShopButton", "wait 3", "screen" }).ToArray()));
+        int paid = (int)MathF.Ceiling(F(Text(shots[0], "Distance")) / 2);
+        Assert.True(paid > 0);
         Assert.Contains("[window MainMenuUI]", shots[1]);
         Assert.DoesNotContain("GameOverUI", shots[1]);
         Assert.DoesNotContain("[window GameUI]", shots[1]);
         Assert.Contains("[playing bgm_main_menu]", shots[1]);
+
+        Assert.Contains("[window GameOverUI]", shots[2]);
+        Assert.Equal(paid.ToString(), Text(shots[2], "CoinText"));
+        Assert.Contains("[window ShopUI]", shots[3]);
+        Assert.Contains("toggle RoleAndRopeToggle on", shots[3]);
+        Assert.DoesNotContain("GameOverUI", shots[3]);
+        Assert.DoesNotContain("[window GameUI]", shots[3]);
+        Assert.DoesNotContain("MainMenuUI", shots[3]);
+        Assert.Equal(paid.ToString(), Text(shots[3], "CoinText"));
+        Assert.Equal(paid, Coins(save));
     }
 
     /// <summary>From game over, the next game to its game over: restart, begin, let go after a second, fall.</summary>
