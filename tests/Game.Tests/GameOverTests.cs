@@ -35,6 +35,10 @@ public class GameOverTests
         return m.Groups[1].Value;
     }
 
+    /// <summary>The windows open in a screen print, oldest first.</summary>
+    static void Windows(string screen, params string[] names) =>
+        Assert.True(names.SequenceEqual(Regex.Matches(screen, @"^\[window (\w+)\]", RegexOptions.Multiline).Select(m => m.Groups[1].Value)), screen);
+
     /// <summary>A save from the template, with the given text replaced (first occurrence each), for a player back today.</summary>
     static string Save(params string[] replace)
     {
@@ -96,13 +100,12 @@ public class GameOverTests
         var died = At(over, "Role");
         Assert.Equal(10 + (int)MathF.Ceiling(distance / 2), Coins(save));
 
-        Assert.DoesNotContain("GameOverUI", again);
-        Assert.Contains("[window GameUI]", again);
+        Windows(again, "GameUI");
         Assert.Equal("0.00M", Text(again, "DistanceText"));
         Assert.Contains("<play_number>2</play_number>", HostRun.SaveXml(save));
 
         // the new run went on and ended near the first: the tombstone stands where the player died
-        Assert.Contains("[window GameOverUI]", second);
+        Windows(second, "GameUI", "GameOverUI");
         var stone = At(second, "Tombstone");
         Assert.InRange(stone.x, died.x - 0.1f, died.x + 0.1f);
         Assert.InRange(stone.y, -0.1f, 0.1f);
@@ -116,18 +119,13 @@ public class GameOverTests
             .Concat(Die).Concat(new[] { "screen", "click ToShopButton", "wait 3", "screen" }).ToArray()));
         int paid = (int)MathF.Ceiling(F(Text(shots[0], "Distance")) / 2);
         Assert.True(paid > 0);
-        Assert.Contains("[window MainMenuUI]", shots[1]);
-        Assert.DoesNotContain("GameOverUI", shots[1]);
-        Assert.DoesNotContain("[window GameUI]", shots[1]);
+        Windows(shots[1], "MainMenuUI");
         Assert.Contains("[playing bgm_main_menu]", shots[1]);
 
-        Assert.Contains("[window GameOverUI]", shots[2]);
+        Windows(shots[2], "GameUI", "GameOverUI");
         Assert.Equal(paid.ToString(), Text(shots[2], "CoinText"));
-        Assert.Contains("[window ShopUI]", shots[3]);
+        Windows(shots[3], "ShopUI");
         Assert.Contains("toggle RoleAndRopeToggle on", shots[3]);
-        Assert.DoesNotContain("GameOverUI", shots[3]);
-        Assert.DoesNotContain("[window GameUI]", shots[3]);
-        Assert.DoesNotContain("MainMenuUI", shots[3]);
         Assert.Equal(paid.ToString(), Text(shots[3], "CoinText"));
         Assert.Equal(paid, Coins(save));
     }
@@ -169,7 +167,7 @@ public class GameOverTests
             Assert.Contains("[Umeng] FinishLevel(普通模式)", games[i]);
             Assert.Equal(i == 3, games[i].Contains("[Polymer] showInterstitialAd"));
         }
-        Assert.Contains("[window GameOverUI]", games[4]);
+        Windows(HostRun.Screens(games[4])[0], "GameUI", "GameOverUI");
     }
 
     [Fact]
@@ -183,8 +181,7 @@ public class GameOverTests
         Assert.DoesNotContain("[Polymer] showInterstitialAd", output);
         Assert.DoesNotContain("[Polymer] showRewardAd", output);
         string revived = HostRun.Screens(output).Last();
-        Assert.DoesNotContain("GameOverUI", revived);
-        Assert.DoesNotContain("ReviveUI", revived);
+        Windows(revived, "GameUI");
     }
 
     [Fact]
@@ -197,9 +194,8 @@ public class GameOverTests
         var died = At(over, "Role");
 
         Assert.Contains("button CoinReviveButton: 100G", shots[1]);
-        Assert.Contains("[window GameOverUI]", shots[1]);
-        Assert.DoesNotContain("GameOverUI", shots[2]);
-        Assert.DoesNotContain("ReviveUI", shots[2]);
+        Windows(shots[1], "GameUI", "GameOverUI", "ReviveUI");
+        Windows(shots[2], "GameUI");
         Assert.Equal("200", Text(shots[2], "CoinText"));
         // back on the first tree ahead of where the player fell, waiting for a tap; the distance goes on from there
         var trees = Regex.Matches(over, @"^  Trunk layer=Linkable world=\(([-0-9.]+),", RegexOptions.Multiline).Select(m => F(m.Groups[1].Value));
@@ -214,7 +210,7 @@ public class GameOverTests
         Assert.Equal("0", Text(shots[5], "CoinText"));
         Assert.Contains("<coin>0</coin>", HostRun.SaveXml(save));
 
-        Assert.Contains("[window GameOverUI]", shots[7]);
+        Windows(shots[7], "GameUI", "GameOverUI");
         Assert.Contains("button ReviveButton (disabled)", shots[7]);
     }
 
@@ -229,15 +225,13 @@ public class GameOverTests
         Assert.Contains("button CoinReviveButton (disabled)", shots[0]);
         Assert.Contains("金币不足", shots[0]);
         Assert.Contains("not interactable: CoinReviveButton", output);
-        Assert.Contains("[window ReviveUI]", shots[1]);
+        Windows(shots[1], "GameUI", "GameOverUI", "ReviveUI");
         Assert.Equal("99", Text(shots[1], "CoinText"));
 
-        Assert.DoesNotContain("ReviveUI", shots[2]);                      // the bar ran out: back to game over
-        Assert.Contains("[window GameOverUI]", shots[2]);
+        Windows(shots[2], "GameUI", "GameOverUI");                        // the bar ran out: back to game over
 
         Assert.Contains("[Polymer] showRewardAd", output);
-        Assert.DoesNotContain("GameOverUI", shots[3]);
-        Assert.DoesNotContain("ReviveUI", shots[3]);
+        Windows(shots[3], "GameUI");
         Assert.True(At(shots[3], "Role").y > 5, shots[3]);
         Assert.Contains("<coin>99</coin>", HostRun.SaveXml(save));
     }
@@ -249,20 +243,18 @@ public class GameOverTests
         var shots = HostRun.Screens(HostRun.Run(save, null, "click StartButton", "wait 0.5", "click PauseButton", "screen", "wait 1",
             "slide MusicSlider 0.3", "slide SoundSlider 0.6", "screen", "click ContinueButton", "wait 0.5", "screen",
             "click PauseButton", "click MainMenuButton", "wait 2", "screen"));
-        Assert.Contains("[window PauseUI]", shots[0]);
+        Windows(shots[0], "GameUI", "PauseUI");
         Assert.Contains("[playing bgm_forest] volume 1", shots[0]);
         Assert.Equal(At(shots[0], "Role"), At(shots[1], "Role"));
         Assert.Contains("[playing bgm_forest] volume 0.3", shots[1]);
 
-        Assert.DoesNotContain("PauseUI", shots[2]);
+        Windows(shots[2], "GameUI");
         Assert.NotEqual(At(shots[1], "Role"), At(shots[2], "Role"));
         string xml = HostRun.SaveXml(save);
         Assert.Contains("<bgm_volume>0.3</bgm_volume>", xml);
         Assert.Contains("<sound_volume>0.6</sound_volume>", xml);
 
-        Assert.Contains("[window MainMenuUI]", shots[3]);
-        Assert.DoesNotContain("PauseUI", shots[3]);
-        Assert.DoesNotContain("[window GameUI]", shots[3]);
+        Windows(shots[3], "MainMenuUI");
     }
 
     [Fact]
@@ -275,12 +267,12 @@ public class GameOverTests
             "click StartButton", "wait 0.2", "screen"));
         Assert.Contains("button CloseAgreementButton", shots[0]);
         Assert.DoesNotContain("button CloseAgreementButton", shots[1]);
-        Assert.Contains("[window SettingUI]", shots[1]);
-        Assert.DoesNotContain("SettingUI", shots[2]);
+        Windows(shots[1], "MainMenuUI", "SettingUI");
+        Windows(shots[2], "MainMenuUI");
 
         Assert.Contains("slider MusicSlider: 1", shots[3]);                // closed: the volumes it opened with
         Assert.Contains("slider SoundSlider: 1", shots[3]);
-        Assert.DoesNotContain("SettingUI", shots[4]);
+        Windows(shots[4], "MainMenuUI");
         Assert.Contains("[playing bgm_forest] volume 0.4", shots[5]);
         string xml = HostRun.SaveXml(save);
         Assert.Contains("<bgm_volume>0.4</bgm_volume>", xml);
