@@ -130,8 +130,8 @@ public class GameOverTests
         Assert.Equal(paid, Coins(save));
     }
 
-    /// <summary>From game over, the next game to its game over: restart, begin, let go after a second, fall.</summary>
-    static readonly string[] Again = { "click PlayAgainButton", "wait 2", "tap 960 540", "wait 1", "tap 960 540", "wait 3" };
+    /// <summary>From game over, the next game to its game over: restart, begin, let go at once, fall.</summary>
+    static readonly string[] Again = { "click PlayAgainButton", "wait 1", "tap 960 540", "wait 0.3", "tap 960 540", "wait 3" };
 
     [Fact]
     public void ANewTotalBestIsUploadedAndTheRankingOpensWithIt()
