@@ -182,6 +182,7 @@ public class GameOverTests
         Assert.DoesNotContain("[Polymer] showRewardAd", output);
         string revived = HostRun.Screens(output).Last();
         Windows(revived, "GameUI");
+        Assert.True(At(revived, "Role").y > 5, revived);                  // back up on a tree
     }
 
     [Fact]
