@@ -1,11 +1,13 @@
 /*
  * The rope used by the rival. Awake gathers the child points and hides the LineRenderer, and Start
  * takes the controller's physx as player and applies a random rope config. SetControl must run
- * before Start, and AIControl.Awake does this right after instantiating the rope.
+ * before Start, and AIControl.Awake does this right after instantiating the rope. It runs ahead of
+ * the other scripts, so its rope item is set before AIControl.Start displays the rope.
  */
 using UnityEngine;
 
 [RequireComponent(typeof(LineRenderer))]
+[DefaultExecutionOrder(-1)]
 public class AIRope : Rope
 {
     private AIControl control;

@@ -72,7 +72,8 @@ namespace UnityEngine.StandIn
             if (!mb.awoken)
             {
                 mb.awoken = true; mb.order = ++order;
-                lock (behaviours) behaviours.Add(mb);
+                int rank = ExecutionOrder(mb.GetType());
+                lock (behaviours) behaviours.Insert(behaviours.FindLastIndex(b => ExecutionOrder(b.GetType()) <= rank) + 1, mb);
                 Messages.Call(mb, "Awake", null);
             }
             if (mb.isActiveAndEnabled && !mb.enableSent && !mb.destroyed)
@@ -81,6 +82,14 @@ namespace UnityEngine.StandIn
                 Messages.Call(mb, "OnEnable", null);
             }
         }
+        /// <summary>A script's DefaultExecutionOrder: Start, Update and LateUpdate run by it, then in waking order.</summary>
+        static int ExecutionOrder(Type t)
+        {
+            lock (executionOrders)
+                return executionOrders.TryGetValue(t, out int o) ? o
+                    : executionOrders[t] = (Attribute.GetCustomAttribute(t, typeof(DefaultExecutionOrder)) as DefaultExecutionOrder)?.order ?? 0;
+        }
+        static readonly Dictionary<Type, int> executionOrders = new();
         internal static void ComponentAdded(Component c)
         {
             if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) WakeBehaviour(mb);
