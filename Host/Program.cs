@@ -78,10 +78,13 @@ static class Program
         }
     }
 
-    /// <summary>The active control whose name, or the end of whose path, is PATH; the newest one wins.</summary>
+    /// <summary>The active control whose name, or the end of whose path, is PATH; the newest one wins, or with PATH#N the N-th from the top.</summary>
     static T Find<T>(string path) where T : Selectable
     {
-        var found = Object.FindObjectsOfType<T>().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
+        int hash = path.LastIndexOf('#'), n = hash > 0 ? int.Parse(path.Substring(hash + 1)) : 0;
+        if (n > 0) path = path.Substring(0, hash);
+        var all = Object.FindObjectsOfType<T>().Where(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
+        var found = n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
         if (found == null) Console.WriteLine("not on screen: " + path);
         else if (found.GetComponentInParent<GraphicRaycaster>() is GraphicRaycaster r && !r.enabled) { Console.WriteLine("covered by another window: " + path); return null; }
         return found;
@@ -106,7 +109,7 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The open windows with their active texts and controls, then the world objects in the camera's view.</summary>
+    /// <summary>The open windows with their active texts and controls, what plays and how loud, then the world objects in the camera's view.</summary>
     static string Screen()
     {
         var sb = new StringBuilder();
@@ -117,7 +120,7 @@ static class Program
             Describe(canvas.transform, sb, "  ");
         }
         foreach (var source in Object.FindObjectsOfType<AudioSource>())
-            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "]");
+            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "] volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture));
         var cam = Camera.main;
         if (cam != null)
         {
