@@ -62,52 +62,38 @@ public class RoleInfo : MonoBehaviour
         if(idx <= 10)
         {
             visibleCountryIcon.sprite = china;
-            invisibleCountryIcon.sprite = china;
 
             visibleCountryText.text = Username.chineseName[Random.Range(0, Username.chineseName.Length)];
-            invisibleCountryText.text = Username.chineseName[Random.Range(0, Username.chineseName.Length)];
-
         }
         else if(idx <= 15)
         {
             visibleCountryIcon.sprite = english[Random.Range(0, english.Length)];
             visibleCountryText.text = Username.englishName[Random.Range(0, Username.englishName.Length)];
-
-            invisibleCountryIcon.sprite = english[Random.Range(0, english.Length)];
-            invisibleCountryText.text = Username.englishName[Random.Range(0, Username.englishName.Length)];
         }
         else if(idx == 16)
         {
             visibleCountryIcon.sprite = japan;
             visibleCountryText.text = Username.japaneseName[Random.Range(0, Username.japaneseName.Length)];
-
-            invisibleCountryIcon.sprite = japan;
-            invisibleCountryText.text = Username.japaneseName[Random.Range(0, Username.japaneseName.Length)];
         }
         else if (idx == 17)
         {
             visibleCountryIcon.sprite = russia;
             visibleCountryText.text = Username.russianName[Random.Range(0, Username.russianName.Length)];
-
-            invisibleCountryIcon.sprite = russia;
-            invisibleCountryText.text = Username.russianName[Random.Range(0, Username.russianName.Length)];
         }
         else if (idx == 18)
         {
             visibleCountryIcon.sprite = korea;
             visibleCountryText.text = Username.koreanName[Random.Range(0, Username.koreanName.Length)];
-
-            invisibleCountryIcon.sprite = korea;
-            invisibleCountryText.text = Username.koreanName[Random.Range(0, Username.koreanName.Length)];
         }
         else if (idx == 19)
         {
             visibleCountryIcon.sprite = france;
             visibleCountryText.text = Username.frenchName[Random.Range(0, Username.frenchName.Length)];
-
-            invisibleCountryIcon.sprite = france;
-            invisibleCountryText.text = Username.frenchName[Random.Range(0, Username.frenchName.Length)];
         }
+
+        //可见与不可见时显示同一个国家和名字
+        invisibleCountryIcon.sprite = visibleCountryIcon.sprite;
+        invisibleCountryText.text = visibleCountryText.text;
     }
 
     private void LateUpdate()
