@@ -53,7 +53,7 @@ public class AiModeTests
     static readonly Lazy<List<Shot>> race = new(() => HostRun.Screens(HostRun.Run(HostRun.ReturningPlayer(), null,
             new[] { "screen", "click AIButton" }.Concat(Watch(20, "wait 0.5")).Concat(new[] { "wait 3.2", "screen" })
             .Concat(Enumerable.Range(0, 4).SelectMany(_ => new[] { "click SwitchCameraButton", "wait 0.05", "screen" }))
-            .Concat(new[] { "click PauseButton" }).Concat(Watch(2, "wait 0.5")).Concat(Watch(40, "wait 1")).ToArray()))
+            .Concat(new[] { "click PauseButton" }).Concat(Watch(2, "wait 0.5")).Concat(Watch(34, "wait 1")).ToArray()))
         .Select(Read).ToList());
 
     const int Switched = 22, Paused = 26, After = 28;
