@@ -13,9 +13,6 @@ using Xunit;
 /// </summary>
 public class AiModeTests
 {
-    /// <summary>Screen pixels per world metre: the camera's orthographic size is 2.88 on a 1080 pixel high screen.</summary>
-    const float PixelsPerMetre = 1080 / (2 * 2.88f);
-
     /// <summary>GameParameter.aiCount's default.</summary>
     const int Rivals = 3;
 
