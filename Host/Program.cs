@@ -106,7 +106,7 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The open windows with their active texts and controls, then the world objects in the camera's view.</summary>
+    /// <summary>The open windows with their active texts and controls, the sounds playing and those played since the last print, then the world objects in the camera's view.</summary>
     static string Screen()
     {
         var sb = new StringBuilder();
@@ -118,6 +118,11 @@ static class Program
         }
         foreach (var source in Object.FindObjectsOfType<AudioSource>())
             if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "]");
+        lock (AudioSource.played)
+        {
+            foreach (var (clip, _) in AudioSource.played) if (clip != null) sb.AppendLine("[played " + clip + "]");
+            AudioSource.played.Clear();
+        }
         var cam = Camera.main;
         if (cam != null)
         {
