@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Issue 8, on the way: peppers and the sprint, bullet warnings and bullets, clouds and animals as rope targets, the pursuer.
+/// A run is repeatable (fixed frames, --seed 1): the plays below were found by watching the same runs, and each test
+/// first checks that what it taps at is there.
+/// </summary>
+public class OnTheWayTests
+{
+    record Thing(string Name, float X, float Y, int Sx, int Sy);
+
+    /// <summary>One `screen` print: its text and the world objects listed in it.</summary>
+    record Shot(string Text, List<Thing> Things)
+    {
+        public Thing Role => Get("Role");
+        public Thing Get(string name) => Things.FirstOrDefault(t => t.Name == name);
+        /// <summary>The peppers the HUD meter shows.</summary>
+        public int Peppers => Regex.Matches(Text, @"text Label: 辣椒").Count;
+        public bool Warning => Text.Contains("text Text: 危险");
+        public bool Played(string clip) => Text.Contains("[played " + clip);
+    }
+
+    static List<Shot> Play(string save, IEnumerable<string> commands) => HostRun.Screens(HostRun.Run(save, null, commands.ToArray()))
+        .Select(b => new Shot(b, Regex.Matches(b, @"^  (\S+) layer=\S+ world=\(([-0-9.]+),([-0-9.]+)\) screen=\(([-0-9]+),([-0-9]+)\)", RegexOptions.Multiline)
+            .Select(m => new Thing(m.Groups[1].Value, F(m.Groups[2].Value), F(m.Groups[3].Value), int.Parse(m.Groups[4].Value), int.Parse(m.Groups[5].Value))).ToList()))
+        .ToList();
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static IEnumerable<string> Watch(int steps, float every) => Enumerable.Range(0, steps)
+        .SelectMany(_ => new[] { "wait " + every.ToString(CultureInfo.InvariantCulture), "screen" });
+
+    /// <summary>Start, let go of the first vine, fly for the given seconds and press the test sprint button.</summary>
+    static string[] SprintAfter(float seconds) => new[] { "click StartButton", "wait 0.5", "tap 960 540",
+        "wait " + seconds.ToString(CultureInfo.InvariantCulture), "screen", "click TestSprintButton" };
+
+    static string Track(IEnumerable<Shot> shots) => string.Join(" ", shots.Select(s => $"({s.Role?.X},{s.Role?.Y})p{s.Peppers}"));
+
+    /// <summary>A thing of that name listed within 200 pixels of the screen point.</summary>
+    static void AssertThere(Shot shot, string name, int x, int y) => Assert.True(shot.Things.Any(t => t.Name.Contains(name)
+        && MathF.Abs(t.Sx - x) < 200 && MathF.Abs(t.Sy - y) < 200), $"no {name} at {x},{y} to tap:\n{shot.Text}");
+
+    [Fact]
+    public void TheSprintRushesThroughPeppersWithoutCountingThemAndAPepperFlownThroughAfterwardsFillsTheMeter()
+    {
+        // low in the first flight the sprint runs through the pepper band (5-9 m) and ends in flight; the fall passes a pepper
+        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1.9f).Concat(Watch(18, 0.25f)));
+        Shot before = shots[0];
+        var after = shots.Skip(1).ToList();
+        Assert.Equal(0, before.Peppers);
+        Assert.DoesNotContain("button SprintButton", before.Text);
+
+        // the player holds still for the sprint's wait, then rushes ahead at the sprint speed (20 m/s: 5 m a shot)
+        Assert.True(after[0].Role.X - before.Role.X < 1, Track(shots));
+        int rush = after.FindIndex(s => s.Role.X - before.Role.X > 4);
+        Assert.InRange(rush, 1, 2);
+        for (int i = rush + 1; i < rush + 6; i++) Assert.InRange(after[i].Role.X - after[i - 1].Role.X, 4.8f, 5.2f);
+
+        // a pepper in the sprint's way is gone once the player is past it, and the meter stayed empty
+        var sprint = after.Skip(rush).Take(6).ToList();
+        var met = sprint.SelectMany(s => s.Things.Where(t => t.Name == "Pepper" && t.X > s.Role.X && t.Y > s.Role.Y - 2 && t.Y < s.Role.Y + 0.4f))
+            .Where(p => sprint.Any(s => s.Role.X > p.X + 1 && s.Role.X < p.X + 3 && s.Get("Pepper")?.X != p.X)).ToList();
+        Assert.NotEmpty(met);
+        Assert.All(sprint, s => Assert.Equal(0, s.Peppers));
+
+        // the sprint ends in flight: the player falls forward to the ground, and a pepper flown through fills one place
+        var fall = after.Skip(rush + 6).ToList();
+        Assert.Contains(fall, s => s.Role.Y < 0.5f);
+        Assert.True(fall.First(s => s.Role.Y < 0.5f).Role.X > sprint.Last().Role.X + 5, Track(shots));
+        int caught = fall.FindIndex(s => s.Peppers == 1);
+        Assert.True(caught > 0, Track(shots));
+        Assert.Contains(fall[caught - 1].Things, t => t.Name == "Pepper" && t.X > fall[caught - 1].Role.X);
+        Assert.DoesNotContain("button SprintButton", shots.Last().Text);   // one of five: no sprint button yet
+    }
+
+    [Fact]
+    public void PassingABulletMarkWarnsThenABulletComesAndItsHitKnocksThePlayerBackAndShakesTheCamera()
+    {
+        // two sprints carry the player past bullet marks; the second warning's bullet meets the falling player
+        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 3.2", "click TestSprintButton", "wait 3.5" })
+            .Concat(Watch(26, 0.1f)));
+        var run = shots.Skip(1).ToList();
+        int warned = run.FindIndex(s => s.Warning);
+        int bullet = run.FindIndex(s => s.Get("Bullet") != null);
+        int hit = run.FindIndex(s => s.Played("BulletHit"));
+        Assert.True(warned >= 0 && bullet > warned && hit > bullet, Track(run));
+
+        // the bullet comes in from the right and flies left toward the player
+        Assert.True(run[bullet].Get("Bullet").Sx > 1500, run[bullet].Text);
+        Assert.True(run[bullet + 1].Get("Bullet").X < run[bullet].Get("Bullet").X, run[bullet + 1].Text);
+
+        // the hit: the player flying forward is knocked back, the camera shakes, the bullet is gone
+        Assert.True(run[hit - 1].Role.X > run[hit - 2].Role.X + 1, Track(run));
+        for (int i = hit + 1; i < hit + 5; i++) Assert.True(run[i].Role.X < run[i - 1].Role.X, Track(run));
+        Assert.NotEqual((run[hit - 1].Role.Sx, run[hit - 1].Role.Sy), (run[hit].Role.Sx, run[hit].Role.Sy));
+        Assert.True(run[hit].Get("Bullet") == null || run[hit].Get("Bullet").X > run[hit].Role.X + 2, run[hit].Text);
+    }
+
+    [Fact]
+    public void ATapOnACloudLinksTheRopeTheCloudStopsAndThePlayerSwingsUnderIt()
+    {
+        // the sprint ends beside a drifting cloud; a tap on it launches the rope there
+        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 2.2", "screen", "wait 0.3", "screen",
+            "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(Watch(16, 0.15f)));
+        Shot drift1 = shots[1], drift2 = shots[2];
+        AssertThere(drift2, "Cloud", 560, 80);
+        var cloud = drift2.Things.First(t => t.Name.Contains("Cloud"));
+        Assert.True(cloud.X > drift1.Get(cloud.Name).X + 0.1f, "the cloud drifts while seen: " + drift1.Text);
+
+        var linked = shots.Skip(3).ToList();
+        Assert.True(linked[0].Played("Sound/RopeLaunch"), linked[0].Text);
+        // linked, it stays where it is; the player swings down under it and back up, held by the rope
+        var held = linked.Skip(2).Select(s => s.Get(cloud.Name)).Where(c => c != null).ToList();
+        float x = held[0].X;
+        Assert.True(held.Count > 3, Track(linked));
+        Assert.All(held, c => Assert.InRange(c.X, x - 0.05f, x + 0.05f));
+        int low = linked.FindIndex(s => s.Role.Y == linked.Min(t => t.Role.Y));
+        Assert.True(linked[low].Role.Y < cloud.Y - 3 && linked[low].Role.Y > 1, Track(linked));
+        Assert.True(linked.Skip(low).Max(s => s.Role.Y) > linked[low].Role.Y + 3, Track(linked));
+        Assert.All(linked, s => Assert.True(MathF.Abs(s.Role.X - x) < 7, Track(linked)));
+    }
+
+    [Fact]
+    public void ThePursuerComesAtTheSegmentSpeedItsTouchKnocksThePlayerBackAndThenTapsDoNothing()
+    {
+        // left swinging on the first vine, the player is caught up by the pursuer; then a tap on a tree
+        var shots = Play(HostRun.ReturningPlayer(), new[] { "click StartButton" }.Concat(Watch(21, 0.25f))
+            .Concat(new[] { "wait 0.0167", "tap 1400 540", "wait 0.0667", "screen" }).Concat(Watch(8, 0.25f)));
+        var seen = shots.Select((s, i) => (s, i)).Where(p => p.s.Get("Pursuer") != null).ToList();
+        Assert.True(seen.Count >= 3, Track(shots));
+
+        // it comes at 4 m/s, the first segment's speed (distanceSegmentSpeed[1] x pursuerSpeed), at the player's height
+        var (first, i0) = seen[0];
+        Assert.Equal(i0 + 1, seen[1].i);
+        Assert.InRange((seen[1].s.Get("Pursuer").X - first.Get("Pursuer").X) / 0.25f, 3.8f, 4.2f);
+        Assert.InRange(first.Get("Pursuer").Y - first.Role.Y, -0.5f, 0.5f);
+
+        // the touch: it stops, and the player swinging back toward it is thrown the other way off the rope
+        int touched = seen.FindIndex(p => p.i > i0 && seen.Any(q => q.i == p.i + 1 && q.s.Get("Pursuer").X == p.s.Get("Pursuer").X));
+        Assert.True(touched > 0, Track(shots));
+        int t = seen[touched].i;
+        Assert.True(shots[t].Role.X < shots[t - 1].Role.X, Track(shots));
+        Assert.True(shots[t + 1].Role.X > shots[t].Role.X && shots[t + 2].Role.X > shots[t + 1].Role.X, Track(shots));
+
+        // then a tap on a tree launches nothing: the player falls on to the ground and the distance stays
+        AssertThere(shots[20], "Trunk", 1400, 540);
+        var after = shots.Skip(21).ToList();
+        Assert.DoesNotContain(after, s => s.Played("Sound/RopeLaunch"));
+        Assert.True(after.Last().Role.Y < 0.5f, Track(shots));
+        Assert.Equal(Regex.Match(shots[t].Text, @"DistanceText: \S+").Value, Regex.Match(after.Last().Text, @"DistanceText: \S+").Value);
+    }
+}
