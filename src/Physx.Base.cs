@@ -66,11 +66,12 @@ public abstract class PhysxBase : MonoBehaviour
     public float mass { get; set; }
 
     /// <summary>
-    /// 质量的倒数，运动学物体或质量不大于0时为0（不被约束移动）
+    /// 质量的倒数，运动学物体为0（不被约束移动）；
+    /// 质量为0的点（连接飞行动物时绳子和人物都设为0）互相等权，按1计，随被拖动的绳头一起移动
     /// </summary>
     public float invMass
     {
-        get { return (isKinematic || mass <= 0) ? 0 : 1 / mass; }
+        get { return isKinematic ? 0 : mass > 0 ? 1 / mass : 1; }
     }
 
     /// <summary>

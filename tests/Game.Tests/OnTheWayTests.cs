@@ -126,6 +126,37 @@ public class OnTheWayTests
     }
 
     [Fact]
+    public void AFlyingAnimalLinkedCarriesThePlayerUntilItCutsTheRopeAndCannotBeLinkedAgain()
+    {
+        // swinging under the cloud, the player lets go as a ghost comes flying from behind, and taps it
+        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 2.2", "screen", "wait 0.3", "screen",
+                "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(Watch(7, 0.05f))
+            .Concat(new[] { "tap 960 540", "wait 0.0667", "screen", "tap 70 200", "wait 0.0667", "screen" }).Concat(Watch(14, 0.1f))
+            .Concat(new[] { "wait 0.0167", "tap 1000 700", "wait 0.0667", "screen" }).Concat(Watch(8, 0.1f)));
+        Shot before = shots[11];
+        AssertThere(before, "Ghost", 70, 200);
+        Assert.True(before.Get("Ghost").X < before.Role.X, "it comes from behind: " + before.Text);
+
+        var carried = shots.Skip(12).Take(15).ToList();
+        Assert.True(carried[0].Played("Sound/RopeLaunch"), carried[0].Text);
+        // linked, the rope's end goes with the ghost: for its first 15 m (ghostDistance) the player is pulled along
+        // close behind it and held up off the ground
+        float linkedAt = carried[0].Get("Ghost").X;
+        var held = carried.Where(s => s.Get("Ghost").X < linkedAt + 14).ToList();
+        Assert.True(held.Count >= 10, Track(carried));
+        Assert.All(held, s => Assert.InRange(s.Get("Ghost").X - s.Role.X, -2, 3.5f));
+        Assert.All(held, s => Assert.InRange(s.Role.Y, 6.5f, 10.5f));
+        Assert.True(held.Last().Role.X > held[0].Role.X + 9, Track(carried));
+
+        // then it cuts the rope; a tap on it launches nothing and the player falls on to the ground
+        AssertThere(shots[26], "Ghost", 1000, 700);
+        var after = shots.Skip(27).ToList();
+        Assert.DoesNotContain(after, s => s.Played("Sound/RopeLaunch"));
+        Assert.True(after.Zip(after.Skip(1)).All(p => p.Second.Role.Y <= p.First.Role.Y), Track(after));
+        Assert.True(after.Last().Role.Y < 2, Track(after));
+    }
+
+    [Fact]
     public void ThePursuerComesAtTheSegmentSpeedItsTouchKnocksThePlayerBackAndThenTapsDoNothing()
     {
         // left swinging on the first vine, the player is caught up by the pursuer; then a tap on a tree
