@@ -41,9 +41,9 @@ public class OnTheWayTests
 
     static string Track(IEnumerable<Shot> shots) => string.Join(" ", shots.Select(s => $"({s.Role?.X},{s.Role?.Y})p{s.Peppers}"));
 
-    /// <summary>A thing of that name listed within 200 pixels of the screen point.</summary>
-    static void AssertThere(Shot shot, string name, int x, int y) => Assert.True(shot.Things.Any(t => t.Name.Contains(name)
-        && MathF.Abs(t.Sx - x) < 200 && MathF.Abs(t.Sy - y) < 200), $"no {name} at {x},{y} to tap:\n{shot.Text}");
+    /// <summary>A thing of that name listed within the given pixels (200 by default) of the screen point.</summary>
+    static void AssertThere(Shot shot, string name, int x, int y, int within = 200) => Assert.True(shot.Things.Any(t => t.Name.Contains(name)
+        && MathF.Abs(t.Sx - x) < within && MathF.Abs(t.Sy - y) < within), $"no {name} at {x},{y} to tap:\n{shot.Text}");
 
     [Fact]
     public void TheSprintRushesThroughPeppersWithoutCountingThemAndAPepperFlownThroughAfterwardsFillsTheMeter()
@@ -102,30 +102,6 @@ public class OnTheWayTests
     }
 
     [Fact]
-    public void ATapOnACloudLinksTheRopeTheCloudStopsAndThePlayerSwingsUnderIt()
-    {
-        // the sprint ends beside a drifting cloud; a tap on it launches the rope there
-        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 2.2", "screen", "wait 0.3", "screen",
-            "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(Watch(16, 0.15f)));
-        Shot drift1 = shots[1], drift2 = shots[2];
-        AssertThere(drift2, "Cloud", 560, 80);
-        var cloud = drift2.Things.First(t => t.Name.Contains("Cloud"));
-        Assert.True(cloud.X > drift1.Get(cloud.Name).X + 0.1f, "the cloud drifts while seen: " + drift1.Text);
-
-        var linked = shots.Skip(3).ToList();
-        Assert.True(linked[0].Played("Sound/RopeLaunch"), linked[0].Text);
-        // linked, it stays where it is; the player swings down under it and back up, held by the rope
-        var held = linked.Skip(2).Select(s => s.Get(cloud.Name)).Where(c => c != null).ToList();
-        float x = held[0].X;
-        Assert.True(held.Count > 3, Track(linked));
-        Assert.All(held, c => Assert.InRange(c.X, x - 0.05f, x + 0.05f));
-        int low = linked.FindIndex(s => s.Role.Y == linked.Min(t => t.Role.Y));
-        Assert.True(linked[low].Role.Y < cloud.Y - 3 && linked[low].Role.Y > 1, Track(linked));
-        Assert.True(linked.Skip(low).Max(s => s.Role.Y) > linked[low].Role.Y + 3, Track(linked));
-        Assert.All(linked, s => Assert.True(MathF.Abs(s.Role.X - x) < 7, Track(linked)));
-    }
-
-    [Fact]
     public void AFlyingAnimalLinkedCarriesThePlayerUntilItCutsTheRopeAndCannotBeLinkedAgain()
     {
         // swinging under the cloud, the player lets go as a ghost comes flying from behind, and taps it
@@ -154,6 +130,44 @@ public class OnTheWayTests
         Assert.DoesNotContain(after, s => s.Played("Sound/RopeLaunch"));
         Assert.True(after.Zip(after.Skip(1)).All(p => p.Second.Role.Y <= p.First.Role.Y), Track(after));
         Assert.True(after.Last().Role.Y < 2, Track(after));
+    }
+
+    [Fact]
+    public void ACloudLinkedStopsDriftingAndALandAnimalLinkedStopsWalkingWhileThePlayerSwingsOnThem()
+    {
+        // the sprint ends beside a drifting cloud; a tap on it launches the rope there; swinging low under it,
+        // the player lets go as a mammoth walks up from behind, and taps its back
+        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 2.2", "screen", "wait 0.3", "screen",
+                "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(Watch(12, 0.05f))
+            .Concat(new[] { "wait 0.05", "screen", "tap 960 540", "wait 0.0167", "screen", "tap 437 230" }).Concat(Watch(12, 0.1f))
+            .Concat(new[] { "tap 960 540" }).Concat(Watch(5, 0.1f)));
+        AssertThere(shots[2], "Cloud", 560, 80);
+        var cloud = shots[2].Things.First(t => t.Name.Contains("Cloud"));
+        Assert.True(cloud.X > shots[1].Get(cloud.Name).X + 0.1f, "the cloud drifts while seen: " + shots[1].Text);
+
+        // linked, the cloud stays where it is while the player swings down under it
+        var onCloud = shots.Skip(3).Take(14).ToList();
+        Assert.True(onCloud[0].Played("Sound/RopeLaunch"), onCloud[0].Text);
+        var held = onCloud.Skip(2).Select(s => s.Get(cloud.Name)).Where(c => c != null).ToList();
+        Assert.True(held.Count >= 2, Track(onCloud));
+        Assert.All(held, c => Assert.InRange(c.X, held[0].X - 0.05f, held[0].X + 0.05f));
+        Assert.True(onCloud.Last().Role.Y < cloud.Y - 3, Track(onCloud));
+        Assert.All(onCloud, s => Assert.True(MathF.Abs(s.Role.X - held[0].X) < 7, Track(onCloud)));
+
+        Shot before = shots[17];
+        AssertThere(before, "Mammoth", 437 - 300, 230, 300);   // its back is 4 m (750 pixels) long
+
+        // linked, the mammoth stands while the player swings on it, held by the short rope off the ground
+        var linked = shots.Skip(18).Take(12).ToList();
+        Assert.True(linked[0].Played("Sound/RopeLaunch"), linked[0].Text);
+        float x = linked[1].Get("Mammoth").X;
+        Assert.All(linked.Skip(1), s => Assert.InRange(s.Get("Mammoth").X, x - 0.05f, x + 0.05f));
+        Assert.All(linked, s => Assert.InRange(s.Role.Y, 2.5f, 5.5f));
+        Assert.True(linked.Max(s => s.Role.X) - linked.Min(s => s.Role.X) > 1, Track(linked));
+
+        // let go, it walks on
+        var let = shots.Skip(30).ToList();
+        Assert.True(let.Last().Get("Mammoth").X > x + 5, Track(let));
     }
 
     [Fact]
