@@ -106,7 +106,7 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The open windows with their active texts and controls, the sounds playing and those played since the last print, then the world objects in the camera's view.</summary>
+    /// <summary>The open windows with their active texts and controls, the sounds playing and the others played since the last print, then the world objects in the camera's view.</summary>
     static string Screen()
     {
         var sb = new StringBuilder();
@@ -116,11 +116,11 @@ static class Program
             sb.AppendLine("[window " + canvas.name.Replace("(Clone)", "") + "]");
             Describe(canvas.transform, sb, "  ");
         }
-        foreach (var source in Object.FindObjectsOfType<AudioSource>())
-            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "]");
+        var playing = Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name).ToList();
+        foreach (var clip in playing) sb.AppendLine("[playing " + clip + "]");
         lock (AudioSource.played)
         {
-            foreach (var (clip, _) in AudioSource.played) if (clip != null) sb.AppendLine("[played " + clip + "]");
+            foreach (var (clip, _) in AudioSource.played) if (clip != null && !playing.Contains(clip)) sb.AppendLine("[played " + clip + "]");
             AudioSource.played.Clear();
         }
         var cam = Camera.main;

@@ -46,7 +46,7 @@ public class OnTheWayTests
         && MathF.Abs(t.Sx - x) < within && MathF.Abs(t.Sy - y) < within), $"no {name} at {x},{y} to tap:\n{shot.Text}");
 
     [Fact]
-    public void TheSprintRushesThroughPeppersWithoutCountingThemAndAPepperFlownThroughAfterwardsFillsTheMeter()
+    public void TheSprintRushesThroughPeppersWithoutCountingThemAndAPepperFlownThroughAfterwardsShowsOnTheMeter()
     {
         // low in the first flight the sprint runs through the pepper band (5-9 m) and ends in flight; the fall passes a pepper
         var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1.9f).Concat(Watch(18, 0.25f)));
@@ -64,7 +64,7 @@ public class OnTheWayTests
         // a pepper in the sprint's way is gone once the player is past it, and the meter stayed empty
         var sprint = after.Skip(rush).Take(6).ToList();
         var met = sprint.SelectMany(s => s.Things.Where(t => t.Name == "Pepper" && t.X > s.Role.X && t.Y > s.Role.Y - 2 && t.Y < s.Role.Y + 0.4f))
-            .Where(p => sprint.Any(s => s.Role.X > p.X + 1 && s.Role.X < p.X + 3 && s.Get("Pepper")?.X != p.X)).ToList();
+            .Where(p => sprint.Any(s => s.Role.X > p.X + 1 && s.Role.X < p.X + 3 && !s.Things.Any(t => t.Name == "Pepper" && t.X == p.X))).ToList();
         Assert.NotEmpty(met);
         Assert.All(sprint, s => Assert.Equal(0, s.Peppers));
 
