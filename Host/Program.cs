@@ -78,10 +78,13 @@ static class Program
         }
     }
 
-    /// <summary>The active control whose name, or the end of whose path, is PATH; the newest one wins.</summary>
+    /// <summary>The active control whose name, or the end of whose path, is PATH; the newest one wins, or with PATH#N the N-th from the top.</summary>
     static T Find<T>(string path) where T : Selectable
     {
-        var found = Object.FindObjectsOfType<T>().LastOrDefault(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
+        int hash = path.LastIndexOf('#'), n = hash > 0 ? int.Parse(path.Substring(hash + 1)) : 0;
+        if (n > 0) path = path.Substring(0, hash);
+        var all = Object.FindObjectsOfType<T>().Where(s => PathOf(s.transform).EndsWith("/" + path) || PathOf(s.transform) == path);
+        var found = n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
         if (found == null) Console.WriteLine("not on screen: " + path);
         else if (found.GetComponentInParent<GraphicRaycaster>() is GraphicRaycaster r && !r.enabled) { Console.WriteLine("covered by another window: " + path); return null; }
         return found;
@@ -106,7 +109,7 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The open windows with their active texts and controls, the sounds playing and the others played since the last print, then the world objects in the camera's view.</summary>
+    /// <summary>The open windows with their active texts and controls, what plays and how loud, the other sounds played since the last print, then the world objects in the camera's view.</summary>
     static string Screen()
     {
         var sb = new StringBuilder();
@@ -116,11 +119,12 @@ static class Program
             sb.AppendLine("[window " + canvas.name.Replace("(Clone)", "") + "]");
             Describe(canvas.transform, sb, "  ");
         }
-        var playing = Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name).ToList();
-        foreach (var clip in playing) sb.AppendLine("[playing " + clip + "]");
+        var playing = Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null).ToList();
+        foreach (var source in playing)
+            sb.AppendLine("[playing " + source.clip.name + "] volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture));
         lock (AudioSource.played)
         {
-            foreach (var (clip, _) in AudioSource.played) if (clip != null && !playing.Contains(clip)) sb.AppendLine("[played " + clip + "]");
+            foreach (var (clip, _) in AudioSource.played) if (clip != null && !playing.Any(s => s.clip.name == clip)) sb.AppendLine("[played " + clip + "]");
             AudioSource.played.Clear();
         }
         var cam = Camera.main;
