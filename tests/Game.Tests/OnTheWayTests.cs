@@ -79,6 +79,34 @@ public class OnTheWayTests
     }
 
     [Fact]
+    public void FivePeppersFillTheMeterAndShowTheSprintButtonWhichSprintsAndTheSprintsEndEmptiesTheMeter()
+    {
+        // the parameter editor makes peppers thick along the first flight: ten a 20 m cycle, 9-13 m high
+        var shots = Play(HostRun.ReturningPlayer(), new[] { "click ParameterEditButton", "type Cycle/Input 20",
+                "type PepperLimit/MinInput 10", "type PepperLimit/MaxInput 10", "type PepperHeight/MaxInput 13", "type PepperHeight/MinInput 9",
+                "click OkButton", "click StartButton", "wait 0.4", "tap 960 540" }.Concat(Watch(9, 0.25f))
+            .Append("click SprintButton").Concat(Watch(16, 0.25f)));
+        var filling = shots.Take(9).ToList();
+        Assert.True(filling.Zip(filling.Skip(1)).All(p => p.Second.Peppers >= p.First.Peppers), Track(filling));
+        Assert.Equal(5, filling.Last().Peppers);
+        Assert.All(filling, s => Assert.Equal(s.Peppers == 5, s.Text.Contains("button SprintButton")));
+
+        // pressed, the player holds still for the sprint's wait, then rushes ahead at 20 m/s (5 m a shot)
+        var sprint = shots.Skip(9).ToList();
+        Assert.True(sprint[0].Role.X - filling.Last().Role.X < 1, Track(shots));
+        int rush = sprint.FindIndex(s => s.Role.X - filling.Last().Role.X > 4);
+        Assert.InRange(rush, 1, 3);
+        for (int i = rush + 1; i < rush + 8; i++) Assert.InRange(sprint[i].Role.X - sprint[i - 1].Role.X, 4.8f, 5.2f);
+
+        // it ends in flight: the button goes, the meter empties, and peppers flown through afterwards count again
+        int end = sprint.FindIndex(s => !s.Text.Contains("button SprintButton"));
+        Assert.True(end > rush, Track(sprint));
+        Assert.Equal(0, sprint[end].Peppers);
+        Assert.True(sprint[end].Role.Y > 5, Track(sprint));
+        Assert.Contains(sprint.Skip(end), s => s.Peppers > 0);
+    }
+
+    [Fact]
     public void PassingABulletMarkWarnsThenABulletComesAndItsHitKnocksThePlayerBackAndShakesTheCamera()
     {
         // two sprints carry the player past bullet marks; the second warning's bullet meets the falling player
