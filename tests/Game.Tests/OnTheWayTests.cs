@@ -161,6 +161,30 @@ public class OnTheWayTests
     }
 
     [Fact]
+    public void ABulletHittingThePlayerOnTheFirstVineBreaksTheRope()
+    {
+        // the parameter editor sets three bullets a 20 m cycle, 6-8 m high: the first vine's swing passes marks, and
+        // the bullets sweep through the bottom of its swing
+        var shots = Play(HostRun.ReturningPlayer(), new[] { "click ParameterEditButton", "type Cycle/Input 20",
+                "type BulletLimit/MaxInput 3", "type BulletLimit/MinInput 3", "type BulletHeight/MinInput 6", "type BulletHeight/MaxInput 8",
+                "click OkButton", "click StartButton" }.Concat(Watch(18, 0.2f)));
+        int warned = shots.FindIndex(s => s.Warning && s.Played("warning"));
+        int bullet = shots.FindIndex(s => s.Get("Bullet") != null);
+        int hit = shots.FindIndex(s => s.Played("BulletHit"));
+        Assert.True(warned >= 0 && bullet > warned && hit > bullet, Track(shots));
+        Assert.InRange(shots[bullet].Get("Bullet").Y, 6, 8);
+
+        // swinging on the vine (up to 12 m and back down through the bottom) until the hit throws the player back off it
+        Assert.All(shots.Take(hit), s => Assert.True(s.Role.Y > 6 && MathF.Abs(s.Role.X) < 4, Track(shots)));
+        Assert.Contains(shots.Take(hit), s => s.Role.Y > 12);
+        Assert.True(shots[hit - 1].Role.X > shots[hit - 2].Role.X, Track(shots));
+        var after = shots.Skip(hit).ToList();
+        Assert.True(after.Zip(after.Skip(1)).Take(4).All(p => p.Second.Role.X < p.First.Role.X), Track(after));
+        Assert.True(after.Zip(after.Skip(1)).All(p => p.Second.Role.Y <= p.First.Role.Y), Track(after));
+        Assert.True(after.Last().Role.Y < 0.5f, Track(after));
+    }
+
+    [Fact]
     public void ACloudLinkedStopsDriftingAndALandAnimalLinkedStopsWalkingWhileThePlayerSwingsOnThem()
     {
         // the sprint ends beside a drifting cloud; a tap on it launches the rope there; swinging low under it,
