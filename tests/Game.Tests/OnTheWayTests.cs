@@ -109,7 +109,7 @@ public class OnTheWayTests
     [Fact]
     public void PassingABulletMarkWarnsThenABulletComesAndItsHitKnocksThePlayerBackAndShakesTheCamera()
     {
-        // two sprints carry the player past bullet marks; the second warning's bullet meets the falling player
+        // two sprints carry the player past bullet marks; a warned bullet meets the player falling after the second
         var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 3.2", "click TestSprintButton", "wait 3.5" })
             .Concat(Watch(26, 0.1f)));
         var run = shots.Skip(1).ToList();
