@@ -109,7 +109,7 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The open windows with their active texts and controls, what plays and how loud, then the world objects in the camera's view.</summary>
+    /// <summary>The open windows with their active texts and controls, what plays and how loud, the other sounds played since the last print, then the world objects in the camera's view.</summary>
     static string Screen()
     {
         var sb = new StringBuilder();
@@ -119,8 +119,14 @@ static class Program
             sb.AppendLine("[window " + canvas.name.Replace("(Clone)", "") + "]");
             Describe(canvas.transform, sb, "  ");
         }
-        foreach (var source in Object.FindObjectsOfType<AudioSource>())
-            if (source.isPlaying && source.clip != null) sb.AppendLine("[playing " + source.clip.name + "] volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture));
+        var playing = Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null).ToList();
+        foreach (var source in playing)
+            sb.AppendLine("[playing " + source.clip.name + "] volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture));
+        lock (AudioSource.played)
+        {
+            foreach (var (clip, _) in AudioSource.played) if (clip != null && !playing.Any(s => s.clip.name == clip)) sb.AppendLine("[played " + clip + "]");
+            AudioSource.played.Clear();
+        }
         var cam = Camera.main;
         if (cam != null)
         {
