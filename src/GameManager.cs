@@ -622,6 +622,7 @@ public class GameManager : MonoBehaviour
     {
         isPause = true;
         isWaiting = true;
+        isTouchPursuer = false;
         if (isDead)
         {
             mapCreater.CreateTombstone(player.transform.position.x);

@@ -227,7 +227,9 @@ public class OnTheWayTests
     {
         // left swinging on the first vine, the player is caught up by the pursuer; then a tap on a tree
         var shots = Play(HostRun.ReturningPlayer(), new[] { "click StartButton" }.Concat(Watch(21, 0.25f))
-            .Concat(new[] { "wait 0.0167", "tap 1400 540", "wait 0.0667", "screen" }).Concat(Watch(8, 0.25f)));
+            .Concat(new[] { "wait 0.0167", "tap 1400 540", "wait 0.0667", "screen" }).Concat(Watch(8, 0.25f))
+            .Concat(new[] { "wait 2", "click ToShopButton", "wait 2", "click BackgroundButton", "wait 2", "click StartButton", "wait 1.5",
+                "tap 960 540", "wait 3", "screen" }));
         var seen = shots.Select((s, i) => (s, i)).Where(p => p.s.Get("Pursuer") != null).ToList();
         Assert.True(seen.Count >= 3, Track(shots));
 
@@ -246,9 +248,12 @@ public class OnTheWayTests
 
         // then a tap on a tree launches nothing: the player falls on to the ground and the distance stays
         AssertThere(shots[20], "Trunk", 1400, 540);
-        var after = shots.Skip(21).ToList();
+        var after = shots.Skip(21).Take(9).ToList();
         Assert.DoesNotContain(after, s => s.Played("Sound/RopeLaunch"));
         Assert.True(after.Last().Role.Y < 0.5f, Track(shots));
         Assert.Equal(Regex.Match(shots[t].Text, @"DistanceText: \S+").Value, Regex.Match(after.Last().Text, @"DistanceText: \S+").Value);
+
+        // the touch ends with the game: after game over, the shop and a new start, a tap lets go of the first vine and the player falls
+        Assert.True(shots.Last().Role.Y < 0.5f, shots.Last().Text);
     }
 }
