@@ -22,12 +22,10 @@ public class AiModeTests
     /// <summary>A rival's label: over its head (no distance) or at the screen's edge (its distance from the player).</summary>
     record Label(string Name, float? Distance, int Place);
 
-    record Role(float X, float Y, int Sx, int Sy);
-
-    record Shot(string Text, List<Label> Labels, List<Role> Roles)
+    record Shot(string Text, List<Label> Labels, List<Thing> Roles)
     {
         /// <summary>The role the camera follows.</summary>
-        public Role Followed => Roles.FirstOrDefault(r => System.Math.Abs(r.Sx - FollowX) < 60);
+        public Thing Followed => Roles.FirstOrDefault(r => System.Math.Abs(r.Sx - FollowX) < 60);
     }
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -38,19 +36,16 @@ public class AiModeTests
         string hud = Regex.Match(screen, @"\[window GameUI\]\n((?:  .*\n)*)").Groups[1].Value;
         foreach (Match m in Regex.Matches(hud, @"^  text Name: (.*)\n(?:  text Distance: ([-0-9.]+) M\n)?  text Place: (\d+)$", RegexOptions.Multiline))
             labels.Add(new Label(m.Groups[1].Value, m.Groups[2].Success ? F(m.Groups[2].Value) : null, int.Parse(m.Groups[3].Value)));
-        var roles = Regex.Matches(screen, @"^  Role layer=\S+ world=\(([-0-9.]+),([-0-9.]+)\) screen=\(([-0-9]+),([-0-9]+)\)", RegexOptions.Multiline)
-            .Select(m => new Role(F(m.Groups[1].Value), F(m.Groups[2].Value), int.Parse(m.Groups[3].Value), int.Parse(m.Groups[4].Value))).ToList();
+        var roles = HostRun.World(screen).Where(t => t.Name == "Role").ToList();
         return new Shot(screen, labels, roles);
     }
-
-    static IEnumerable<string> Watch(int n, string wait) => Enumerable.Range(0, n).SelectMany(_ => new[] { wait, "screen" });
 
     /// <summary>Shots: 0 the menu; 1-20 every 0.5 s from the AI button on; 21 at 13.2 s; 22-25 after each camera switch;
     /// 26-27 after the pause button; then one every second until the result tip has come and gone.</summary>
     static readonly Lazy<List<Shot>> race = new(() => HostRun.Screens(HostRun.Run(HostRun.ReturningPlayer(), null,
-            new[] { "screen", "click AIButton" }.Concat(Watch(20, "wait 0.5")).Concat(new[] { "wait 3.2", "screen" })
+            new[] { "screen", "click AIButton" }.Concat(HostRun.Watch(20, "wait 0.5")).Concat(new[] { "wait 3.2", "screen" })
             .Concat(Enumerable.Range(0, 4).SelectMany(_ => new[] { "click SwitchCameraButton", "wait 0.05", "screen" }))
-            .Concat(new[] { "click PauseButton" }).Concat(Watch(2, "wait 0.5")).Concat(Watch(34, "wait 1")).ToArray()))
+            .Concat(new[] { "click PauseButton" }).Concat(HostRun.Watch(2, "wait 0.5")).Concat(HostRun.Watch(34, "wait 1")).ToArray()))
         .Select(Read).ToList());
 
     const int Switched = 22, Paused = 26, After = 28;

@@ -22,9 +22,9 @@ public class GameOverTests
     /// <summary>A world object's x and y in a screen print.</summary>
     static (float x, float y) At(string screen, string name)
     {
-        var m = Regex.Match(screen, "^  " + name + @" layer=\S+ world=\(([-0-9.]+),([-0-9.]+)\)", RegexOptions.Multiline);
-        Assert.True(m.Success, screen);
-        return (F(m.Groups[1].Value), F(m.Groups[2].Value));
+        var thing = HostRun.World(screen).FirstOrDefault(t => t.Name == name);
+        Assert.True(thing != null, screen);
+        return (thing.X, thing.Y);
     }
 
     /// <summary>A text's value in a screen print.</summary>
@@ -199,7 +199,7 @@ public class GameOverTests
         Windows(shots[2], "GameUI");
         Assert.Equal("200", Text(shots[2], "CoinText"));
         // back on the first tree ahead of where the player fell, waiting for a tap; the distance goes on from there
-        var trees = Regex.Matches(over, @"^  Trunk layer=Linkable world=\(([-0-9.]+),", RegexOptions.Multiline).Select(m => F(m.Groups[1].Value));
+        var trees = HostRun.World(over).Where(t => t.Name == "Trunk" && t.Layer == "Linkable").Select(t => t.X);
         float next = trees.Where(x => x > died.x).Min();
         var back = At(shots[2], "Role");
         Assert.InRange(back.x, next - 0.5f, next + 0.5f);

@@ -5,6 +5,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>Runs the start (Host) as a user would: a fresh process fed commands on standard input.</summary>
 public static class HostRun
@@ -36,6 +39,17 @@ public static class HostRun
     public static string[] Screens(string output) => output.Replace("\r", "").Split("> screen\n").Skip(1)
         .Select(b => b.IndexOf("\n> ", StringComparison.Ordinal) is int end && end >= 0 ? b.Substring(0, end) : b).ToArray();
 
+    /// <summary>The world objects of a screen print, as the start lists them.</summary>
+    public static List<Thing> World(string screen) => Regex.Matches(screen,
+            @"^  (\S+) layer=(\S+) world=\(([-0-9.]+),([-0-9.]+)\) screen=\(([-0-9]+),([-0-9]+)\)", RegexOptions.Multiline)
+        .Select(m => new Thing(m.Groups[1].Value, m.Groups[2].Value, F(m.Groups[3].Value), F(m.Groups[4].Value),
+            int.Parse(m.Groups[5].Value), int.Parse(m.Groups[6].Value))).ToList();
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>Commands that watch the run: the given wait, then a screen print, so many times.</summary>
+    public static IEnumerable<string> Watch(int steps, string wait) => Enumerable.Range(0, steps).SelectMany(_ => new[] { wait, "screen" });
+
     /// <summary>A player back for another game: the guide is done and the start prompt was seen (the save template otherwise).</summary>
     public static string ReturningPlayer()
     {
@@ -51,6 +65,9 @@ public static class HostRun
     /// <summary>The save file as the game last wrote it.</summary>
     public static string SaveXml(string save) => File.ReadAllText(Path.Combine(save, "save.xml"));
 }
+
+/// <summary>A world object in a screen print: its name, layer, world position and screen position.</summary>
+public record Thing(string Name, string Layer, float X, float Y, int Sx, int Sy);
 
 /// <summary>The game's server stand-in on a free local port, for the tests that need it.</summary>
 public sealed class ServerRun : IDisposable

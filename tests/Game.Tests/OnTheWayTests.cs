@@ -12,8 +12,6 @@ using Xunit;
 /// </summary>
 public class OnTheWayTests
 {
-    record Thing(string Name, float X, float Y, int Sx, int Sy);
-
     /// <summary>One `screen` print: its text and the world objects listed in it.</summary>
     record Shot(string Text, List<Thing> Things)
     {
@@ -26,14 +24,7 @@ public class OnTheWayTests
     }
 
     static List<Shot> Play(string save, IEnumerable<string> commands) => HostRun.Screens(HostRun.Run(save, null, commands.ToArray()))
-        .Select(b => new Shot(b, Regex.Matches(b, @"^  (\S+) layer=\S+ world=\(([-0-9.]+),([-0-9.]+)\) screen=\(([-0-9]+),([-0-9]+)\)", RegexOptions.Multiline)
-            .Select(m => new Thing(m.Groups[1].Value, F(m.Groups[2].Value), F(m.Groups[3].Value), int.Parse(m.Groups[4].Value), int.Parse(m.Groups[5].Value))).ToList()))
-        .ToList();
-
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-
-    static IEnumerable<string> Watch(int steps, float every) => Enumerable.Range(0, steps)
-        .SelectMany(_ => new[] { "wait " + every.ToString(CultureInfo.InvariantCulture), "screen" });
+        .Select(b => new Shot(b, HostRun.World(b))).ToList();
 
     /// <summary>Start, let go of the first vine, fly for the given seconds and press the test sprint button.</summary>
     static string[] SprintAfter(float seconds) => new[] { "click StartButton", "wait 0.5", "tap 960 540",
@@ -49,7 +40,7 @@ public class OnTheWayTests
     public void TheSprintRushesThroughPeppersWithoutCountingThemAndAPepperFlownThroughAfterwardsShowsOnTheMeter()
     {
         // low in the first flight the sprint runs through the pepper band (5-9 m) and ends in flight; the fall passes a pepper
-        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1.9f).Concat(Watch(18, 0.25f)));
+        var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1.9f).Concat(HostRun.Watch(18, "wait 0.25")));
         Shot before = shots[0];
         var after = shots.Skip(1).ToList();
         Assert.Equal(0, before.Peppers);
@@ -84,8 +75,8 @@ public class OnTheWayTests
         // the parameter editor makes peppers thick along the first flight: ten a 20 m cycle, 9-13 m high
         var shots = Play(HostRun.ReturningPlayer(), new[] { "click ParameterEditButton", "type Cycle/Input 20",
                 "type PepperLimit/MinInput 10", "type PepperLimit/MaxInput 10", "type PepperHeight/MaxInput 13", "type PepperHeight/MinInput 9",
-                "click OkButton", "click StartButton", "wait 0.4", "tap 960 540" }.Concat(Watch(9, 0.25f))
-            .Append("click SprintButton").Concat(Watch(16, 0.25f)));
+                "click OkButton", "click StartButton", "wait 0.4", "tap 960 540" }.Concat(HostRun.Watch(9, "wait 0.25"))
+            .Append("click SprintButton").Concat(HostRun.Watch(16, "wait 0.25")));
         var filling = shots.Take(9).ToList();
         Assert.True(filling.Zip(filling.Skip(1)).All(p => p.Second.Peppers >= p.First.Peppers), Track(filling));
         Assert.Equal(5, filling.Last().Peppers);
@@ -111,7 +102,7 @@ public class OnTheWayTests
     {
         // two sprints carry the player past bullet marks; a warned bullet meets the player falling after the second
         var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 3.2", "click TestSprintButton", "wait 3.5" })
-            .Concat(Watch(26, 0.1f)));
+            .Concat(HostRun.Watch(26, "wait 0.1")));
         var run = shots.Skip(1).ToList();
         int warned = run.FindIndex(s => s.Warning);
         int bullet = run.FindIndex(s => s.Get("Bullet") != null);
@@ -134,9 +125,9 @@ public class OnTheWayTests
     {
         // swinging under the cloud, the player lets go as a ghost comes flying from behind, and taps it
         var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 2.2", "screen", "wait 0.3", "screen",
-                "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(Watch(7, 0.05f))
-            .Concat(new[] { "tap 960 540", "wait 0.0667", "screen", "tap 70 200", "wait 0.0667", "screen" }).Concat(Watch(14, 0.1f))
-            .Concat(new[] { "wait 0.0167", "tap 1000 700", "wait 0.0667", "screen" }).Concat(Watch(8, 0.1f)));
+                "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(HostRun.Watch(7, "wait 0.05"))
+            .Concat(new[] { "tap 960 540", "wait 0.0667", "screen", "tap 70 200", "wait 0.0667", "screen" }).Concat(HostRun.Watch(14, "wait 0.1"))
+            .Concat(new[] { "wait 0.0167", "tap 1000 700", "wait 0.0667", "screen" }).Concat(HostRun.Watch(8, "wait 0.1")));
         Shot before = shots[11];
         AssertThere(before, "Ghost", 70, 200);
         Assert.True(before.Get("Ghost").X < before.Role.X, "it comes from behind: " + before.Text);
@@ -167,7 +158,7 @@ public class OnTheWayTests
         // the bullets sweep through the bottom of its swing
         var shots = Play(HostRun.ReturningPlayer(), new[] { "click ParameterEditButton", "type Cycle/Input 20",
                 "type BulletLimit/MaxInput 3", "type BulletLimit/MinInput 3", "type BulletHeight/MinInput 6", "type BulletHeight/MaxInput 8",
-                "click OkButton", "click StartButton" }.Concat(Watch(18, 0.2f)));
+                "click OkButton", "click StartButton" }.Concat(HostRun.Watch(18, "wait 0.2")));
         int warned = shots.FindIndex(s => s.Warning && s.Played("warning"));
         int bullet = shots.FindIndex(s => s.Get("Bullet") != null);
         int hit = shots.FindIndex(s => s.Played("BulletHit"));
@@ -190,9 +181,9 @@ public class OnTheWayTests
         // the sprint ends beside a drifting cloud; a tap on it launches the rope there; swinging low under it,
         // the player lets go as a mammoth walks up from behind, and taps its back
         var shots = Play(HostRun.ReturningPlayer(), SprintAfter(1).Concat(new[] { "wait 2.2", "screen", "wait 0.3", "screen",
-                "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(Watch(12, 0.05f))
-            .Concat(new[] { "wait 0.05", "screen", "tap 960 540", "wait 0.0167", "screen", "tap 437 230" }).Concat(Watch(12, 0.1f))
-            .Concat(new[] { "tap 960 540" }).Concat(Watch(5, 0.1f)));
+                "wait 0.0334", "tap 560 80", "wait 0.0667", "screen" }).Concat(HostRun.Watch(12, "wait 0.05"))
+            .Concat(new[] { "wait 0.05", "screen", "tap 960 540", "wait 0.0167", "screen", "tap 437 230" }).Concat(HostRun.Watch(12, "wait 0.1"))
+            .Concat(new[] { "tap 960 540" }).Concat(HostRun.Watch(5, "wait 0.1")));
         AssertThere(shots[2], "Cloud", 560, 80);
         var cloud = shots[2].Things.First(t => t.Name.Contains("Cloud"));
         Assert.True(cloud.X > shots[1].Get(cloud.Name).X + 0.1f, "the cloud drifts while seen: " + shots[1].Text);
@@ -226,8 +217,8 @@ public class OnTheWayTests
     public void ThePursuerComesAtTheSegmentSpeedItsTouchKnocksThePlayerBackAndThenTapsDoNothing()
     {
         // left swinging on the first vine, the player is caught up by the pursuer; then a tap on a tree
-        var shots = Play(HostRun.ReturningPlayer(), new[] { "click StartButton" }.Concat(Watch(21, 0.25f))
-            .Concat(new[] { "wait 0.0167", "tap 1400 540", "wait 0.0667", "screen" }).Concat(Watch(8, 0.25f))
+        var shots = Play(HostRun.ReturningPlayer(), new[] { "click StartButton" }.Concat(HostRun.Watch(21, "wait 0.25"))
+            .Concat(new[] { "wait 0.0167", "tap 1400 540", "wait 0.0667", "screen" }).Concat(HostRun.Watch(8, "wait 0.25"))
             .Concat(new[] { "wait 2", "click ToShopButton", "wait 2", "click BackgroundButton", "wait 2", "click StartButton", "wait 1.5",
                 "tap 960 540", "wait 3", "screen" }));
         var seen = shots.Select((s, i) => (s, i)).Where(p => p.s.Get("Pursuer") != null).ToList();

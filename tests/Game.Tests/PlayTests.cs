@@ -25,8 +25,6 @@ public class PlayTests
     /// <summary>A tap takes two frames; this wait makes a tap and it one watch step (six frames) long.</summary>
     const string AfterTap = "wait 0.0667";
 
-    record Thing(string Name, string Layer, float X, float Y, int Sx, int Sy);
-
     /// <summary>One `screen` print.</summary>
     class Shot
     {
@@ -52,23 +50,9 @@ public class PlayTests
         public float CameraY => Role.Y - (Role.Sy - 540) / PixelsPerMetre;
     }
 
-    static List<Shot> Shots(string output)
-    {
-        var shots = new List<Shot>();
-        foreach (var block in HostRun.Screens(output))
-        {
-            var shot = new Shot { Text = block };
-            foreach (Match m in Regex.Matches(shot.Text, @"^  (\S+) layer=(\S+) world=\(([-0-9.]+),([-0-9.]+)\) screen=\(([-0-9]+),([-0-9]+)\)", RegexOptions.Multiline))
-                shot.Things.Add(new Thing(m.Groups[1].Value, m.Groups[2].Value, F(m.Groups[3].Value), F(m.Groups[4].Value),
-                    int.Parse(m.Groups[5].Value), int.Parse(m.Groups[6].Value)));
-            shots.Add(shot);
-        }
-        return shots;
-    }
+    static List<Shot> Shots(string output) => HostRun.Screens(output).Select(b => new Shot { Text = b, Things = HostRun.World(b) }).ToList();
 
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-
-    static IEnumerable<string> Watch(int steps) => Enumerable.Range(0, steps).SelectMany(_ => new[] { "wait 0.1", "screen" });
+    static IEnumerable<string> Watch(int steps) => HostRun.Watch(steps, "wait 0.1");
 
     static List<Shot> Play(string save, IEnumerable<string> commands) => Shots(HostRun.Run(save, null, commands.ToArray()));
 

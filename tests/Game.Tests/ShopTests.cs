@@ -26,7 +26,7 @@ public class ShopTests
     static string Saved(string save, string element) => Regex.Match(HostRun.SaveXml(save), $"<{element}>([^<]*)</{element}>").Groups[1].Value;
 
     /// <summary>The screen x of the first trunk (world x 0, the menu's tree).</summary>
-    static int TrunkX(string screen) => int.Parse(Regex.Match(screen, @"Trunk layer=Linkable world=\(0\.0,7\.0\) screen=\((\d+),").Groups[1].Value);
+    static int TrunkX(string screen) => HostRun.World(screen).First(t => t.Name == "Trunk" && t.Layer == "Linkable" && t.X == 0 && t.Y == 7).Sx;
 
     /// <summary>The name and state lines of the kind's items (Role or Rope), one string an item.</summary>
     static string[] Items(string screen, string kind) => Regex.Split(screen, $"\n\\s+button {kind}Button: ").Skip(1)
