@@ -117,11 +117,12 @@ public class EditorTests
     }
 
     [Fact]
-    public void EnglishFromTheSaveEditorRebuildsTheMenuAndShopInEnglishAndChineseRestoresThem()
+    public void EnglishFromTheSaveEditorRebuildsTheMenuShopAndRankingInEnglishAndChineseRestoresThem()
     {
         var screens = HostRun.Screens(HostRun.Run(HostRun.ReturningPlayer(), null, "click SaveEditButton", "click English", "screen",
             "click SaveEditButton", "screen", "click OkButton", "click ShopButton", "screen",
-            "click BackgroundButton", "click SaveEditButton", "click Chinese", "screen", "click ShopButton", "screen"));
+            "click BackgroundButton", "click RankingListButton", "screen", "click SaveEditButton", "click Chinese", "screen",
+            "click ShopButton", "screen", "click BackgroundButton", "click RankingListButton", "screen"));
         Assert.Contains("button StartButton: Start", screens[0]);
         Assert.Contains("button ShopButton: Shop", screens[0]);
         Assert.Contains("button SaveEditButton: Save Editor", screens[0]);
@@ -129,7 +130,11 @@ public class EditorTests
         Assert.Contains("button GetAllRole: Own all roles", screens[1]);
         Assert.Contains("button RoleButton: Tarzan Next Door", screens[2]);
         Assert.Contains("button RopeButton: Vine of Love", screens[2]);
-        Assert.Contains("button StartButton: 开始游戏", screens[3]);
-        Assert.Contains("button RoleButton: 隔壁的泰山", screens[4]);
+        Assert.Contains("button RestoreButton: Restore Purchases", screens[2]);
+        Assert.Contains("text CurrentRankLabel: Current Rank", screens[3]);
+        Assert.Contains("button StartButton: 开始游戏", screens[4]);
+        Assert.Contains("button RoleButton: 隔壁的泰山", screens[5]);
+        Assert.Contains("button RestoreButton: 恢复购买", screens[5]);
+        Assert.Contains("text CurrentRankLabel: 当前排名", screens[6]);
     }
 }
