@@ -55,7 +55,7 @@ using UnityEngine;
 
         public string GetParam(string pType, string defaultVal = "")
 		{
-            if (paramsData != null)
+            if (paramsData != null && paramsData.dataList != null)
             {
                 foreach(var param in paramsData.dataList)
                 {
@@ -71,7 +71,7 @@ using UnityEngine;
 
         public int GetParam_Int(string pType, int defaultVal = -1)
         {
-            if (paramsData != null)
+            if (paramsData != null && paramsData.dataList != null)
             {
                 int pVal;
                 foreach (var param in paramsData.dataList)

@@ -43,6 +43,11 @@ public class GameSave : MonoBehaviour
     #region 创建与加载
     private void CreateXML()
     {
+        //保留读不出的旧存档，不让模板覆盖掉
+        if (File.Exists(path))
+        {
+            File.Copy(path, path + ".bak", true);
+        }
         xml = LoadUtility.GetXMLInStreaming("save.xml");
         xml.Save(path);
     }
@@ -54,7 +59,15 @@ public class GameSave : MonoBehaviour
         if (File.Exists(path))
         {
             xml = new XmlDocument();
-            xml.Load(path);
+            try
+            {
+                xml.Load(path);
+            }
+            catch (XmlException e)
+            {
+                Debug.Log("存档损坏(" + e.Message + ")，xml重新创建");
+                CreateXML();
+            }
         }
         else
         {
@@ -141,9 +154,9 @@ public class GameSave : MonoBehaviour
             _bgmVolume = float.Parse(settingNode.SelectSingleNode("bgm_volume").InnerText);
             _soundVolume = float.Parse(settingNode.SelectSingleNode("sound_volume").InnerText);
         }
-        catch
+        catch (System.Exception e)
         {
-            Debug.Log("xml重新创建");
+            Debug.Log("存档读取失败(" + e.Message + ")，xml重新创建");
             CreateXML();
             GetValue();
         }
@@ -629,7 +642,7 @@ public class GameSave : MonoBehaviour
         set
         {
             _bgmVolume = Mathf.Clamp01(value);
-            settingNode.SelectSingleNode("bgm_volume").InnerText = value.ToString();
+            settingNode.SelectSingleNode("bgm_volume").InnerText = _bgmVolume.ToString();
             SaveXML();
         }
     }
@@ -643,7 +656,7 @@ public class GameSave : MonoBehaviour
         set
         {
             _soundVolume = Mathf.Clamp01(value);
-            settingNode.SelectSingleNode("sound_volume").InnerText = value.ToString();
+            settingNode.SelectSingleNode("sound_volume").InnerText = _soundVolume.ToString();
             SaveXML();
         }
     }
@@ -671,11 +684,13 @@ public class GameSave : MonoBehaviour
         XmlNode node = everydayMissionNode.SelectSingleNode("mission_" + index);
         node.Attributes.GetNamedItem("id").Value = id.ToString();
         node.Attributes.GetNamedItem("alreadyReceive").Value = isReceive ? "true" : "false";
+        SaveXML();
     }
     public void SetEverydayMission(int index, bool isReceive)
     {
         XmlNode node = everydayMissionNode.SelectSingleNode("mission_" + index);
         node.Attributes.GetNamedItem("alreadyReceive").Value = isReceive ? "true" : "false";
+        SaveXML();
     }
     public bool GetProgressReward(int index)
     {
@@ -687,6 +702,7 @@ public class GameSave : MonoBehaviour
     {
         XmlNode node = everydayMissionNode.SelectSingleNode("progress_reward_" + index);
         node.Attributes.GetNamedItem("alreadyReceive").Value = isReceive ? "true" : "false";
+        SaveXML();
     }
     #endregion
 }

@@ -25,9 +25,12 @@ public class TextReader : IEnumerable
     //读取文件
     public TextReader(string path)
     {
-        FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-        byte[] bytes = new byte[fs.Length];
-        fs.Read(bytes, 0, (int)fs.Length);
+        byte[] bytes;
+        using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+        {
+            bytes = new byte[fs.Length];
+            fs.Read(bytes, 0, (int)fs.Length);
+        }
         string cons = Encoding.UTF8.GetString(bytes);
         StringReader sr = new StringReader(cons);
         string tmp = sr.ReadLine();
@@ -115,7 +118,10 @@ public class TextReader : IEnumerable
                         isInbrace = true;
                 }
                 else
+                {
                     tmp.Append(c);
+                    isEscape = false;
+                }
             }//非Tab和Space
 
         }//for
