@@ -167,17 +167,18 @@ public class AIControl : PlayerControl
         if (hit.transform != null)
         {
             LinkableElement element = GetLinkableElement(hit.transform);
-            // The anchor is parented to the object that was hit, so the rope end follows that
-            // object while it moves.
-            Transform point = new GameObject("TrackPoint").transform;
-            point.position = hit.point;
-            point.SetParent(hit.transform);
 
             //处理延迟连接元素
             if (element is FlyingAnimalLinkable && (element as FlyingAnimalLinkable).isAfterLinked)
             {
                 return false;
             }
+
+            // The anchor is parented to the object that was hit, so the rope end follows that
+            // object while it moves.
+            Transform point = new GameObject("TrackPoint").transform;
+            point.position = hit.point;
+            point.SetParent(hit.transform);
 
             //元素的射线击中效果
             element.OnLaunch(hit.point);

@@ -43,11 +43,11 @@ public class FloatCondition : TransitionCondition
     {
         if (conditionType == FloatConditionType.Greater)
         {
-            return (targetValue > parameter.value ? true : false);
+            return (parameter.value > targetValue ? true : false);
         }
         else
         {
-            return (targetValue <= parameter.value ? true : false);
+            return (parameter.value < targetValue ? true : false);
         }
     }
 }
@@ -70,11 +70,11 @@ public class IntCondition : TransitionCondition
     {
         if (conditionType == IntConditionType.Greater)
         {
-            return (targetValue > parameter.value ? true : false);
+            return (parameter.value > targetValue ? true : false);
         }
         else if (conditionType == IntConditionType.Less)
         {
-            return (targetValue < parameter.value ? true : false);
+            return (parameter.value < targetValue ? true : false);
         }
         else if (conditionType == IntConditionType.Equal)
         {

@@ -117,7 +117,8 @@ public class AIPlayerStateMachine : MonoBehaviour,IStateMachine
                     }
                 }
             }
-            if (bestTransition != null)
+            //已在目标状态时不重新进入，死亡后不再离开
+            if (bestTransition != null && bestTransition.toState != currentState && !(currentState is DeathState))
             {
                 SetCurrentState(bestTransition.toState);
             }

@@ -94,7 +94,7 @@ public class CameraControl : MonoBehaviour
     {
         float screenWidth = Screen.width;
         float multiplier = BaseWidth / screenWidth;
-        orthographicSize = Screen.width / 100 * BaseSize * multiplier;
+        orthographicSize = screenWidth / 100 * BaseSize * multiplier;
         mainCamera.orthographicSize = orthographicSize;
         effectCamera.orthographicSize = orthographicSize;
         viewHeigth = mainCamera.orthographicSize * 2;

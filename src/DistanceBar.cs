@@ -56,7 +56,7 @@ public class DistanceBar : MonoBehaviour
         if(playerRateInCurrentSegment >= 1)
         {
             segment++;//将区间数加1
-            GameManager.instance.pursuerSpeed = GameParameter.distanceSegmentSpeed[segment - 1];//更新追击速度
+            GameManager.instance.pursuerSpeed = GameParameter.distanceSegmentSpeed[segment];//更新追击速度
         }
 
         //计算各自在当前区间的距离

@@ -51,6 +51,7 @@ public class DistanceFlag : CollisionElement {
     }
 
     private IEnumerator Fadeout() {
+        int index = currentDistanceIndex;
         Color c = Color.white;
         while (c.a > 0) {
             c.a -= Time.deltaTime * fadeSpeed;
@@ -60,6 +61,6 @@ public class DistanceFlag : CollisionElement {
             }
             yield return null;
         }
-        SetPosition(currentDistanceIndex + 1);
+        SetPosition(index + 1);
     }
 }

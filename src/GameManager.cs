@@ -556,7 +556,8 @@ public class GameManager : MonoBehaviour
         fromPos.y = 5;
         LayerMask mask = 1 << LayerMask.NameToLayer("Linkable");
         RaycastHit2D ray = Physics2D.Raycast(fromPos, new Vector2(1f, 0), 100f, mask);
-        float originPosX = ray.transform.position.x;
+        //前方没有可连接物时在原地复活
+        float originPosX = ray.transform != null ? ray.transform.position.x : fromPos.x;
 
         CreateNewPlayer();
         Vector2 pos = new Vector2(originPosX, roleItem.originalY);

@@ -312,7 +312,7 @@ public class MapCreater : MonoBehaviour
             if (GameManager.instance.playerPhysx.motion != Motion.SprintMotion)
             {
                 float height = 0;
-                MapType mapType = GameManager.instance.GetMapTypeByPos(lastBuildingPos);
+                MapType mapType = GameManager.instance.GetMapTypeByPos(player.position.x);
                 if (mapType == MapType.Cavern)
                 {
                     height = Random.Range(GameParameter.bulletLowerHeight, 10);

@@ -10,6 +10,8 @@ public class PlayerAfterimage : MonoBehaviour
     [SerializeField]
     private GameObject[] trailEffect;
 
+    private Coroutine showCorou;
+
     private void Awake()
     {
         GameManager.instance.playerAfterimage = this;
@@ -25,7 +27,12 @@ public class PlayerAfterimage : MonoBehaviour
     {
         if (value != 0)
         {
-            StartCoroutine(ShowCombo());
+            //再次连击时重新计时，之前的协程不再提前关闭残影
+            if (showCorou != null)
+            {
+                StopCoroutine(showCorou);
+            }
+            showCorou = StartCoroutine(ShowCombo());
         }
     }
 

@@ -138,10 +138,10 @@ public class PlayerControl : MonoBehaviour
                 if (hit.transform != null)
                 {
                     var target = GetLinkableElement(hit.transform);
+                    if (target is FlyingAnimalLinkable && (target as FlyingAnimalLinkable).isAfterLinked) { return; }
                     var empty = new GameObject("TrackPoint").transform;
                     empty.position = hit.point;
                     empty.SetParent(hit.transform);
-                    if (target is FlyingAnimalLinkable && (target as FlyingAnimalLinkable).isAfterLinked) { return; }
                     target.OnLaunch(hit.point);
                     rope.Launch(target, empty, hit.point);
 
@@ -154,10 +154,10 @@ public class PlayerControl : MonoBehaviour
     public void Launch(Vector3 worldPos, Transform target)
     {
         var linkElement = GetLinkableElement(target);
+        if (linkElement is FlyingAnimalLinkable && (linkElement as FlyingAnimalLinkable).isAfterLinked) { return; }
         var empty = new GameObject("TrackPoint").transform;
         empty.position = worldPos;
         empty.SetParent(target);
-        if (linkElement is FlyingAnimalLinkable && (linkElement as FlyingAnimalLinkable).isAfterLinked) { return; }
         linkElement.OnLaunch(worldPos);
         rope.Launch(linkElement, empty, worldPos);
 
@@ -272,7 +272,7 @@ public class PlayerControl : MonoBehaviour
         GameManager.instance.isTouchPursuer = true;
     }
 
-    private void OnSelectedDrawGizmos()
+    private void OnDrawGizmosSelected()
     {
         var dis = groundDistance;
         if (dis != -1)

@@ -131,7 +131,7 @@ public class PlayerPhysx : PhysxPoint
     /// <summary>
     /// 和绳线直接连接的四肢的角度
     /// </summary>
-    public float detalAngle { get { return Mathf.Max(Vector2.Angle(prevPosition, position), 0.0001f); } }
+    public float detalAngle { get { return Mathf.Max(Vector2.Angle(prevPosition - origin, position - origin), 0.0001f); } }
 
     /// <summary>
     /// 周期
@@ -277,6 +277,7 @@ public class PlayerPhysx : PhysxPoint
     public void DoUniformFallMotion()
     {
         t = 0;
+        prevFallPos = 0;
         uniformFallAccle = Vector2.zero;
         motion = Motion.UniformFallMotion;
     }
@@ -315,7 +316,7 @@ public class PlayerPhysx : PhysxPoint
         //正交分解速度
         v = velocity.magnitude;
         projectileDir = velocity.y < 0 ? -1 : 1;
-        theta = velocity.y == 0 ? 0 : Mathf.Acos(velocity.x / v);
+        theta = v == 0 ? 0 : Mathf.Acos(velocity.x / v);
         sinTheta = Mathf.Sin(theta);
         cosTheta = Mathf.Cos(theta);
         projectilePos = position;

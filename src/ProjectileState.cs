@@ -58,7 +58,7 @@ public class ProjectileState : AIPlayerState
             Vector2 point = hit.point;
             point.x += UnityEngine.Random.Range(0.15f, 0.35f);
             point.y += UnityEngine.Random.Range(-0.1f, 0.1f);
-            if (stateMachine.control.Launch(hit.point))
+            if (stateMachine.control.Launch(point))
             {
                 stateMachine.SetToggleParameter("launch", true);
                 return;
@@ -72,7 +72,7 @@ public class ProjectileState : AIPlayerState
                 Vector2 point = hit2.point;
                 point.x -= UnityEngine.Random.Range(0.15f, 0.35f);
                 point.y += UnityEngine.Random.Range(-0.1f, 0.1f);
-                if (stateMachine.control.Launch(hit2.point))
+                if (stateMachine.control.Launch(point))
                 {
                     stateMachine.SetToggleParameter("launch", true);
                     return;

@@ -51,11 +51,17 @@ public class StoneShape : RandomShape
     /// </summary>
     private Vector2 initialVector;
 
+    /// <summary>
+    /// 初始缩放
+    /// </summary>
+    private Vector3 initialScale;
+
     private void Awake()
     {
         trans = transform;
         material = GetComponent<SpriteRenderer>().material;
         initialVector = material.GetTextureScale(textureName);
+        initialScale = transform.localScale;
     }
 
     private void Start()
@@ -69,7 +75,7 @@ public class StoneShape : RandomShape
     /// </summary>
     protected override void CreateShape()
     {
-        Vector3 tempScale = trans.localScale;
+        Vector3 tempScale = initialScale;
         float xRandom = Random.Range(xMinRange, xMaxRange);
         float yRandom = Random.Range(yMinRange, yMaxRange);
         tempScale.x += tempScale.x * xRandom;

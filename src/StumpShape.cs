@@ -29,11 +29,13 @@ public class StumpShape : RandomShape
 
     private Material material;
 
+    private Vector3 initialScale;
 
     private void Awake()
     {
         trans = transform;
         material = treeStump.material;
+        initialScale = trans.localScale;
     }
 
     private void Start()
@@ -45,7 +47,7 @@ public class StumpShape : RandomShape
     protected override void CreateShape()
     {
         float yScale = Random.Range(minScale, maxScale);
-        Vector3 tempScale = trans.localScale;
+        Vector3 tempScale = initialScale;
         tempScale += tempScale * yScale;
         if(Random.Range(0,2) == 1)
         {
