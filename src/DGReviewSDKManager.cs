@@ -21,9 +21,9 @@ public class DGReviewSDKManager : MonoBehaviour, IReviewManager
         // Assigning rather than adding means each Review call replaces the previous callback.
         onRateEvent = callback;
 
-        AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject javaRateUs = new AndroidJavaObject("com.zalvinia.rateus.JavaRateus");
+        using AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject javaRateUs = new AndroidJavaObject("com.zalvinia.rateus.JavaRateus");
         javaRateUs.CallStatic("app_launched", currentActivity);
     }
 

@@ -68,11 +68,11 @@ using System.Collections.Generic;
 
                 request.ContentType = "text/html;charset=UTF-8;";
 
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                using HttpWebResponse response = request.GetResponse() as HttpWebResponse;
 
                 Stream stream = response.GetResponseStream();
 
-                StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
+                using StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
 
                 result = streamReader.ReadToEnd();
             }
@@ -112,17 +112,17 @@ using System.Collections.Generic;
                 request.ContentLength = param.Length;
 
                 //将参数写入到请求数据流
-                Stream reqStream = request.GetRequestStream();
+                using Stream reqStream = request.GetRequestStream();
 
                 reqStream.Write(param, 0, param.Length);  
 
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
                 //获取返回的流
 
                 Stream stream = response.GetResponseStream();
 
-                StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
+                using StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
 
                 result = streamReader.ReadToEnd();
 
@@ -167,11 +167,11 @@ using System.Collections.Generic;
 
                     request.ContentType = "text/html;charset=UTF-8;";
 
-                    HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                    using HttpWebResponse response = request.GetResponse() as HttpWebResponse;
 
                     Stream stream = response.GetResponseStream();
 
-                    StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
+                    using StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
 
                     result = streamReader.ReadToEnd();
 
@@ -220,16 +220,16 @@ using System.Collections.Generic;
                     request.ContentLength = param.Length;
 
 
-                    Stream reqStream = request.GetRequestStream();
+                    using Stream reqStream = request.GetRequestStream();
 
                     reqStream.Write(param, 0, param.Length);
 
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                    using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
                     //获取返回的流
                     Stream stream = response.GetResponseStream();
 
-                    StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
+                    using StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
 
                     result = streamReader.ReadToEnd();
 
@@ -268,7 +268,7 @@ using System.Collections.Generic;
                 {
                     startAdd = true;
                 }
-                paramString += pair.Key + "=" + pair.Value;
+                paramString += pair.Key + "=" + WebUtility.UrlEncode(pair.Value);
 
             }
             return paramString;

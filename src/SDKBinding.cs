@@ -333,6 +333,10 @@ public class SDKBinding : Singleton<SDKBinding>
                     }
                 });
             }
+            else
+            {
+                callback(false, string.Empty);
+            }
         }
         else
         {

@@ -280,7 +280,7 @@ public class SDKService : Singleton<SDKService>
         sets.Add("dgUdid", _dgAccount);
         sets.Add("userHead", string.Empty + headID);
         sets.Add("userName", name);
-        sets.Add("userScore", string.Empty + score);
+        sets.Add("userScore", score.ToString(System.Globalization.CultureInfo.InvariantCulture));
         sets.Add("mobileType", "android");
         sets.Add("gameCode", "YOUR_GAME_CODE");
         string url = ParamsDefine.DGSERVER_URL_UPLOADRANK;
@@ -322,6 +322,7 @@ public class SDKService : Singleton<SDKService>
         if (string.IsNullOrEmpty(_dgAccount))
         {
             Debug.LogError("登录不成功，account不存在");
+            back(false, "登录不成功，account不存在");
             return;
         }
         Dictionary<string, string> sets = new Dictionary<string, string>();
@@ -370,6 +371,7 @@ public class SDKService : Singleton<SDKService>
         if (string.IsNullOrEmpty(_dgAccount))
         {
             Debug.LogError("登录不成功，account不存在");
+            back(false, "登录不成功，account不存在");
             return;
         }
         Dictionary<string, string> sets = new Dictionary<string, string>();

@@ -1,8 +1,8 @@
 /*
  * Drives interstitial ads for the placement "ChaPing" through Polymer. Initial starts the SDK and
- * registers the load, show and close handlers. PlayInter stores a single close callback and shows
- * the ad only if it is ready. On close, that callback receives true before the general
- * onInterEvent listeners are told.
+ * registers the load, show and close handlers. PlayInter shows the ad only if it is ready and then
+ * stores a single close callback; with no ad ready the callback receives false at once. On close,
+ * that callback receives true before the general onInterEvent listeners are told.
  */
 using DG;
 using System;
@@ -26,12 +26,15 @@ public class UPAdsInterSDKManager : MonoBehaviour, IInterAdsManager
 
     public void PlayInter(System.Action<bool> callback)
     {
-        // The callback is stored even when no ad is ready, so it then runs only on some later
-        // close. The next PlayInter call replaces it.
-        onInterCloseEvent = callback;
+        // The callback is stored only for an ad that shows; the next PlayInter call replaces it.
         if (InterIsAvaliable())
         {
+            onInterCloseEvent = callback;
             Polymer.PolyBaseApi.showInterstitialAd("ChaPing");
+        }
+        else if (callback != null)
+        {
+            callback(false);
         }
     }
 

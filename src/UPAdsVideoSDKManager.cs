@@ -30,12 +30,16 @@ public class UPAdsVideoSDKManager : MonoBehaviour, IVideoAdsManager
 
     public void PlayVideo(System.Action<bool> callback)
     {
-        // As with interstitials, the callback is kept even if no ad is ready, and the next call
-        // replaces it.
-        onVideoCloseEvent = callback;
+        // As with interstitials, the callback is kept only for a video that shows, and the next
+        // call replaces it.
         if (Polymer.PolyBaseApi.isRewardReady())
         {
+            onVideoCloseEvent = callback;
             Polymer.PolyBaseApi.showRewardAd("JiLi");
+        }
+        else if (callback != null)
+        {
+            callback(false);
         }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         protected string className;
 
@@ -30,6 +30,10 @@ namespace UnityEngine
         {
             Debug.Log("[Android] CallStatic " + className + "." + methodName + "(" + Join(args) + ")");
             Device.CallStatic(className, methodName);
+        }
+
+        public void Dispose()
+        {
         }
 
         private static string Join(object[] args)

@@ -210,7 +210,7 @@ public class SdkInProcessTests : IClassFixture<SdkGame>
     {
         if (GameSave.instance == null) new GameObject("GameSave").AddComponent<GameSave>(); // the panel shows the saved best
         int mark = game.Mark;
-        game.Sdk.uploadScore("玩家", 1, 120.5f);
+        game.Sdk.uploadScore("玩家 1&2", 1, 120.5f);
         game.RunUntil(() => game.Since(mark).Contains("上传排行信息成功"));
         SdkStartTests.Server.Upload(game.Server.Proxy, SdkStartTests.Server.Login(game.Server.Proxy), "邻居", "300");
 
@@ -224,7 +224,7 @@ public class SdkInProcessTests : IClassFixture<SdkGame>
         Assert.Equal("2", ui.transform.Find("CurrentRank").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("邻居", rows.GetChild(0).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(Color.white, rows.GetChild(0).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().color);
-        Assert.Equal("玩家", rows.GetChild(1).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("玩家 1&2", rows.GetChild(1).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(own, rows.GetChild(1).Find("Container/PlayerName").GetComponent<UnityEngine.UI.Text>().color);
         UnityEngine.Object.Destroy(ui.transform.parent.gameObject);
         Engine.Frame();
