@@ -156,6 +156,8 @@ public class ColorPicker : MonoBehaviour
         SetHueColor();
         //设置颜色的RGB三个属性值滑动条的位置
         SetRGBSliderPosition();
+        //设置透明度滑动条的位置
+        SetASliderPosition();
         //设置颜色的RGB三个属性值滑动条的颜色
         SetRGBSliderColor();
         //判断选取框的颜色显示底板

@@ -29,7 +29,7 @@ public class Drag : MonoBehaviour, IPointerDownHandler, IDragHandler, IEndDragHa
     public void OnDrag(PointerEventData eventData)
     {
         RectTransformUtility.ScreenPointToWorldPointInRectangle(
-            trans, eventData.position, eventData.enterEventCamera, out Vector3 worldPos);
+            trans, eventData.position, eventData.pressEventCamera, out Vector3 worldPos);
         trans.position = worldPos + offset;
     }
 

@@ -94,8 +94,8 @@ public class GameOverUI : UIBase
     private void SetInfo()
     {
         distanceText.text = GameManager.instance.distance.ToString("f2");
-        coinText.text = Mathf.CeilToInt(GameManager.instance.distance).ToString();
-        bestDistanceText.text = GameSave.instance.totalBestDistance.ToString("f2");
+        coinText.text = Mathf.CeilToInt(GameManager.instance.distance / 2).ToString();
+        bestDistanceText.text = Mathf.Max(GameSave.instance.totalBestDistance, GameManager.instance.distance).ToString("f2");
         destroyObstacleText.text = GameManager.instance.maxCombo.ToString();
         deathText.text = GameSave.instance.todayDeath.ToString();
         specialThingText.text = GameManager.instance.specialThing.ToString();

@@ -18,7 +18,7 @@ public class LocalizationText : Text
             }
             else
             {
-                string text = Localization.instance.GetText(value);
+                string text = Localization.instance != null ? Localization.instance.GetText(value) : value;
                 if (m_Text != text)
                 {
                     m_Text = text;

@@ -39,7 +39,7 @@ public class MinMaxSlider : Selectable, IDragHandler
     private float _min;
 
     [SerializeField]
-    private float _max = 10f;
+    private float _max = 1f;
 
     public float maximumValue = 1f;
 
@@ -107,7 +107,7 @@ public class MinMaxSlider : Selectable, IDragHandler
     {
         SetMinValue(min);
         SetMaxValue(max);
-        onValueChanged.Invoke(min, max);
+        onValueChanged.Invoke(this.min, this.max);
     }
 
     void SetMinValue(float value)
@@ -181,7 +181,7 @@ public class MinMaxSlider : Selectable, IDragHandler
     void UpdateDrag(PointerEventData eventData)
     {
         Vector2 localCursor;
-        if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(targetGraphic.rectTransform, eventData.position, eventData.enterEventCamera, out localCursor))
+        if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(targetGraphic.rectTransform, eventData.position, eventData.pressEventCamera, out localCursor))
             return;
 
         // Moves the origin to the rect's left edge: a centred 200-wide rect with x = 50 gives 150

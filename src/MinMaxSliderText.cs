@@ -17,6 +17,10 @@ public class MinMaxSliderText : MonoBehaviour {
 
         minMaxSlider.onValueChanged.AddListener(OnMinMaxSliderValueChanged);
 	}
+
+	void OnDestroy () {
+		minMaxSlider.onValueChanged.RemoveListener(OnMinMaxSliderValueChanged);
+	}
 	
 	/// <summary>
 	/// Listener for the on value changed event of the slider

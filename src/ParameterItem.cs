@@ -31,9 +31,12 @@ public class ParameterItem : MonoBehaviour {
     /// </summary>
     /// <param name="value">输入框中的新值</param>
     private void OnInputValueChanged(string value) {
-        float inputValue = float.Parse(value);
+        float inputValue;
+        if(!float.TryParse(value, out inputValue)) { // 输入到一半（空、只有负号或小数点）时还不是数值
+            return;
+        }
         if(stepper.value != inputValue) { // 防止循环触发
-            stepper.SetValue(float.Parse(value));
+            stepper.SetValue(inputValue);
             // 超出范围时步进器把限制后的值写回输入框，那一次回调已通知外界，这里不再通知超出范围的值
             if(stepper.value != inputValue) {
                 return;

@@ -39,7 +39,10 @@ public class ParameterMaxMinItem : MonoBehaviour {
     /// </summary>
     /// <param name="value">输入框中最新的值</param>
     private void OnMinInputEndEdit(string value) {
-        float min = float.Parse(value);
+        float min;
+        if(!float.TryParse(value, out min)) { // 空的或不是数字时不改变滑动条
+            return;
+        }
         if(slider.min != min) {
             slider.min = min;
         }
@@ -50,7 +53,10 @@ public class ParameterMaxMinItem : MonoBehaviour {
     /// </summary>
     /// <param name="value">输入框中最新的值</param>
     private void OnMaxInputEndEdit(string value) {
-        float max = float.Parse(value);
+        float max;
+        if(!float.TryParse(value, out max)) {
+            return;
+        }
         if(slider.max != max) {
             slider.max = max;
         }
@@ -81,7 +87,9 @@ public class ParameterMaxMinItem : MonoBehaviour {
         }
 
         // 通知外界
-        onValueChanged(min, max);
+        if(onValueChanged != null) {
+            onValueChanged(min, max);
+        }
     }
 
     /// <summary>

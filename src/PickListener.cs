@@ -33,7 +33,7 @@ public class PickListener : MonoBehaviour, IPointerDownHandler, IDragHandler, IE
     {
         RectTransformUtility.ScreenPointToLocalPointInRectangle(trans,
             eventData.position,
-            eventData.enterEventCamera,
+            eventData.pressEventCamera,
             out Vector2 pos);
         OnPickViewChanged(pos);
     }

@@ -88,6 +88,7 @@ public class RankingList : UIBase {
             StartCoroutine(InitRankingItem(rdg));
         } else {
             Debug.Log("查询失败");
+            fueryFailedPrompt.SetActive(true);
         }
     }
     

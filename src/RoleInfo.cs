@@ -48,8 +48,10 @@ public class RoleInfo : MonoBehaviour
     {
         this.player = player;
 
-        visibleCountryIcon.sprite = china;
+        visibleCountryIcon.sprite = flag;
         visibleCountryText.text = playerName; 
+        invisibleCountryIcon.sprite = flag;
+        invisibleCountryText.text = playerName;
     }
     public void Init(PlayerControl player)
     {

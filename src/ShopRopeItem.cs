@@ -106,7 +106,7 @@ public class ShopRopeItem : ShopItemBase<ShopRopeData>
             GameSave.instance.currentRope = data.name;
         }
 
-        if (data.name != GameManager.instance.roleItem.name)
+        if (data.name != GameManager.instance.ropeItem.name)
         {
             GameManager.instance.SetRope(data.name);
         }

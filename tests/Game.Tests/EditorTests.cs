@@ -24,9 +24,11 @@ public class EditorTests
     public void ParameterEditorEditsSavesRedrawsLoadsAndResets()
     {
         string save = HostRun.ReturningPlayer();
-        var first = HostRun.Screens(HostRun.Run(save, null, "screen", "click ParameterEditButton", "screen",
-            "type BulletSpeed/Input 50", "click PepperCycleChange/Sub", "click AICount/Add",
-            "type BuildingDistance/MinInput 1", "type BuildingDistance/MaxInput 1", "type TreeWidth/MinInput 5", "screen", "click OkButton", "screen"));
+        string run = HostRun.Run(save, null, "screen", "click ParameterEditButton", "screen",
+            "type BulletSpeed/Input", "type BuildingDistance/MinInput", "type BulletSpeed/Input 50", "click PepperCycleChange/Sub", "click AICount/Add",
+            "type BuildingDistance/MinInput 1", "type BuildingDistance/MaxInput 1", "type TreeWidth/MinInput 5", "screen", "click OkButton", "screen");
+        var first = HostRun.Screens(run);
+        Assert.DoesNotContain("FormatException", run);            // an emptied input is no value yet
 
         string opened = first[1], edited = first[2];
         Assert.Equal("8", Item(opened, "子弹速度"));
@@ -132,9 +134,11 @@ public class EditorTests
         Assert.Contains("button RopeButton: Vine of Love", screens[2]);
         Assert.Contains("button RestoreButton: Restore Purchases", screens[2]);
         Assert.Contains("text CurrentRankLabel: Current Rank", screens[3]);
+        Assert.Contains("text QueryFailedPrompt: Query Failed", screens[3]);   // no server here
         Assert.Contains("button StartButton: 开始游戏", screens[4]);
         Assert.Contains("button RoleButton: 隔壁的泰山", screens[5]);
         Assert.Contains("button RestoreButton: 恢复购买", screens[5]);
         Assert.Contains("text CurrentRankLabel: 当前排名", screens[6]);
+        Assert.Contains("text QueryFailedPrompt: 查询失败", screens[6]);
     }
 }

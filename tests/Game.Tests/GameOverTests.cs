@@ -98,6 +98,7 @@ public class GameOverTests
 
         float distance = F(Text(over, "Distance"));
         var died = At(over, "Role");
+        Assert.Equal(((int)MathF.Ceiling(distance / 2)).ToString(), Text(over, "Coin"));   // what the restart pays
         Assert.Equal(10 + (int)MathF.Ceiling(distance / 2), Coins(save));
 
         Windows(again, "GameUI");
@@ -142,7 +143,7 @@ public class GameOverTests
 
         float distance = F(Text(screen, "Distance"));
         Assert.Equal("新记录", Text(screen, "Title"));
-        Assert.Equal("0.00", Text(screen, "BestDistance"));                 // the best before this run
+        Assert.Equal(Text(screen, "Distance"), Text(screen, "BestDistance"));   // this run is the new best
         string requests = server.Requests;
         int upload = requests.IndexOf("POST /app/v1/rank/upload");
         Assert.True(upload >= 0 && requests.IndexOf("GET /app/v1/rank/total", upload) > upload, requests);

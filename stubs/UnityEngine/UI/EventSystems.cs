@@ -44,6 +44,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position;
         public InputButton button;
         public Camera enterEventCamera;
+        public Camera pressEventCamera;
     }
 
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }

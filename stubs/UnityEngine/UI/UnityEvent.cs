@@ -15,6 +15,7 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<Delegate> m_Calls = new List<Delegate>();
 
         protected void AddCall(Delegate call) { m_Calls.Add(call); }
+        protected void RemoveCall(Delegate call) { m_Calls.Remove(call); }
 
         /// <summary>Calls each listener added before this call; one that throws is printed and the rest still run.</summary>
         protected void InvokeCalls(Action<Delegate> invoke)
@@ -45,6 +46,7 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
         public void Invoke(T0 arg0, T1 arg1) { InvokeCalls(c => ((UnityAction<T0, T1>)c)(arg0, arg1)); }
     }
 }
