@@ -61,7 +61,7 @@ public class StoneShape : RandomShape
         trans = transform;
         material = GetComponent<SpriteRenderer>().material;
         initialVector = material.GetTextureScale(textureName);
-        initialScale = transform.localScale;
+        initialScale = trans.localScale;
     }
 
     private void Start()

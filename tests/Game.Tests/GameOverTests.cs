@@ -98,8 +98,9 @@ public class GameOverTests
 
         float distance = F(Text(over, "Distance"));
         var died = At(over, "Role");
-        Assert.Equal(((int)MathF.Ceiling(distance / 2)).ToString(), Text(over, "Coin"));   // what the restart pays
-        Assert.Equal(10 + (int)MathF.Ceiling(distance / 2), Coins(save));
+        int paid = (int)MathF.Ceiling(distance / 2);
+        Assert.Equal(paid.ToString(), Text(over, "Coin"));   // what the restart pays
+        Assert.Equal(10 + paid, Coins(save));
 
         Windows(again, "GameUI");
         Assert.Equal("0.00M", Text(again, "DistanceText"));

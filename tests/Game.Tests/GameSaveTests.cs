@@ -10,7 +10,7 @@ public class GameSaveTests
     [Fact]
     public void EmptySaveFolderGetsTheTemplateAndCoinChangesReachTheFile()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "gamesave-" + Path.GetRandomFileName());
+        string dir = HostRun.NewSave();
         Engine.Init(System.AppContext.BaseDirectory, dir, 1);
         new GameObject("GameSave").AddComponent<GameSave>();
         string file = Path.Combine(dir, "save.xml");
@@ -33,7 +33,7 @@ public class GameSaveTests
     [InlineData("</root>")]                       // the file cut short
     public void AnUnreadableSaveStartsFromTheTemplateAndIsKeptBesideIt(string cut)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "gamesave-" + Path.GetRandomFileName());
+        string dir = HostRun.NewSave();
         Directory.CreateDirectory(dir);
         string file = Path.Combine(dir, "save.xml");
         string old = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets", "save.xml"))
