@@ -615,11 +615,11 @@ public class PlayerPhysx : PhysxPoint
 
         if (sprintEnd == 0 && currSprintDistance >= GameParameter.sprintDistance)
         {
-            var layerMask = (LayerMask)(1 << LayerMask.NameToLayer("Linkable"));
+            var layerMask = 1 << LayerMask.NameToLayer("Linkable");
             var end = trans.position;
             end.x += 3;
             end.y -= groundDistance - 5;
-            var hit = Physics2D.Raycast(end, new Vector2(1, 0), 100, (int)layerMask);
+            var hit = Physics2D.Raycast(end, new Vector2(1, 0), 100, layerMask);
             sprintEnd = hit.point.x - 3;
         }
         if (sprintEnd != 0 && trans.position.x >= sprintEnd)
