@@ -399,7 +399,7 @@ public class PlayerPhysx : PhysxPoint
         if (rope.isLinkingFlyingAnimal) { velocity.x *= 0.75f; }
         prevVelocity = velocity;
         prevPosition = position;
-        position = position + 1f * velocity + deltaVelocity;
+        position = position + Damping * velocity + deltaVelocity;
 
         acceleration = Vector2.zero;
         if (GameManager.instance.isWaiting || !GameManager.instance.isGaming)
