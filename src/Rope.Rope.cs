@@ -155,13 +155,13 @@ public class Rope : MonoBehaviour
 
     private void LaunchToFlyingAnimal(LinkableElement target)
     {
-        LaunchToPos((Vector2)linkTargetTrans.position);
+        LaunchToPos(linkTargetTrans.position);
         StartCoroutine(AnimalTrackCorou());
     }
 
     private void LaunchToLandAnimal(LinkableElement target)
     {
-        LaunchToPos((Vector2)linkTargetTrans.position);
+        LaunchToPos(linkTargetTrans.position);
         StartCoroutine(AnimalTrackCorou());
     }
 
