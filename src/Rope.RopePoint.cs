@@ -96,7 +96,6 @@ public class RopePoint : PhysxPoint
         position = p2 + velocity * invMass;
         parent.position = p1 - velocity * parent.invMass;
 
-        float error = delta * delta;
-        return error;
+        return delta * delta;
     }
 } // class RopePoint
