@@ -68,13 +68,13 @@ public class AIPhysx : PlayerPhysx
         {
             // Eases the Z rotation 10% of the way toward 0 on each call, and snaps it to 0 once
             // the result is below 1.
-            float c = Mathf.LerpAngle(trans.eulerAngles.z, 0f, 0.1f);
+            float lerp = Mathf.LerpAngle(trans.eulerAngles.z, 0f, 0.1f);
             //如果差异过小则直接赋值
-            if (Mathf.Abs(-c) < 1f)
+            if (Mathf.Abs(-lerp) < 1f)
             {
-                c = 0f;
+                lerp = 0f;
             }
-            trans.rotation = Quaternion.Euler(0f, 0f, c);
+            trans.rotation = Quaternion.Euler(0f, 0f, lerp);
         }
 
         //冲刺开始有一段缓冲时间
