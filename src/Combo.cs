@@ -35,9 +35,7 @@ public class Combo : MonoBehaviour
         while(time < 1)
         {
             time += Time.deltaTime * 10;
-            float a = Mathf.Lerp(x, 0, time);
-
-            trans.anchoredPosition = new Vector2(a, y);
+            trans.anchoredPosition = new Vector2(Mathf.Lerp(x, 0, time), y);
 
             yield return null;
         }
@@ -98,9 +96,7 @@ public class Combo : MonoBehaviour
         while (time < 1)
         {
             time += Time.deltaTime * 5;
-            float a = Mathf.Lerp(0, 100, time);
-
-            showTrans.anchoredPosition = new Vector2(x, a - y);
+            showTrans.anchoredPosition = new Vector2(x, Mathf.Lerp(0, 100, time) - y);
             hideTrans.anchoredPosition = new Vector2(x, y);
 
             showText.color = new Color(1, 1, 1, 0.5f + time * 0.5f);
