@@ -149,7 +149,7 @@ public class MapCreater : MonoBehaviour
     /// <summary>
     /// 场景元素节点
     /// </summary>
-    private Transform skyElementNoed;
+    private Transform skyElementNode;
 
     /// <summary>
     /// 距离旗帜
@@ -231,13 +231,13 @@ public class MapCreater : MonoBehaviour
         animalNode = new GameObject("AnimalNode").transform;
         pepperNode = new GameObject("PepperNode").transform;
         buildingNode = new GameObject("BuildingNode").transform;
-        skyElementNoed = new GameObject("SkyElementNode").transform;
+        skyElementNode = new GameObject("SkyElementNode").transform;
         parentNode.SetParent(transform);
         bulletNode.SetParent(parentNode);
         animalNode.SetParent(parentNode);
         pepperNode.SetParent(parentNode);
         buildingNode.SetParent(parentNode);
-        skyElementNoed.SetParent(parentNode);
+        skyElementNode.SetParent(parentNode);
         parentNode.transform.SetPositionAndRotation(Vector3.zero, Quaternion.identity);
 
         currentDistance = 0;
@@ -394,8 +394,8 @@ public class MapCreater : MonoBehaviour
                     Instantiate(forestBuildings[forestRandom], new Vector3(lastBuildingPos, 0, 0), Quaternion.identity, buildingNode);
                     break;
                 case MapType.Cavern:
-                    int healthRandom = Random.Range(0, cavernBuildings.Length);
-                    Instantiate(cavernBuildings[healthRandom], new Vector3(lastBuildingPos, 0, 0), Quaternion.identity, buildingNode);
+                    int cavernRandom = Random.Range(0, cavernBuildings.Length);
+                    Instantiate(cavernBuildings[cavernRandom], new Vector3(lastBuildingPos, 0, 0), Quaternion.identity, buildingNode);
                     break;
                 case MapType.Desert:
                     int desertRandom = Random.Range(0, desertBuildings.Length);
@@ -435,20 +435,20 @@ public class MapCreater : MonoBehaviour
         int index = Mathf.FloorToInt(currentDistance / GameParameter.cycle);
         //根据Cycle数量决定空中元素的数量且不能少于空中元素下限值
         int count = Mathf.Max(GameParameter.skyElementUpperLimit + index * GameParameter.skyElementCycleChange, GameParameter.skyElementLowerLimit);
-        float yPos = currentDistance;
+        float startX = currentDistance;
         float average = GameParameter.cycle / count;
         float[] totalDistance = RandomUtility.GetSegmentValue(GameParameter.cycle, count, count, average - average * 0.5f, average + average * 0.5f);
         for (int i = 0; i < totalDistance.Length; i++)
         {
             float height = 0;
-            MapType mapType = GameManager.instance.GetMapTypeByPos(yPos + totalDistance[i]);
+            MapType mapType = GameManager.instance.GetMapTypeByPos(startX + totalDistance[i]);
             if(mapType == MapType.Cavern)
             {
                 continue;
             }
             height = Random.Range(GameParameter.skyElementLowerHeight, GameParameter.skyElementUpperHeight);
             int elementIndex = Random.Range(0, skyElements.Length);
-            Instantiate(skyElements[elementIndex], new Vector3(yPos + totalDistance[i], height, 0), Quaternion.identity, skyElementNoed);
+            Instantiate(skyElements[elementIndex], new Vector3(startX + totalDistance[i], height, 0), Quaternion.identity, skyElementNode);
 
         }
     }
@@ -462,13 +462,13 @@ public class MapCreater : MonoBehaviour
         int index = Mathf.FloorToInt(currentDistance / GameParameter.cycle);
         //根据Cycle数量决定辣椒的数量且不能少于辣椒下限值
         int count = Mathf.Max(GameParameter.pepperUpperLimit + index * GameParameter.pepperCycleChange, GameParameter.pepperLowerLimit);
-        float yPos = currentDistance;
+        float startX = currentDistance;
         float average = GameParameter.cycle / count;
         float[] totalDistance = RandomUtility.GetSegmentValue(GameParameter.cycle, count, count, average - average * 0.5f, average + average * 0.5f);
         for (int i = 0; i < totalDistance.Length; i++)
         {
             float height = 0;
-            MapType mapType = GameManager.instance.GetMapTypeByPos(yPos + totalDistance[i]);
+            MapType mapType = GameManager.instance.GetMapTypeByPos(startX + totalDistance[i]);
             if (mapType == MapType.Cavern)
             {
                 height = Random.Range(GameParameter.pepperLowerHeight, 10);
@@ -477,7 +477,7 @@ public class MapCreater : MonoBehaviour
             {
                 height = Random.Range(GameParameter.pepperLowerHeight, GameParameter.pepperUpperHeight);
             }
-            Instantiate(pepper, new Vector3(yPos + totalDistance[i], height, 0), Quaternion.identity, pepperNode);
+            Instantiate(pepper, new Vector3(startX + totalDistance[i], height, 0), Quaternion.identity, pepperNode);
 
         }
     }
@@ -506,8 +506,7 @@ public class MapCreater : MonoBehaviour
     private void CreateBullet(float height)
     {
         float xPos = cameraControl.viewRight + 1;
-        float yPos = height;
-        Instantiate(bullet, new Vector3(xPos, yPos, 0), Quaternion.identity, bulletNode);
+        Instantiate(bullet, new Vector3(xPos, height, 0), Quaternion.identity, bulletNode);
     }
 
     /// <summary>
