@@ -41,9 +41,7 @@ public class DistanceBar : MonoBehaviour
     //获取距离在当前区间的百分比
     private float GetRateInCurrentSegment(float x)
     {
-        float a = (x - GameParameter.distanceSegment[segment - 1])/(GameParameter.distanceSegment[segment] - GameParameter.distanceSegment[segment - 1]);
-
-        return Mathf.Max(0, a);
+        return Mathf.Max(0, (x - GameParameter.distanceSegment[segment - 1])/(GameParameter.distanceSegment[segment] - GameParameter.distanceSegment[segment - 1]));
     }
 
     //刷新
@@ -61,20 +59,20 @@ public class DistanceBar : MonoBehaviour
 
         //计算各自在当前区间的距离
         float playerX = GetRateInCurrentSegment(GameManager.instance.playerTrans.position.x);
-        float pusuerX = GetRateInCurrentSegment(GameManager.instance.pursuer.trans.position.x);
+        float pursuerX = GetRateInCurrentSegment(GameManager.instance.pursuer.trans.position.x);
 
         //显示玩家图标
         playerIcon.anchoredPosition = new Vector2(barWidth * playerX, playerIconY);
 
         //显示追击者图表
-        if (pusuerX == 0)
+        if (pursuerX == 0)
         {
             pursuerIcon.gameObject.SetActive(false);
         }
         else
         {
             pursuerIcon.gameObject.SetActive(true);
-            pursuerIcon.anchoredPosition = new Vector2(barWidth * pusuerX, pursuerIconY);
+            pursuerIcon.anchoredPosition = new Vector2(barWidth * pursuerX, pursuerIconY);
         }
     }
 
