@@ -44,7 +44,7 @@ public class SpecialThingController : MonoBehaviour
 
         foreach (var item in things)
         {
-            item.SetEffet(currentNumber);
+            item.SetEffect(currentNumber);
         }
     }
 

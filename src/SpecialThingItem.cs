@@ -38,7 +38,7 @@ public class SpecialThingItem : MonoBehaviour
         showBarCorou = StartCoroutine(ShowBarCorou());
     }
 
-    public void SetEffet(int i)
+    public void SetEffect(int i)
     {
         if (i < 3)
         {
