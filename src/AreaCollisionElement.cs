@@ -4,7 +4,7 @@ using UnityEngine.Serialization;
 public abstract class AreaCollisionElement : CollisionElement {
     public bool isInArea { get; private set; }
 
-    protected virtual void Collections() {
+    protected virtual void Enter() {
         isInArea = true;
     }
     
