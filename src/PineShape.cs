@@ -20,12 +20,12 @@ public class PineShape : TreeShape
         float xScale = scale.x - trunkWidth;
         while (yPos > 4.5f && count > 0)
         {
-            Transform tempTrans = Instantiate(branch, trans).transform;
-            tempTrans.localPosition = new Vector3(0, yPos, 0.1f);
+            Transform branchTrans = Instantiate(branch, trans).transform;
+            branchTrans.localPosition = new Vector3(0, yPos, 0.1f);
             if (xScale < 0)
             {
-                Transform left = tempTrans.Find("LeftLeaf");
-                Transform right = tempTrans.Find("RightLeaf");
+                Transform left = branchTrans.Find("LeftLeaf");
+                Transform right = branchTrans.Find("RightLeaf");
                 left.localPosition = new Vector3(left.localPosition.x - xScale, left.localPosition.y, left.localPosition.z);
                 right.localPosition = new Vector3(right.localPosition.x + xScale, right.localPosition.y, right.localPosition.z);
             }

@@ -36,11 +36,11 @@ public class PoplarShape : TreeShape
 
         int index = Random.Range(0, branchs.Length);
         Vector3 origin = new Vector3(0, trunkScale.y - 2, 0.1f);
-        Transform temp = Instantiate(branchs[index], transform).transform;
+        Transform branchTrans = Instantiate(branchs[index], transform).transform;
 
-        temp.localPosition = origin;
-        Transform left = temp.Find("Left");
-        Transform right = temp.Find("Right");
+        branchTrans.localPosition = origin;
+        Transform left = branchTrans.Find("Left");
+        Transform right = branchTrans.Find("Right");
 
         left.localPosition = new Vector3(widthDifference * 0.5f, 0, 0);
         right.localPosition = new Vector3(-widthDifference * 0.5f, 0, 0);
@@ -48,7 +48,7 @@ public class PoplarShape : TreeShape
         if (Random.value < 0.5f)
         {
             //转向
-            temp.localScale = new Vector3(-1, 1, 1);
+            branchTrans.localScale = new Vector3(-1, 1, 1);
         }
 
         //放置非树叶树干
@@ -67,15 +67,15 @@ public class PoplarShape : TreeShape
         for (int i = 0; i < positions.Length; i++)
         {
             isLeft = !isLeft;
-            Transform temp2 = Instantiate(treeBar, barParent).transform;
+            Transform barTrans = Instantiate(treeBar, barParent).transform;
             //偶数放在左边 奇数放右边
             if (isLeft)
             {
-                temp2.localPosition = new Vector3(-barDis, positions[i] + 3, 0);
+                barTrans.localPosition = new Vector3(-barDis, positions[i] + 3, 0);
             }
             else
             {
-                temp2.localPosition = new Vector3(barDis, positions[i] + 3, 0);
+                barTrans.localPosition = new Vector3(barDis, positions[i] + 3, 0);
             }
         }
     }
