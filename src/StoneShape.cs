@@ -49,7 +49,7 @@ public class StoneShape : RandomShape
     /// <summary>
     /// 初始值
     /// </summary>
-    private Vector2 initialVector;
+    private Vector2 initialTextureScale;
 
     /// <summary>
     /// 初始缩放
@@ -60,7 +60,7 @@ public class StoneShape : RandomShape
     {
         trans = transform;
         material = GetComponent<SpriteRenderer>().material;
-        initialVector = material.GetTextureScale(textureName);
+        initialTextureScale = material.GetTextureScale(textureName);
         initialScale = trans.localScale;
     }
 
@@ -82,7 +82,7 @@ public class StoneShape : RandomShape
         tempScale.y += tempScale.y * yRandom;
         trans.localScale = tempScale;
 
-        material.SetTextureScale(textureName, new Vector2(initialVector.x + initialVector.x * xRandom, initialVector.y + initialVector.y * yRandom));
+        material.SetTextureScale(textureName, new Vector2(initialTextureScale.x + initialTextureScale.x * xRandom, initialTextureScale.y + initialTextureScale.y * yRandom));
         float offsetX = Random.value;
         float offsetY = Random.value;
         material.SetTextureOffset(textureName, new Vector2(offsetX, offsetY));
