@@ -24,7 +24,7 @@ using System.Collections.Generic;
             long i = 1;
             foreach (byte b in System.Guid.NewGuid().ToByteArray())
 
-                i *= ((int)b + 1);
+                i *= (b + 1);
 
             return string.Format("{0:x}", i - System.DateTime.Now.Ticks);
 

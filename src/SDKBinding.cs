@@ -631,7 +631,7 @@ public class SDKBinding : Singleton<SDKBinding>
         IAnalysticManager item;
         if(analysticSDKDic.TryGetValue(sdkType, out item))
         {
-            item.Payment(cash, (double)currency, channel);
+            item.Payment(cash, currency, channel);
             return true;
         }
 
