@@ -107,8 +107,7 @@ using UnityEngine;
         private DGParamsData GetParamsFromLocal()
         {
             var savedString = PlayerPrefs.GetString("DGParams", string.Empty);
-            var result = JsonMapper.ToObject<DGParamsData>(savedString);
-            return result;
+            return JsonMapper.ToObject<DGParamsData>(savedString);
         }
 
         private void SaveParamsToLocal(DGParamsData pData)

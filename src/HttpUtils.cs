@@ -11,9 +11,7 @@ using System.Collections.Generic;
 	{
         private static string GetGuid()
         {
-            System.Guid guid = new System.Guid();
-            guid = System.Guid.NewGuid();
-            string str = guid.ToString(); return str;
+            return System.Guid.NewGuid().ToString();
         }
 
         ///Guid转成16位

@@ -56,7 +56,6 @@ public class RankingDataGrounp {
     /// </summary>
     /// <param name="json"></param>
     public static RankingDataGrounp Read(string json) {
-        var rdg = JsonUtility.FromJson<RankingDataGrounp>(json);
-        return rdg;
+        return JsonUtility.FromJson<RankingDataGrounp>(json);
     }
 }

@@ -12,7 +12,6 @@ public class SDKConfigReader
             Debug.Log("SDK配置文件为空");
             return null;
         }
-        var resultData = JsonMapper.ToObject<SDKConfigData>(textAsset.text);
-        return resultData;
+        return JsonMapper.ToObject<SDKConfigData>(textAsset.text);
 	}
 }
