@@ -5,7 +5,7 @@ public class SDKConfigReader
 {
 	public static SDKConfigData ReadConfigData()
 	{
-        var resPath = "Configs/" + "SDKConfig.json".Replace(".json", string.Empty); 
+        var resPath = SDKDefine.SDK_CONFIG_FILE_PATH + "/" + SDKDefine.SDK_CONFIG_FILE_NAME.Replace(".json", string.Empty); 
         var textAsset = Resources.Load<TextAsset>(resPath);
         if (textAsset == null)
 		{
