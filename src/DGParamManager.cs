@@ -106,14 +106,14 @@ using UnityEngine;
 
         private DGParamsData GetParamsFromLocal()
         {
-            var savedString = PlayerPrefs.GetString("DGParams", string.Empty);
+            var savedString = PlayerPrefs.GetString(ParamsDefine.DGPARAMS_SAVE_STRING, string.Empty);
             return JsonMapper.ToObject<DGParamsData>(savedString);
         }
 
         private void SaveParamsToLocal(DGParamsData pData)
         {
             var savedString = JsonMapper.ToJson(pData);
-            PlayerPrefs.SetString("DGParams", savedString);
+            PlayerPrefs.SetString(ParamsDefine.DGPARAMS_SAVE_STRING, savedString);
             PlayerPrefs.Save();
         }
 	}
