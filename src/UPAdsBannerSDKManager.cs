@@ -44,7 +44,7 @@ public class UPAdsBannerSDKManager : MonoBehaviour, IBannerAdsManager
         if (bannerIsShowing)
             return;
 
-        Polymer.PolyBaseApi.showBannerAdAtTop("HengFu");
+        Polymer.PolyBaseApi.showBannerAdAtTop(SDKData.UPADS_BANNER_KEY);
         bannerIsShowing = true;
     }
 

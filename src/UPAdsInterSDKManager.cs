@@ -18,7 +18,7 @@ public class UPAdsInterSDKManager : MonoBehaviour, IInterAdsManager
         sdkInfo = info;
 
         Polymer.PolyBaseApi.initPolyAdSDK(1);
-        Polymer.PolyBaseApi.setIntersitialLoadCallback("ChaPing", UPInterstitialLoadSuccess, UPInterstitialLoadFail);
+        Polymer.PolyBaseApi.setIntersitialLoadCallback(SDKData.UPADS_INTER_KEY, UPInterstitialLoadSuccess, UPInterstitialLoadFail);
         Polymer.UPSDK.UPInterstitialDidCloseCallback = UPInterstitialDidCloseCallback;
         Polymer.UPSDK.UPInterstitialDidShowCallback = UPInterstitialDidShowCallback;
 
@@ -30,7 +30,7 @@ public class UPAdsInterSDKManager : MonoBehaviour, IInterAdsManager
         if (InterIsAvaliable())
         {
             onInterCloseEvent = callback;
-            Polymer.PolyBaseApi.showInterstitialAd("ChaPing");
+            Polymer.PolyBaseApi.showInterstitialAd(SDKData.UPADS_INTER_KEY);
         }
         else if (callback != null)
         {
@@ -40,7 +40,7 @@ public class UPAdsInterSDKManager : MonoBehaviour, IInterAdsManager
 
     public bool InterIsAvaliable()
     {
-        return Polymer.PolyBaseApi.isInterstitialReady("ChaPing");
+        return Polymer.PolyBaseApi.isInterstitialReady(SDKData.UPADS_INTER_KEY);
     }
 
     // 添加插屏监听方法(包括加载完成事件,播放,和关闭事件)

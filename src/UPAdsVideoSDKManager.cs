@@ -35,7 +35,7 @@ public class UPAdsVideoSDKManager : MonoBehaviour, IVideoAdsManager
         if (Polymer.PolyBaseApi.isRewardReady())
         {
             onVideoCloseEvent = callback;
-            Polymer.PolyBaseApi.showRewardAd("JiLi");
+            Polymer.PolyBaseApi.showRewardAd(SDKData.UPADS_REWARD_KEY);
         }
         else if (callback != null)
         {
