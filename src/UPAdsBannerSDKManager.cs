@@ -28,7 +28,7 @@ public class UPAdsBannerSDKManager : MonoBehaviour, IBannerAdsManager
         }
         else
         {
-            Polymer.PolyBaseApi.initPolyAdSDK(1);
+            Polymer.PolyBaseApi.initPolyAdSDK(Polymer.UPConstant.SDKZONE_CHINA);
         }
 
         // These are plain assignments to shared SDK fields, so they replace any handler set there

@@ -17,7 +17,7 @@ public class UPAdsInterSDKManager : MonoBehaviour, IInterAdsManager
     {
         sdkInfo = info;
 
-        Polymer.PolyBaseApi.initPolyAdSDK(1);
+        Polymer.PolyBaseApi.initPolyAdSDK(Polymer.UPConstant.SDKZONE_CHINA);
         Polymer.PolyBaseApi.setIntersitialLoadCallback(SDKData.UPADS_INTER_KEY, UPInterstitialLoadSuccess, UPInterstitialLoadFail);
         Polymer.UPSDK.UPInterstitialDidCloseCallback = UPInterstitialDidCloseCallback;
         Polymer.UPSDK.UPInterstitialDidShowCallback = UPInterstitialDidShowCallback;

@@ -18,7 +18,7 @@ public class UPAdsVideoSDKManager : MonoBehaviour, IVideoAdsManager
     {
         sdkInfo = info;
 
-        Polymer.PolyBaseApi.initPolyAdSDK(1);
+        Polymer.PolyBaseApi.initPolyAdSDK(Polymer.UPConstant.SDKZONE_CHINA);
 
         Polymer.UPSDK.UPRewardDidOpenCallback = UPRewardDidOpenCallback;
         Polymer.UPSDK.UPRewardDidCloseCallback = UPRewardDidCloseCallback;
