@@ -29,8 +29,8 @@ public class SDKDemo : MonoBehaviour
 
     public void Review()
     {
-        bool ar = Singleton<SDKBinding>.Instance.AlreadyReview();
-        if(!ar)
+        bool alreadyReview = Singleton<SDKBinding>.Instance.AlreadyReview();
+        if(!alreadyReview)
         {
             Singleton<SDKBinding>.Instance.Review(ReviewSDKType.DGReview, (success) =>
             {
@@ -44,14 +44,14 @@ public class SDKDemo : MonoBehaviour
 
     public void Ads()
     {
-        bool a = Singleton<SDKBinding>.Instance.BannerIsAvaliable();
-        bool b = Singleton<SDKBinding>.Instance.InterIsAvaliable();
-        bool c = Singleton<SDKBinding>.Instance.VideoIsAvaliable();
+        bool bannerAvailable = Singleton<SDKBinding>.Instance.BannerIsAvaliable();
+        bool interAvailable = Singleton<SDKBinding>.Instance.InterIsAvaliable();
+        bool videoAvailable = Singleton<SDKBinding>.Instance.VideoIsAvaliable();
 
-        bool d = Singleton<SDKBinding>.Instance.ShowBanner(BannerAdsSDKType.AdmobBanner);
+        bool bannerShown = Singleton<SDKBinding>.Instance.ShowBanner(BannerAdsSDKType.AdmobBanner);
         Singleton<SDKBinding>.Instance.HideBanner(BannerAdsSDKType.AdmobBanner);
         
-        bool p = Singleton<SDKBinding>.Instance.PlayVideo((success) =>
+        bool videoShown = Singleton<SDKBinding>.Instance.PlayVideo((success) =>
         {
             if(success)
             {
@@ -59,7 +59,7 @@ public class SDKDemo : MonoBehaviour
             }
         });
 
-        bool q = Singleton<SDKBinding>.Instance.PlayInter((success) =>
+        bool interShown = Singleton<SDKBinding>.Instance.PlayInter((success) =>
         {
             if(success)
             {
