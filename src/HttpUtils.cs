@@ -11,9 +11,7 @@ using System.Collections.Generic;
 	{
         private static string GetGuid()
         {
-            System.Guid guid = new System.Guid();
-            guid = System.Guid.NewGuid();
-            string str = guid.ToString(); return str;
+            return System.Guid.NewGuid().ToString();
         }
 
         ///Guid转成16位
@@ -24,7 +22,7 @@ using System.Collections.Generic;
             long i = 1;
             foreach (byte b in System.Guid.NewGuid().ToByteArray())
 
-                i *= ((int)b + 1);
+                i *= (b + 1);
 
             return string.Format("{0:x}", i - System.DateTime.Now.Ticks);
 

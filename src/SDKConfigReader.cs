@@ -5,14 +5,13 @@ public class SDKConfigReader
 {
 	public static SDKConfigData ReadConfigData()
 	{
-        var resPath = "Configs/" + "SDKConfig.json".Replace(".json", string.Empty); 
+        var resPath = SDKDefine.SDK_CONFIG_FILE_PATH + "/" + SDKDefine.SDK_CONFIG_FILE_NAME.Replace(".json", string.Empty); 
         var textAsset = Resources.Load<TextAsset>(resPath);
         if (textAsset == null)
 		{
             Debug.Log("SDK配置文件为空");
             return null;
         }
-        var resultData = JsonMapper.ToObject<SDKConfigData>(textAsset.text);
-        return resultData;
+        return JsonMapper.ToObject<SDKConfigData>(textAsset.text);
 	}
 }

@@ -18,7 +18,7 @@ public class UPAdsVideoSDKManager : MonoBehaviour, IVideoAdsManager
     {
         sdkInfo = info;
 
-        Polymer.PolyBaseApi.initPolyAdSDK(1);
+        Polymer.PolyBaseApi.initPolyAdSDK(Polymer.UPConstant.SDKZONE_CHINA);
 
         Polymer.UPSDK.UPRewardDidOpenCallback = UPRewardDidOpenCallback;
         Polymer.UPSDK.UPRewardDidCloseCallback = UPRewardDidCloseCallback;
@@ -35,7 +35,7 @@ public class UPAdsVideoSDKManager : MonoBehaviour, IVideoAdsManager
         if (Polymer.PolyBaseApi.isRewardReady())
         {
             onVideoCloseEvent = callback;
-            Polymer.PolyBaseApi.showRewardAd("JiLi");
+            Polymer.PolyBaseApi.showRewardAd(SDKData.UPADS_REWARD_KEY);
         }
         else if (callback != null)
         {
