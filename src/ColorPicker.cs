@@ -323,12 +323,12 @@ public class ColorPicker : MonoBehaviour
     private void PickViewChanged(Vector2 pos)
     {
         //记录原参数防证报错
-        Vector2 v1 = pickViewTrans.sizeDelta;
-        Vector2 v2 = pickCircle.sizeDelta;
+        Vector2 viewSize = pickViewTrans.sizeDelta;
+        Vector2 circleSize = pickCircle.sizeDelta;
 
         //用于判断选取点是否超出选取框范围
-        float dw = (v1.x - v2.x) * 0.5f;
-        float dh = (v1.y - v2.y) * 0.5f;
+        float dw = (viewSize.x - circleSize.x) * 0.5f;
+        float dh = (viewSize.y - circleSize.y) * 0.5f;
 
         // dw and dh are half the travel of the circle's center, measured from the view's center: a
         // 128-wide view with a 10-wide circle gives dw = 59.
@@ -340,8 +340,8 @@ public class ColorPicker : MonoBehaviour
         //将选取点位置作为鼠标拖拽的位置
         pickCircle.anchoredPosition = pos;
         //选取点位置选取的饱和度和明度的值
-        s = (pos.x + (v1.x) * 0.5f - v2.x * 0.5f) / (v1.x - v2.x);
-        v = (pos.y + (v1.y) * 0.5f - v2.y * 0.5f) / (v1.y - v2.y);
+        s = (pos.x + (viewSize.x) * 0.5f - circleSize.x * 0.5f) / (viewSize.x - circleSize.x);
+        v = (pos.y + (viewSize.y) * 0.5f - circleSize.y * 0.5f) / (viewSize.y - circleSize.y);
 
         // s and v map the clamped position linearly onto 0 to 1: with those sizes, pos.x = 59
         // gives s = (59 + 64 - 5) / 118 = 1 and -59 gives 0. View and circle must differ in size,
@@ -385,13 +385,13 @@ public class ColorPicker : MonoBehaviour
     private void SetPickCirclePosition()
     {
         //记录参数
-        Vector2 v1 = pickViewTrans.sizeDelta;
-        Vector2 v2 = pickCircle.sizeDelta;
+        Vector2 viewSize = pickViewTrans.sizeDelta;
+        Vector2 circleSize = pickCircle.sizeDelta;
         //计算目标位置
-        float dw = (v1.x - v2.x) * (s - 0.5f);
+        float dw = (viewSize.x - circleSize.x) * (s - 0.5f);
         // Inverse of the mapping in PickViewChanged: with 118 of travel, s = 0.75 gives 118 × 0.25
         // = 29.5.
-        float dh = (v1.y - v2.y) * (v - 0.5f);
+        float dh = (viewSize.y - circleSize.y) * (v - 0.5f);
         //redCircle的位置是选取框中心为原点的位置，需要计算
         pickCircle.anchoredPosition = new Vector2(dw, dh);
     }
@@ -606,8 +606,8 @@ public class ColorPicker : MonoBehaviour
     {
         // Truncates each channel to 0 to 255 and packs them as 0xRRGGBB: (1, 0.5, 0) gives 255,
         // 127 and 0, so #FF7F00.
-        string r = "#" +  (((int)(255 * R) << 16) + ((int)(255 * G) << 8) + (int)(255 * B)).ToString("X");
-        Debug.Log(r);
+        string hex = "#" +  (((int)(255 * R) << 16) + ((int)(255 * G) << 8) + (int)(255 * B)).ToString("X");
+        Debug.Log(hex);
     }
 
     /// <summary>
@@ -618,8 +618,8 @@ public class ColorPicker : MonoBehaviour
     {
         // Drops the first character, such as '#', and reads the rest as hex; int.Parse throws on
         // non-hex text. #FF7F00 gives R = 1, G ≈ 0.498, B = 0.
-        string h = hex.Substring(1);
-        int value = int.Parse(h, System.Globalization.NumberStyles.HexNumber);
+        string digits = hex.Substring(1);
+        int value = int.Parse(digits, System.Globalization.NumberStyles.HexNumber);
         float R = (value >> 16) / 255f;
         float G = ((value & 0xFF00) >> 8) / 255f;
         float B = (value & 0xFF) / 255f;
