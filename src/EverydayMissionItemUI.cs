@@ -54,8 +54,8 @@ public class EverydayMissionItemUI : MonoBehaviour
         amountText.text = mission.reward.ToString();
         #endregion
         #region 设置任务图标状态
-        bool true_isFinish = EverydayMissionManager.instance.isFinish[index];
-        if (true_isFinish)
+        bool isFinish = EverydayMissionManager.instance.isFinish[index];
+        if (isFinish)
         {
             bool isReceive = GameSave.instance.GetEverydayMissionReceive(index);
             if (isReceive)

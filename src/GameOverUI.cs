@@ -148,13 +148,13 @@ public class GameOverUI : UIBase
             else
             {
                 //计算加上玩家的排名区间 （对于现在存活，并且在身后的ai，让他们有随机的时间排在玩家之前，获得第一名
-                int tempRank = 1 + rankPrevious + rankClosePrevious + UnityEngine.Random.Range(0, rankCloseBehind);
+                int rank = 1 + rankPrevious + rankClosePrevious + UnityEngine.Random.Range(0, rankCloseBehind);
 
-                tempRank = Mathf.Min(4, tempRank);
-                tempRank = Mathf.Max(1, tempRank);
+                rank = Mathf.Min(4, rank);
+                rank = Mathf.Max(1, rank);
 
                 //界面显示
-                string rankText = $"第 {tempRank} 名";
+                string rankText = $"第 {rank} 名";
 
                 float delay = UnityEngine.Random.Range(10, (10 * rankClosePrevious + rankCloseBehind));//10是为了让玩家死亡的画面多一会再弹出 
                 

@@ -145,8 +145,8 @@ public class GameUI : UIBase
     //警告相关
     public void ShowWarnning(float height, float waitTime, Action<float> callback)
     {
-        var temp = Instantiate(arrowPrefab, arrowContainer).GetComponent<WarningBar>();
-        temp.StartWarning(height, waitTime, callback);
+        var warningBar = Instantiate(arrowPrefab, arrowContainer).GetComponent<WarningBar>();
+        warningBar.StartWarning(height, waitTime, callback);
     }
     public void DestroyWarning()
     {
@@ -159,13 +159,13 @@ public class GameUI : UIBase
     //游戏信息创建和删除
     public void CreateRoleInfo(PlayerControl player)
     {
-        var temp = Instantiate(roleInfoPrefab, roleInfoContainer).GetComponent<RoleInfo>();
-        temp.Init(player);
+        var roleInfo = Instantiate(roleInfoPrefab, roleInfoContainer).GetComponent<RoleInfo>();
+        roleInfo.Init(player);
     }
     public void CreateRoleInfo(PlayerControl player, Sprite flag, string playerName)
     {
-        var temp = Instantiate(roleInfoPrefab, roleInfoContainer).GetComponent<RoleInfo>();
-        temp.Init(player, flag,playerName);
+        var roleInfo = Instantiate(roleInfoPrefab, roleInfoContainer).GetComponent<RoleInfo>();
+        roleInfo.Init(player, flag,playerName);
     }
 
     public void DestroyRoleInfo()
