@@ -144,12 +144,12 @@ public class RoleInfo : MonoBehaviour
                 visible.transform.rotation = playerHead.rotation * Quaternion.Euler(0, 0, -90);
 
                 //显示的数字，起点为1
-                int idx = 1; 
+                int rank = 1; 
 
                 //如果玩家在角色身后，数字增一
                 if (GameManager.instance.playerTrans.position.x > role.position.x)
                 {
-                    idx++;
+                    rank++;
                 }
 
                 //如果ai在角色身后，数字增一
@@ -159,13 +159,13 @@ public class RoleInfo : MonoBehaviour
                     {
                         if (ai.trans.position.x > role.position.x)
                         {
-                            idx++;
+                            rank++;
                         }
                     }
                 }
 
                 //设置显示文本
-                visibleTopText.text = idx.ToString();
+                visibleTopText.text = rank.ToString();
             }
         }
         else
@@ -176,11 +176,11 @@ public class RoleInfo : MonoBehaviour
             visible.gameObject.SetActive(false);
             invisible.gameObject.SetActive(true);
 
-            int idx = 1;
+            int rank = 1;
 
             if (GameManager.instance.playerTrans.position.x > role.position.x)
             {
-                idx++;
+                rank++;
             }
 
             foreach (AIControl ai in GameManager.instance.ai)
@@ -189,12 +189,12 @@ public class RoleInfo : MonoBehaviour
                 {
                     if (ai.trans.position.x > role.position.x)
                     {
-                        idx++;
+                        rank++;
                     }
                 }
             }
 
-            invisibleTopText.text = idx.ToString();
+            invisibleTopText.text = rank.ToString();
 
             //如果是在右边
             if (role.position.x > cameraControl.viewRight)
@@ -211,7 +211,7 @@ public class RoleInfo : MonoBehaviour
 
                 //设置显示文字的位置
                 pos.x = gameUI.width - 320;
-                pos.y = Mathf.Lerp(invisible.sizeDelta.y * (idx - 1), gameUI.height - invisible.sizeDelta.y * idx, rate);
+                pos.y = Mathf.Lerp(invisible.sizeDelta.y * (rank - 1), gameUI.height - invisible.sizeDelta.y * rank, rate);
 
                 //设置显示位置
                 invisible.anchoredPosition = pos;
@@ -236,7 +236,7 @@ public class RoleInfo : MonoBehaviour
 
                 pos.x += (Screen.width == 2436 && Screen.height == 1125) ? 88 : 0;
 
-                pos.y = Mathf.Lerp(invisible.sizeDelta.y * (idx - 2), gameUI.height - invisible.sizeDelta.y*(idx - 1), rate);
+                pos.y = Mathf.Lerp(invisible.sizeDelta.y * (rank - 2), gameUI.height - invisible.sizeDelta.y*(rank - 1), rate);
 
                 //设置显示位置
                 invisible.anchoredPosition = pos;

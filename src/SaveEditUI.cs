@@ -98,11 +98,11 @@ public class SaveEditUI : UIBase
 
     private void CoinInputOnEndEdit(string s)
     {
-        int a;
-        if (!int.TryParse(s, out a))
+        int coin;
+        if (!int.TryParse(s, out coin))
             return;
-        a = Mathf.Max(a, 0);
-        GameSave.instance.coin = a;
+        coin = Mathf.Max(coin, 0);
+        GameSave.instance.coin = coin;
     }
 
     private void Add100CoinOnClick()
@@ -113,9 +113,9 @@ public class SaveEditUI : UIBase
 
     private void Sub100CoinOnClick()
     {
-        int a = GameSave.instance.coin;
-        a = Mathf.Max(0, a - 100);
-        GameSave.instance.coin = a;
+        int coin = GameSave.instance.coin;
+        coin = Mathf.Max(0, coin - 100);
+        GameSave.instance.coin = coin;
         coinInput.text = GameSave.instance.coin.ToString();
     }
 
@@ -127,19 +127,19 @@ public class SaveEditUI : UIBase
 
     private void Sub1000CoinOnClick()
     {
-        int a = GameSave.instance.coin;
-        a = Mathf.Max(0, a - 1000);
-        GameSave.instance.coin = a;
+        int coin = GameSave.instance.coin;
+        coin = Mathf.Max(0, coin - 1000);
+        GameSave.instance.coin = coin;
         coinInput.text = GameSave.instance.coin.ToString();
     }
 
     private void DiamondInputOnEndEdit(string s)
     {
-        int a;
-        if (!int.TryParse(s, out a))
+        int diamond;
+        if (!int.TryParse(s, out diamond))
             return;
-        a = Mathf.Max(a, 0);
-        GameSave.instance.diamond = a;
+        diamond = Mathf.Max(diamond, 0);
+        GameSave.instance.diamond = diamond;
     }
 
     private void Add10DiamondOnClick()
@@ -150,9 +150,9 @@ public class SaveEditUI : UIBase
 
     private void Sub10DiamondOnClick()
     {
-        int a = GameSave.instance.diamond;
-        a = Mathf.Max(0, a - 10);
-        GameSave.instance.diamond = a;
+        int diamond = GameSave.instance.diamond;
+        diamond = Mathf.Max(0, diamond - 10);
+        GameSave.instance.diamond = diamond;
         diamondInput.text = GameSave.instance.diamond.ToString();
     }
 
@@ -164,9 +164,9 @@ public class SaveEditUI : UIBase
 
     private void Sub100DiamondOnClick()
     {
-        int a = GameSave.instance.diamond;
-        a = Mathf.Max(0, a - 100);
-        GameSave.instance.diamond = a;
+        int diamond = GameSave.instance.diamond;
+        diamond = Mathf.Max(0, diamond - 100);
+        GameSave.instance.diamond = diamond;
         diamondInput.text = GameSave.instance.diamond.ToString();
     }
 
