@@ -46,10 +46,10 @@ public class ShopCoinItem : ShopItemBase<ShopCoinData>
 
         if (data.effect != null)
         {
-            var a = Instantiate(data.effect, transform).transform;
-            a.localPosition = Vector3.zero;
-            a.localRotation = Quaternion.identity;
-            a.localScale = Vector3.one;
+            var effectTrans = Instantiate(data.effect, transform).transform;
+            effectTrans.localPosition = Vector3.zero;
+            effectTrans.localRotation = Quaternion.identity;
+            effectTrans.localScale = Vector3.one;
         }
     }
 

@@ -66,8 +66,8 @@ public class ShopRoleItem : ShopItemBase<ShopRoleData>
 
         if (data.prefab != null)
         {
-            var a = Instantiate(data.prefab, prevButton.transform).transform;
-            a.localPosition = new Vector3(-10, 20, -40);
+            var modelTrans = Instantiate(data.prefab, prevButton.transform).transform;
+            modelTrans.localPosition = new Vector3(-10, 20, -40);
         }
 
         if (Localization.instance.language == Language.Chinese)

@@ -201,11 +201,11 @@ public class ShopUI : UIBase
         if (tryoutRope == null)
         {
             List<ShopRopeData> list = new List<ShopRopeData>(shopRopeConfig.data.Count);
-            foreach (var role in shopRopeConfig)
+            foreach (var rope in shopRopeConfig)
             {
-                if (!GameSave.instance.GetRope(role.name))
+                if (!GameSave.instance.GetRope(rope.name))
                 {
-                    list.Add(role);
+                    list.Add(rope);
                 }
             }
             int index = UnityEngine.Random.Range(0, list.Count + 1);
@@ -310,17 +310,17 @@ public class ShopUI : UIBase
 
     void RandomNameButtonOnClick()
     {
-        string str = null;
+        string playerName = null;
         if (Localization.instance.language == Language.Chinese)
         {
-            str = Username.chineseName[Random.Range(0, Username.chineseName.Length)];
+            playerName = Username.chineseName[Random.Range(0, Username.chineseName.Length)];
         }
         else
         {
-            str = Username.englishName[Random.Range(0, Username.englishName.Length)];
+            playerName = Username.englishName[Random.Range(0, Username.englishName.Length)];
         }
-        playerNameInput.text = str;
-        GameSave.instance.playerName = str;
+        playerNameInput.text = playerName;
+        GameSave.instance.playerName = playerName;
     }
 
     void RestoreButtonOnClick()
