@@ -395,8 +395,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnBulletCycleChangeChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.bulletCycleChange = value;
+        GameParameter.bulletCycleChange = int.Parse(s);
     }
 
     /// <summary>
@@ -404,8 +403,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnBulletSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.bulletSpeed = value;
+        GameParameter.bulletSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -413,8 +411,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnBulletWarnningTimeChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.bulletWarnningTime = value;
+        GameParameter.bulletWarnningTime = float.Parse(s);
     }
 
 
@@ -442,8 +439,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnPepperCycleChangeChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.pepperCycleChange = value;
+        GameParameter.pepperCycleChange = int.Parse(s);
     }
 
 
@@ -471,8 +467,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnFlyingAnimalCycleChangeChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.flyingAnimalCycleChange = value;
+        GameParameter.flyingAnimalCycleChange = int.Parse(s);
     }
 
 
@@ -482,8 +477,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnOwlSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.owlSpeed = value;
+        GameParameter.owlSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -491,8 +485,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnOwlDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.owlDistance = value;
+        GameParameter.owlDistance = float.Parse(s);
     }
 
     /// <summary>
@@ -500,8 +493,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnGreenDragonSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.greenDragonSpeed = value;
+        GameParameter.greenDragonSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -509,8 +501,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnGreenDragonDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.greenDragonDistance = value;
+        GameParameter.greenDragonDistance = float.Parse(s);
     }
 
     /// <summary>
@@ -518,8 +509,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnGhostSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.ghostSpeed = value;
+        GameParameter.ghostSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -527,8 +517,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnGhostDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.ghostDistance = value;
+        GameParameter.ghostDistance = float.Parse(s);
     }
 
 
@@ -547,8 +536,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnLandAnimalCycleChangeChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.landAnimalCycleChange = value;
+        GameParameter.landAnimalCycleChange = int.Parse(s);
     }
 
 
@@ -558,8 +546,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnMammothSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.mammothSpeed = value;
+        GameParameter.mammothSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -567,8 +554,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnTyrannosaurusSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.tyrannosaurusSpeed = value;
+        GameParameter.tyrannosaurusSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -576,8 +562,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnBrachiosaurusSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.brachiosaurusSpeed = value;
+        GameParameter.brachiosaurusSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -603,8 +588,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnSkyElementCycleChangeChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.skyElementCycleChange = value;
+        GameParameter.skyElementCycleChange = int.Parse(s);
     }
 
 
@@ -614,8 +598,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnBlackCloudSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.blackCloudSpeed = value;
+        GameParameter.blackCloudSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -623,8 +606,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnYellowCloudSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.yellowCloudSpeed = value;
+        GameParameter.yellowCloudSpeed = float.Parse(s);
     }
 
 
@@ -634,8 +616,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnSprintDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.sprintDistance = value;
+        GameParameter.sprintDistance = float.Parse(s);
     }
 
     /// <summary>
@@ -643,8 +624,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnSprintSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.sprintSpeed = value;
+        GameParameter.sprintSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -652,8 +632,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnComboVelocityLowerLimitChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.comboVelocityLowerLimit = value;
+        GameParameter.comboVelocityLowerLimit = float.Parse(s);
     }
 
     /// <summary>
@@ -661,8 +640,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnComboVelocityIncreaseChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.comboVelocityIncrease = value;
+        GameParameter.comboVelocityIncrease = float.Parse(s);
     }
 
     /// <summary>
@@ -670,8 +648,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnComboBuffLayerChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.comboBuffLayer = value;
+        GameParameter.comboBuffLayer = int.Parse(s);
     }
 
 
@@ -681,8 +658,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnCycleChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.cycle = value;
+        GameParameter.cycle = float.Parse(s);
     }
 
     /// <summary>
@@ -690,8 +666,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnClickOffsetChanged(string s)
     {
-        float value = float.Parse(s);
-        PlayerControl.offsetRange = value;
+        PlayerControl.offsetRange = float.Parse(s);
     }
 
     /// <summary>
@@ -699,8 +674,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnEnterCavernDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.enterCavernDistance = value;
+        GameParameter.enterCavernDistance = float.Parse(s);
     }
 
     /// <summary>
@@ -708,8 +682,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnEnterDesertDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.enterDesertDistance = value;
+        GameParameter.enterDesertDistance = float.Parse(s);
     }
 
     /// <summary>
@@ -717,8 +690,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnPursuerSpeedChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.pursuerSpeed = value;
+        GameParameter.pursuerSpeed = float.Parse(s);
     }
 
     /// <summary>
@@ -726,8 +698,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnPursuerInitialDistanceChanged(string s)
     {
-        float value = float.Parse(s);
-        GameParameter.pursuerInitialDistance = value;
+        GameParameter.pursuerInitialDistance = float.Parse(s);
     }
 
     /// <summary>
@@ -735,8 +706,7 @@ public class ParameterEditUI : UIBase
     /// </summary>
     private void OnAICountChanged(string s)
     {
-        int value = int.Parse(s);
-        GameParameter.aiCount = value;
+        GameParameter.aiCount = int.Parse(s);
     }
 
 
