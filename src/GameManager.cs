@@ -332,9 +332,9 @@ public class GameManager : MonoBehaviour
         {
             return;
         }
-        foreach (AIControl obj in ai)
+        foreach (AIControl aiControl in ai)
         {
-            Destroy(obj.trans.parent.gameObject);
+            Destroy(aiControl.trans.parent.gameObject);
         }
         ai = null;
         cameraIndex = 0;
