@@ -676,8 +676,7 @@ public class GameSave : MonoBehaviour
     public bool GetEverydayMissionReceive(int index)
     {
         XmlNode node = everydayMissionNode.SelectSingleNode("mission_" + index);
-        bool isTRUE = node.Attributes.GetNamedItem("alreadyReceive").Value == "true";
-        return isTRUE;
+        return node.Attributes.GetNamedItem("alreadyReceive").Value == "true";
     }
     public void SetEverydayMission(int index, int id, bool isReceive)
     {
@@ -695,8 +694,7 @@ public class GameSave : MonoBehaviour
     public bool GetProgressReward(int index)
     {
         XmlNode node = everydayMissionNode.SelectSingleNode("progress_reward_" + index);
-        bool isTRUE = node.Attributes.GetNamedItem("alreadyReceive").Value == "true";
-        return isTRUE;
+        return node.Attributes.GetNamedItem("alreadyReceive").Value == "true";
     }
     public void SetProgressReward(int index, bool isReceive)
     {
