@@ -137,10 +137,8 @@ public class EverydayMissionManager : MonoBehaviour
             // finished for the session.
             if (!isFinish[i])
             {
-                EverydayMissionItem mission = missions[i];
-                float value = GetValueOfMissionType(mission.type);
-                float target = missions[i].missionTarget;
-                isFinish[i] = value >= target;
+                float value = GetValueOfMissionType(missions[i].type);
+                isFinish[i] = value >= missions[i].missionTarget;
             }
         }
     }
