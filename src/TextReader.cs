@@ -31,13 +31,12 @@ public class TextReader : IEnumerable
             bytes = new byte[fs.Length];
             fs.Read(bytes, 0, (int)fs.Length);
         }
-        string cons = Encoding.UTF8.GetString(bytes);
-        StringReader sr = new StringReader(cons);
-        string tmp = sr.ReadLine();
-        while (tmp != null)
+        StringReader sr = new StringReader(Encoding.UTF8.GetString(bytes));
+        string line = sr.ReadLine();
+        while (line != null)
         {
-            ReadLine(tmp);
-            tmp = sr.ReadLine();
+            ReadLine(line);
+            line = sr.ReadLine();
         }
     }
 
@@ -59,7 +58,7 @@ public class TextReader : IEnumerable
         bool isInbrace = false;
         bool isEscape = false;
         List<string> row = new List<string>();
-        StringBuilder tmp = new StringBuilder();
+        StringBuilder cell = new StringBuilder();
         for (int i = 0; i < line.Length; i++)
         {
             char c = line[i];
@@ -79,11 +78,11 @@ public class TextReader : IEnumerable
 
                 //获取末尾的Tab和Space
                 if (isInbrace)
-                    tmp.Append(c);
-                else if (tmp.Length > 0)
+                    cell.Append(c);
+                else if (cell.Length > 0)
                 {
-                    row.Add(tmp.ToString());
-                    tmp = new StringBuilder();
+                    row.Add(cell.ToString());
+                    cell = new StringBuilder();
                 }
             }
             else
@@ -96,7 +95,7 @@ public class TextReader : IEnumerable
                     //转义字符
                     if (isEscape)
                     {
-                        tmp.Append(c);
+                        cell.Append(c);
                         isEscape = false;
                     }
                     else
@@ -109,7 +108,7 @@ public class TextReader : IEnumerable
                     // joins the same cell.
                     if (isEscape)
                     {
-                        tmp.Append(c);
+                        cell.Append(c);
                         isEscape = false;
                     }
                     else if (isInbrace)
@@ -119,14 +118,14 @@ public class TextReader : IEnumerable
                 }
                 else
                 {
-                    tmp.Append(c);
+                    cell.Append(c);
                     isEscape = false;
                 }
             }//非Tab和Space
 
         }//for
-        if (tmp.Length > 0)
-            row.Add(tmp.ToString());
+        if (cell.Length > 0)
+            row.Add(cell.ToString());
         // Blank, whitespace-only and comment lines add no row, so row indices count only data
         // lines.
         if (row.Count > 0)
