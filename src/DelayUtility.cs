@@ -54,9 +54,7 @@ public class DelayUtility : MonoBehaviour
         // paused.
         float t = Time.realtimeSinceStartup + delayTime;
 
-        DelayEvent e = new DelayEvent(t, delayEvent);
-
-        LinkedListNode<DelayEvent> node = new LinkedListNode<DelayEvent>(e);
+        LinkedListNode<DelayEvent> node = new LinkedListNode<DelayEvent>(new DelayEvent(t, delayEvent));
 
 
          //若当前链表为空，直接插入
