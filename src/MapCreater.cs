@@ -238,7 +238,7 @@ public class MapCreater : MonoBehaviour
         pepperNode.SetParent(parentNode);
         buildingNode.SetParent(parentNode);
         skyElementNode.SetParent(parentNode);
-        parentNode.transform.SetPositionAndRotation(Vector3.zero, Quaternion.identity);
+        parentNode.SetPositionAndRotation(Vector3.zero, Quaternion.identity);
 
         currentDistance = 0;
         lastBuildingPos = StartingPosition;
