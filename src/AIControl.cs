@@ -62,7 +62,7 @@ public class AIControl : PlayerControl
         private set;
     }
 
-    public event Action onSpriteEnd;
+    public event Action onSprintEnd;
 
     /// <summary>
     /// 特殊物体数量
@@ -356,7 +356,7 @@ public class AIControl : PlayerControl
 
     /// <summary>
     /// Sprint(true) does nothing while a sprint is already running. Ending a sprint stops the
-    /// animation, returns physx and joint to projectile motion, raises onSpriteEnd and then clears
+    /// animation, returns physx and joint to projectile motion, raises onSprintEnd and then clears
     /// the fsm flag, in that order.
     /// </summary>
     public void Sprint(bool isStart)
@@ -377,7 +377,7 @@ public class AIControl : PlayerControl
             aiAnimation.StopAniamtion();
             physx.DoProjectileMotion();
             joint.DoProjectileMotion();
-            onSpriteEnd();
+            onSprintEnd();
             fsm.SetBoolParameter("sprint", false);
         }
     }

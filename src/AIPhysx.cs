@@ -90,11 +90,11 @@ public class AIPhysx : PlayerPhysx
 
         //冲刺时的波浪效果
         float y = Mathf.Sin(currSprintDistance * 0.5f) * 0.1f;
-        // While lower than spriteHeigth above the ground, the rival is also pushed upward each
+        // While lower than sprintHeight above the ground, the rival is also pushed upward each
         // tick.
-        if (groundDistance < spriteHeigth)
+        if (groundDistance < sprintHeight)
         {
-            y += spriteHeigth * Physx.Time * 0.1f;
+            y += sprintHeight * Physx.Time * 0.1f;
         }
         trans.Translate(x, y, 0, Space.World);
         currSprintDistance += x;

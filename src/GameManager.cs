@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour
     public event Action onPlayerDeath;
     public event Action onReturnMenu;
     public event Action onRedrawMap;
-    public event Action onSpriteEnd;
+    public event Action onSprintEnd;
     public event Action<int> onComboChanged;
     public event Action<int> onComboBuffChanged;
     public event Action<MapType> onSwitchMap;
@@ -447,9 +447,9 @@ public class GameManager : MonoBehaviour
                 isPause = false;
                 cameraControl.SetEffectCamera(false);
             }
-            if (onSpriteEnd != null)
+            if (onSprintEnd != null)
             {
-                onSpriteEnd();
+                onSprintEnd();
             }
         }
     }

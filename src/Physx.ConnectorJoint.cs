@@ -26,17 +26,17 @@ public class ConnectorJoint : PhysxJoint
         maxAngle = Math.LimitAngleIn180(maxAngle);
 
         if (physx is AIPhysx)
-            ((AIPhysx)physx).controller.onSpriteEnd += OnSprintEnd;
+            ((AIPhysx)physx).controller.onSprintEnd += OnSprintEnd;
         else
-            GameManager.instance.onSpriteEnd += OnSprintEnd;
+            GameManager.instance.onSprintEnd += OnSprintEnd;
     }
 
     protected virtual void OnDestroy()
     {
         if (physx is AIPhysx)
-            ((AIPhysx)physx).controller.onSpriteEnd -= OnSprintEnd;
+            ((AIPhysx)physx).controller.onSprintEnd -= OnSprintEnd;
         else
-            GameManager.instance.onSpriteEnd -= OnSprintEnd;
+            GameManager.instance.onSprintEnd -= OnSprintEnd;
     }
 
     protected virtual void OnSprintEnd()

@@ -16,9 +16,9 @@ public class UpperArmJoint : ConnectorJoint
         currAngle = angleCorrect;
 
         if (physx is AIPhysx)
-            ((AIPhysx)physx).controller.onSpriteEnd += OnSprintEnd;
+            ((AIPhysx)physx).controller.onSprintEnd += OnSprintEnd;
         else
-            GameManager.instance.onSpriteEnd += OnSprintEnd;
+            GameManager.instance.onSprintEnd += OnSprintEnd;
     }
 
     protected override void Update()

@@ -119,7 +119,7 @@ public class PlayerPhysx : PhysxPoint
 
     protected float currSprintDistance;
 
-    protected float spriteHeigth = 8.5f;
+    protected float sprintHeight = 8.5f;
 
     protected float sprintEnd;
 
@@ -606,9 +606,9 @@ public class PlayerPhysx : PhysxPoint
 
         var dis = GameParameter.sprintSpeed * Physx.Time;
         var height = Mathf.Sin(currSprintDistance * 0.5f) * 0.1f;
-        if (groundDistance < spriteHeigth)
+        if (groundDistance < sprintHeight)
         {
-            height += spriteHeigth * Physx.Time * 0.1f;
+            height += sprintHeight * Physx.Time * 0.1f;
         }
         trans.Translate(dis, height, 0, Space.World);
         currSprintDistance += dis;

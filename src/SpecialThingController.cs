@@ -13,13 +13,13 @@ public class SpecialThingController : MonoBehaviour
     private void Start()
     {
         GameManager.instance.onRestart += OnSprintEnd;
-        GameManager.instance.onSpriteEnd += OnSprintEnd;
+        GameManager.instance.onSprintEnd += OnSprintEnd;
     }
 
     private void OnDestroy()
     {
         GameManager.instance.onRestart -= OnSprintEnd;
-        GameManager.instance.onSpriteEnd -= OnSprintEnd;
+        GameManager.instance.onSprintEnd -= OnSprintEnd;
     }
 
     public void Add()
